@@ -1,0 +1,524 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Threading;
+using System.Resources;
+
+namespace SudoGu
+{
+    public partial class FrmSudoGu : System.Windows.Forms.Form
+    {
+        #region INIT
+
+        /// <summary>
+        /// Designer-style layout; control Name values differ from field names, so lookups by Name
+        /// use the Name strings.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FrmSudoGu));
+            this.logoBox = new System.Windows.Forms.PictureBox();
+            this.pBFortSchritt = new System.Windows.Forms.PictureBox();
+            this.TemplateButton = new System.Windows.Forms.Button();
+            this.btn1d = new System.Windows.Forms.Button();
+            this.btnOkmehr = new System.Windows.Forms.Button();
+            this.btnSchrittVor = new System.Windows.Forms.Button();
+            this.btnSchrittZurueck = new System.Windows.Forms.Button();
+            this.btnLoesungSuchen2 = new System.Windows.Forms.Button();
+            this.btnSchrittNull = new System.Windows.Forms.Button();
+            this.lblLevel = new System.Windows.Forms.Label();
+            this.lblinfo = new System.Windows.Forms.Label();
+            this.lblSchrittBetrieb = new System.Windows.Forms.Label();
+            this.lblRest = new System.Windows.Forms.Label();
+            this.lblStatus = new System.Windows.Forms.Label();
+            this.gBInfos = new System.Windows.Forms.GroupBox();
+            this.btnNeu = new System.Windows.Forms.Button();
+            this.btnAbbruch = new System.Windows.Forms.Button();
+            this.btnLeeren = new System.Windows.Forms.Button();
+            this.btnLoesungsTipp = new System.Windows.Forms.Button();
+            this.gBNrButton = new System.Windows.Forms.GroupBox();
+            this.gBmehr = new System.Windows.Forms.GroupBox();
+            this.moreCandidatesTextBox = new System.Windows.Forms.TextBox();
+            this.gBRahmen = new System.Windows.Forms.GroupBox();
+            this.Menu1 = new System.Windows.Forms.MainMenu();
+            this.mI_Datei = new System.Windows.Forms.MenuItem();
+            this.mI_Doeffnen = new System.Windows.Forms.MenuItem();
+            this.mI_Dspeichern = new System.Windows.Forms.MenuItem();
+            this.mI_FileItem01 = new System.Windows.Forms.MenuItem();
+            this.mI_Dvorgabe = new System.Windows.Forms.MenuItem();
+            this.mI_DspeichernV = new System.Windows.Forms.MenuItem();
+            this.mI_DerstellenAusVorg = new System.Windows.Forms.MenuItem();
+            this.mI_FileItem02 = new System.Windows.Forms.MenuItem();
+            this.mI_Dimport = new System.Windows.Forms.MenuItem();
+            this.mI_Dexport = new System.Windows.Forms.MenuItem();
+            this.mI_DexportKandi = new System.Windows.Forms.MenuItem();
+            this.mI_FileItem03 = new System.Windows.Forms.MenuItem();
+            this.mI_Dbildkopie = new System.Windows.Forms.MenuItem();
+            this.mI_Dbildspeichern = new System.Windows.Forms.MenuItem();
+            this.mI_FileItem04 = new System.Windows.Forms.MenuItem();
+            this.mI_DKopieren = new System.Windows.Forms.MenuItem();
+            this.mI_DEinfuegen = new System.Windows.Forms.MenuItem();
+            this.menuItem4 = new System.Windows.Forms.MenuItem();
+            this.mI_Dbeenden = new System.Windows.Forms.MenuItem();
+            this.mI_SolverMenu = new System.Windows.Forms.MenuItem();
+            this.mI_LOESG = new System.Windows.Forms.MenuItem();
+            this.mI_LoesAnz = new System.Windows.Forms.MenuItem();
+            this.mI_SolveItem01 = new System.Windows.Forms.MenuItem();
+            this.mI_LoesTipp = new System.Windows.Forms.MenuItem();
+            this.mI_LoesSchrittZeigen = new System.Windows.Forms.MenuItem();
+            this.mI_LoesSchritt = new System.Windows.Forms.MenuItem();
+            this.mI_SolveItem02 = new System.Windows.Forms.MenuItem();
+            this.mI_LoesSuch = new System.Windows.Forms.MenuItem();
+            this.mI_LoesZei = new System.Windows.Forms.MenuItem();
+            this.mI_Opt = new System.Windows.Forms.MenuItem();
+            this.mI_HelpRoot = new System.Windows.Forms.MenuItem();
+            this.mI_Hilfe = new System.Windows.Forms.MenuItem();
+            this.mI_Ueber = new System.Windows.Forms.MenuItem();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.Tmoment = new System.Windows.Forms.Timer(this.components);
+            this.hintIconPlain = new System.Windows.Forms.PictureBox();
+            this.hintIconDouble = new System.Windows.Forms.PictureBox();
+            this.hintIconTriple = new System.Windows.Forms.PictureBox();
+            this.gBrechts = new System.Windows.Forms.GroupBox();
+            this.gBInfos.SuspendLayout();
+            this.gBNrButton.SuspendLayout();
+            this.gBmehr.SuspendLayout();
+            this.SuspendLayout();
+            this.logoBox.Anchor = ((AnchorStyles)(AnchorStyles.Right));
+            this.logoBox.BackColor = System.Drawing.Color.White;
+            this.logoBox.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.logoBox.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.logoBox.Location = new System.Drawing.Point(739, 557);
+            this.logoBox.Name = "pBxLogo";
+            this.logoBox.Size = new System.Drawing.Size(33, 33);
+            this.logoBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.logoBox.TabIndex = 614;
+            this.logoBox.TabStop = false;
+            this.logoBox.Tag = "0";
+            this.logoBox.Click += new System.EventHandler(this.pBxLogo_Click);
+            this.pBFortSchritt.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Left)));
+            this.pBFortSchritt.BackColor = System.Drawing.Color.SlateBlue;
+            this.pBFortSchritt.Location = new System.Drawing.Point(7, 13);
+            this.pBFortSchritt.Name = "pBFortSchritt";
+            this.pBFortSchritt.Size = new System.Drawing.Size(9, 17);
+            this.pBFortSchritt.TabIndex = 704;
+            this.pBFortSchritt.TabStop = false;
+            this.TemplateButton.BackColor = System.Drawing.Color.White;
+            this.TemplateButton.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.TemplateButton.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.TemplateButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.TemplateButton.ForeColor = System.Drawing.Color.WhiteSmoke;
+            this.TemplateButton.Image = ((System.Drawing.Image)(resources.GetObject("btn1.Image")));
+            this.TemplateButton.Location = new System.Drawing.Point(6, 11);
+            this.TemplateButton.Name = "btn1";
+            this.TemplateButton.Size = new System.Drawing.Size(33, 33);
+            this.TemplateButton.TabIndex = 656;
+            this.TemplateButton.Tag = "";
+            this.TemplateButton.Text = "-";
+            this.TemplateButton.Click += new System.EventHandler(this.BtnNr_Click);
+            this.btn1d.BackColor = System.Drawing.Color.White;
+            this.btn1d.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btn1d.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.btn1d.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.btn1d.ForeColor = System.Drawing.Color.WhiteSmoke;
+            this.btn1d.Image = ((System.Drawing.Image)(resources.GetObject("btn1d.Image")));
+            this.btn1d.Location = new System.Drawing.Point(6, 45);
+            this.btn1d.Name = "btn1d";
+            this.btn1d.Size = new System.Drawing.Size(33, 33);
+            this.btn1d.TabIndex = 655;
+            this.btn1d.Tag = "Btn1";
+            this.btn1d.Text = "oo";
+            this.btn1d.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.btn1d.Click += new System.EventHandler(this.BtnNr_Click);
+            this.btnOkmehr.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(192)), ((System.Byte)(128)));
+            this.btnOkmehr.ForeColor = System.Drawing.Color.Maroon;
+            this.btnOkmehr.Location = new System.Drawing.Point(79, 38);
+            this.btnOkmehr.Name = "btnOkmehr";
+            this.btnOkmehr.Size = new System.Drawing.Size(56, 23);
+            this.btnOkmehr.TabIndex = 1;
+            this.btnOkmehr.Text = "Ok";
+            this.btnOkmehr.Click += new System.EventHandler(this.btnOkmehr_Click);
+            this.btnSchrittVor.BackColor = System.Drawing.Color.Transparent;
+            this.btnSchrittVor.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnSchrittVor.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.btnSchrittVor.ForeColor = System.Drawing.Color.Maroon;
+            this.btnSchrittVor.Image = ((System.Drawing.Image)(resources.GetObject("btnSchrittVor.Image")));
+            this.btnSchrittVor.Location = new System.Drawing.Point(488, 40);
+            this.btnSchrittVor.Name = "btnSchrittVor";
+            this.btnSchrittVor.Size = new System.Drawing.Size(34, 32);
+            this.btnSchrittVor.TabIndex = 652;
+            this.btnSchrittVor.Text = ">";
+            this.btnSchrittVor.Click += new System.EventHandler(this.btnSchrittVor_Click);
+            this.btnSchrittZurueck.BackColor = System.Drawing.Color.Transparent;
+            this.btnSchrittZurueck.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnSchrittZurueck.ForeColor = System.Drawing.Color.Maroon;
+            this.btnSchrittZurueck.Image = ((System.Drawing.Image)(resources.GetObject("btnSchrittZurueck.Image")));
+            this.btnSchrittZurueck.Location = new System.Drawing.Point(360, 40);
+            this.btnSchrittZurueck.Name = "btnSchrittZurueck";
+            this.btnSchrittZurueck.Size = new System.Drawing.Size(34, 32);
+            this.btnSchrittZurueck.TabIndex = 651;
+            this.btnSchrittZurueck.Text = "<";
+            this.btnSchrittZurueck.Click += new System.EventHandler(this.btnSchrittZurück_Click);
+            this.btnLoesungSuchen2.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnLoesungSuchen2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnLoesungSuchen2.ForeColor = System.Drawing.Color.Maroon;
+            this.btnLoesungSuchen2.Image = ((System.Drawing.Image)(resources.GetObject("btnLoesungSuchen2.Image")));
+            this.btnLoesungSuchen2.Location = new System.Drawing.Point(537, 40);
+            this.btnLoesungSuchen2.Name = "btnLoesungSuchen2";
+            this.btnLoesungSuchen2.Size = new System.Drawing.Size(34, 32);
+            this.btnLoesungSuchen2.TabIndex = 653;
+            this.btnLoesungSuchen2.Text = ">";
+            this.btnLoesungSuchen2.Click += new System.EventHandler(this.btnLoesungSuchen_Click);
+            this.btnSchrittNull.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnSchrittNull.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnSchrittNull.ForeColor = System.Drawing.Color.Maroon;
+            this.btnSchrittNull.Image = ((System.Drawing.Image)(resources.GetObject("btnSchrittNull.Image")));
+            this.btnSchrittNull.Location = new System.Drawing.Point(314, 40);
+            this.btnSchrittNull.Name = "btnSchrittNull";
+            this.btnSchrittNull.Size = new System.Drawing.Size(32, 32);
+            this.btnSchrittNull.TabIndex = 650;
+            this.btnSchrittNull.Text = "<";
+            this.btnSchrittNull.Click += new System.EventHandler(this.btnSchrittNull_Click);
+            this.lblLevel.BackColor = System.Drawing.Color.Navy;
+            this.lblLevel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblLevel.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.lblLevel.ForeColor = System.Drawing.Color.Gold;
+            this.lblLevel.Location = new System.Drawing.Point(4, 35);
+            this.lblLevel.Name = "lblLevel";
+            this.lblLevel.Size = new System.Drawing.Size(174, 42);
+            this.lblLevel.TabIndex = 620;
+            this.lblLevel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lblinfo.BackColor = System.Drawing.Color.Navy;
+            this.lblinfo.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblinfo.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.lblinfo.ForeColor = System.Drawing.Color.Gold;
+            this.lblinfo.Location = new System.Drawing.Point(357, 37);
+            this.lblinfo.Name = "lblinfo";
+            this.lblinfo.Size = new System.Drawing.Size(168, 38);
+            this.lblinfo.TabIndex = 652;
+            this.lblinfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lblSchrittBetrieb.BackColor = System.Drawing.Color.Navy;
+            this.lblSchrittBetrieb.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblSchrittBetrieb.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.lblSchrittBetrieb.ForeColor = System.Drawing.Color.Gold;
+            this.lblSchrittBetrieb.Location = new System.Drawing.Point(180, 35);
+            this.lblSchrittBetrieb.Name = "lblSchrittBetrieb";
+            this.lblSchrittBetrieb.Size = new System.Drawing.Size(447, 42);
+            this.lblSchrittBetrieb.TabIndex = 656;
+            this.lblSchrittBetrieb.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblRest.BackColor = System.Drawing.Color.Navy;
+            this.lblRest.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblRest.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.lblRest.ForeColor = System.Drawing.Color.Gold;
+            this.lblRest.Location = new System.Drawing.Point(629, 35);
+            this.lblRest.Name = "lblRest";
+            this.lblRest.Size = new System.Drawing.Size(288, 42);
+            this.lblRest.TabIndex = 658;
+            this.lblRest.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblStatus.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Left)));
+            this.lblStatus.BackColor = System.Drawing.Color.Lavender;
+            this.lblStatus.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblStatus.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Bold);
+            this.lblStatus.ForeColor = System.Drawing.Color.Navy;
+            this.lblStatus.Location = new System.Drawing.Point(4, 10);
+            this.lblStatus.Name = "lblStatus";
+            this.lblStatus.Size = new System.Drawing.Size(806, 22);
+            this.lblStatus.TabIndex = 715;
+            this.lblStatus.TextChanged += new System.EventHandler(this.lblStatus_TextChanged);
+            this.gBInfos.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Left)));
+            this.gBInfos.BackColor = System.Drawing.Color.Transparent;
+            this.gBInfos.Controls.Add(this.btnNeu);
+            this.gBInfos.Controls.Add(this.btnAbbruch);
+            this.gBInfos.Controls.Add(this.btnLeeren);
+            this.gBInfos.Controls.Add(this.btnLoesungsTipp);
+            this.gBInfos.Controls.Add(this.pBFortSchritt);
+            this.gBInfos.Controls.Add(this.btnSchrittVor);
+            this.gBInfos.Controls.Add(this.btnSchrittZurueck);
+            this.gBInfos.Controls.Add(this.btnLoesungSuchen2);
+            this.gBInfos.Controls.Add(this.btnSchrittNull);
+            this.gBInfos.Controls.Add(this.lblRest);
+            this.gBInfos.Controls.Add(this.lblinfo);
+            this.gBInfos.Controls.Add(this.lblLevel);
+            this.gBInfos.Controls.Add(this.lblSchrittBetrieb);
+            this.gBInfos.Controls.Add(this.lblStatus);
+            this.gBInfos.Location = new System.Drawing.Point(-2, 590);
+            this.gBInfos.Name = "gBInfos";
+            this.gBInfos.Size = new System.Drawing.Size(1007, 87);
+            this.gBInfos.TabIndex = 691;
+            this.gBInfos.TabStop = false;
+            this.btnNeu.BackColor = System.Drawing.Color.Transparent;
+            this.btnNeu.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnNeu.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnNeu.ForeColor = System.Drawing.Color.Maroon;
+            this.btnNeu.Image = ((System.Drawing.Image)(resources.GetObject("btnNeu.Image")));
+            this.btnNeu.Location = new System.Drawing.Point(224, 40);
+            this.btnNeu.Name = "btnNeu";
+            this.btnNeu.Size = new System.Drawing.Size(34, 32);
+            this.btnNeu.TabIndex = 718;
+            this.btnNeu.Click += new System.EventHandler(this.btnNeu_Click);
+            this.btnAbbruch.BackColor = System.Drawing.Color.Transparent;
+            this.btnAbbruch.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnAbbruch.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnAbbruch.ForeColor = System.Drawing.Color.Maroon;
+            this.btnAbbruch.Image = ((System.Drawing.Image)(resources.GetObject("btnAbbruch.Image")));
+            this.btnAbbruch.Location = new System.Drawing.Point(184, 40);
+            this.btnAbbruch.Name = "btnAbbruch";
+            this.btnAbbruch.Size = new System.Drawing.Size(34, 32);
+            this.btnAbbruch.TabIndex = 717;
+            this.btnAbbruch.Click += new System.EventHandler(this.btnAbbruch_Click);
+            this.btnLeeren.BackColor = System.Drawing.Color.Transparent;
+            this.btnLeeren.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnLeeren.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnLeeren.ForeColor = System.Drawing.Color.Maroon;
+            this.btnLeeren.Image = ((System.Drawing.Image)(resources.GetObject("btnLeeren.Image")));
+            this.btnLeeren.Location = new System.Drawing.Point(264, 40);
+            this.btnLeeren.Name = "btnLeeren";
+            this.btnLeeren.Size = new System.Drawing.Size(34, 32);
+            this.btnLeeren.TabIndex = 719;
+            this.btnLeeren.Click += new System.EventHandler(this.btnLeeren_Click);
+            this.btnLoesungsTipp.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnLoesungsTipp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnLoesungsTipp.ForeColor = System.Drawing.Color.Maroon;
+            this.btnLoesungsTipp.Location = new System.Drawing.Point(589, 40);
+            this.btnLoesungsTipp.Name = "btnLoesungsTipp";
+            this.btnLoesungsTipp.Size = new System.Drawing.Size(34, 32);
+            this.btnLoesungsTipp.TabIndex = 716;
+            this.btnLoesungsTipp.Click += new System.EventHandler(this.btnLoesungsTipp_Click);
+            this.gBNrButton.BackColor = System.Drawing.Color.Transparent;
+            this.gBNrButton.Controls.Add(this.TemplateButton);
+            this.gBNrButton.Controls.Add(this.btn1d);
+            this.gBNrButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.gBNrButton.Location = new System.Drawing.Point(27, 16);
+            this.gBNrButton.Name = "gBNrButton";
+            this.gBNrButton.Size = new System.Drawing.Size(44, 481);
+            this.gBNrButton.TabIndex = 695;
+            this.gBNrButton.TabStop = false;
+            this.gBmehr.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(192)));
+            this.gBmehr.Controls.Add(this.btnOkmehr);
+            this.gBmehr.Controls.Add(this.moreCandidatesTextBox);
+            this.gBmehr.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.gBmehr.ForeColor = System.Drawing.Color.Black;
+            this.gBmehr.Location = new System.Drawing.Point(11, 386);
+            this.gBmehr.Name = "gBmehr";
+            this.gBmehr.Size = new System.Drawing.Size(208, 64);
+            this.gBmehr.TabIndex = 715;
+            this.gBmehr.TabStop = false;
+            this.gBmehr.Visible = false;
+            this.moreCandidatesTextBox.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.moreCandidatesTextBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.moreCandidatesTextBox.Location = new System.Drawing.Point(9, 14);
+            this.moreCandidatesTextBox.MaxLength = 25;
+            this.moreCandidatesTextBox.Name = "tBxMehr";
+            this.moreCandidatesTextBox.Size = new System.Drawing.Size(188, 22);
+            this.moreCandidatesTextBox.TabIndex = 0;
+            this.moreCandidatesTextBox.Text = "";
+            this.gBRahmen.BackColor = System.Drawing.Color.Transparent;
+            this.gBRahmen.Location = new System.Drawing.Point(117, 16);
+            this.gBRahmen.Name = "gBRahmen";
+            this.gBRahmen.Size = new System.Drawing.Size(461, 480);
+            this.gBRahmen.TabIndex = 724;
+            this.gBRahmen.TabStop = false;
+            this.Menu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.mI_Datei,
+                this.mI_SolverMenu,
+                this.mI_LOESG,
+                this.mI_Opt,
+                this.mI_HelpRoot});
+            this.mI_Datei.Index = (0);
+            this.mI_Datei.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.mI_Doeffnen,
+                this.mI_Dspeichern,
+                this.mI_FileItem01 ,
+                this.mI_Dvorgabe,
+                this.mI_DspeichernV,
+                this.mI_DerstellenAusVorg,
+                this.mI_FileItem02 ,
+                this.mI_Dimport,
+                this.mI_Dexport,
+                this.mI_DexportKandi,
+                this.mI_FileItem03 ,
+                this.mI_Dbildkopie,
+                this.mI_Dbildspeichern,
+                this.mI_FileItem04 ,
+                this.mI_DKopieren,
+                this.mI_DEinfuegen,
+                this.menuItem4,
+                this.mI_Dbeenden});
+            this.mI_Datei.Text = "Datei ";
+            this.mI_Doeffnen.Index = (0);
+            this.mI_Doeffnen.Text = "Öffnen...";
+            this.mI_Doeffnen.Click += new System.EventHandler(this.mI_Döffnen_Click);
+            this.mI_Dspeichern.Index = (1);
+            this.mI_Dspeichern.Text = "Speichern unter...";
+            this.mI_Dspeichern.Click += new System.EventHandler(this.mI_Dspeichern_Click);
+            this.mI_FileItem01.Index = (2);
+            this.mI_FileItem01.Text = "-";
+            this.mI_Dvorgabe.Index = (3);
+            this.mI_Dvorgabe.Text = "Als Vorgabe setzen und prüfen";
+            this.mI_Dvorgabe.Click += new System.EventHandler(this.mI_Dvorgabe_Click);
+            this.mI_DspeichernV.Index = (4);
+            this.mI_DspeichernV.Text = "Als Vorgabe speichern unter...";
+            this.mI_DspeichernV.Click += new System.EventHandler(this.mI_Dspeichern_Click);
+            this.mI_DerstellenAusVorg.Index = (5);
+            this.mI_DerstellenAusVorg.Text = "Aus Vorgabe neues Sudoku erstellen";
+            this.mI_DerstellenAusVorg.Click += new System.EventHandler(this.mI_DerstellenAusVorg_Click);
+            this.mI_FileItem02.Index = (6);
+            this.mI_FileItem02.Text = "-";
+            this.mI_Dimport.Index = (7);
+            this.mI_Dimport.Text = "Datei importieren...";
+            this.mI_Dimport.Click += new System.EventHandler(this.mI_Dimport_Click);
+            this.mI_Dexport.Index = (8);
+            this.mI_Dexport.Text = "Datei exportieren...";
+            this.mI_Dexport.Click += new System.EventHandler(this.mI_Dexport_Click);
+            this.mI_DexportKandi.Index = (9);
+            this.mI_DexportKandi.Text = "Datei mit Kandidaten exportieren...";
+            this.mI_DexportKandi.Click += new System.EventHandler(this.Menu_DexportKandi_Click);
+            this.mI_FileItem03.Index = (10);
+            this.mI_FileItem03.Text = "-";
+            this.mI_Dbildkopie.Index = (11);
+            this.mI_Dbildkopie.Text = "Als Bild kopieren";
+            this.mI_Dbildkopie.Click += new System.EventHandler(this.mI_Dbildspeichern_Click);
+            this.mI_Dbildspeichern.Index = (12);
+            this.mI_Dbildspeichern.Text = "Als Bild speichern";
+            this.mI_Dbildspeichern.Click += new System.EventHandler(this.mI_Dbildspeichern_Click);
+            this.mI_FileItem04.Index = (13);
+            this.mI_FileItem04.Text = "-";
+            this.mI_DKopieren.Index = (14);
+            this.mI_DKopieren.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
+            this.mI_DKopieren.Text = "Kopieren";
+            this.mI_DKopieren.Click += new System.EventHandler(this.mI_DKopieren_Click);
+            this.mI_DEinfuegen.Index = (15);
+            this.mI_DEinfuegen.Shortcut = System.Windows.Forms.Shortcut.CtrlV;
+            this.mI_DEinfuegen.Text = "Einfügen";
+            this.mI_DEinfuegen.Click += new System.EventHandler(this.mI_DEinfuegen_Click);
+            this.menuItem4.Index = (16);
+            this.menuItem4.Text = "-";
+            this.mI_Dbeenden.Index = (17);
+            this.mI_Dbeenden.Text = "Beenden";
+            this.mI_Dbeenden.Click += new System.EventHandler(this.mI_Dbeenden_Click);
+            this.mI_SolverMenu.Index = (1);
+            this.mI_SolverMenu.Text = "Schwierigkeit";
+            this.mI_LOESG.Index = (2);
+            this.mI_LOESG.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.mI_LoesAnz,
+                this.mI_SolveItem01 ,
+                this.mI_LoesTipp,
+                this.mI_LoesSchrittZeigen,
+                this.mI_LoesSchritt,
+                this.mI_SolveItem02 ,
+                this.mI_LoesSuch,
+                this.mI_LoesZei});
+            this.mI_LOESG.Text = "Lösung";
+            this.mI_LoesAnz.Index = (0);
+            this.mI_LoesAnz.Text = "$sanzahl";
+            this.mI_LoesAnz.Click += new System.EventHandler(this.mI_LoesAnz_Click);
+            this.mI_SolveItem01.Index = (1);
+            this.mI_SolveItem01.Text = "-";
+            this.mI_LoesTipp.Index = (2);
+            this.mI_LoesTipp.Shortcut = System.Windows.Forms.Shortcut.F3;
+            this.mI_LoesTipp.Text = "$stipp zeigen";
+            this.mI_LoesTipp.Click += new System.EventHandler(this.mI_Tipp_Click);
+            this.mI_LoesSchrittZeigen.Index = (3);
+            this.mI_LoesSchrittZeigen.Shortcut = System.Windows.Forms.Shortcut.F4;
+            this.mI_LoesSchrittZeigen.Text = "$sschritt zeigen";
+            this.mI_LoesSchrittZeigen.Click += new System.EventHandler(this.mI_LoesTipp_Click);
+            this.mI_LoesSchritt.Index = (4);
+            this.mI_LoesSchritt.Shortcut = System.Windows.Forms.Shortcut.F5;
+            this.mI_LoesSchritt.Text = "$sschritt ausführen";
+            this.mI_LoesSchritt.Click += new System.EventHandler(this.mI_LoesSchritt_Click);
+            this.mI_SolveItem02.Index = (5);
+            this.mI_SolveItem02.Text = "-";
+            this.mI_LoesSuch.Index = (6);
+            this.mI_LoesSuch.Text = "$ suchen  (mit Logik)";
+            this.mI_LoesSuch.Click += new System.EventHandler(this.btnLoesungSuchen_Click);
+            this.mI_LoesZei.Index = (7);
+            this.mI_LoesZei.Text = "$ zeigen   (sofort)";
+            this.mI_LoesZei.Click += new System.EventHandler(this.mI_LoesZei_Click);
+            this.mI_Opt.Index = (3);
+            this.mI_Opt.Text = "Optionen";
+            this.mI_Opt.Click += new System.EventHandler(this.mI_Option_Click);
+            this.mI_HelpRoot.Index = (4);
+            this.mI_HelpRoot.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.mI_Hilfe,
+                this.mI_Ueber});
+            this.mI_HelpRoot.Text = "Hilfe";
+            this.mI_Hilfe.Index = (0);
+            this.mI_Hilfe.Shortcut = System.Windows.Forms.Shortcut.F1;
+            this.mI_Hilfe.Text = "Hilfe";
+            this.mI_Hilfe.Click += new System.EventHandler(this.mI_HilfeZeigen_Click);
+            this.mI_Ueber.Index = (1);
+            this.mI_Ueber.Text = "Über";
+            this.mI_Ueber.Click += new System.EventHandler(this.mI_Über_Click);
+            this.timer1.Interval = 300;
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.Tmoment.Enabled = true;
+            this.Tmoment.Interval = 200;
+            this.Tmoment.Tick += new System.EventHandler(this.Tmoment_Tick);
+            this.hintIconPlain.Enabled = false;
+            this.hintIconPlain.Image = ((System.Drawing.Image)(resources.GetObject("pB_F.Image")));
+            this.hintIconPlain.Location = new System.Drawing.Point(17, 463);
+            this.hintIconPlain.Name = "pB_F";
+            this.hintIconPlain.Size = new System.Drawing.Size(34, 34);
+            this.hintIconPlain.TabIndex = 734;
+            this.hintIconPlain.TabStop = false;
+            this.hintIconPlain.Visible = false;
+            this.hintIconDouble.Enabled = false;
+            this.hintIconDouble.Image = ((System.Drawing.Image)(resources.GetObject("pB_FF.Image")));
+            this.hintIconDouble.Location = new System.Drawing.Point(42, 491);
+            this.hintIconDouble.Name = "pB_FF";
+            this.hintIconDouble.Size = new System.Drawing.Size(34, 34);
+            this.hintIconDouble.TabIndex = 735;
+            this.hintIconDouble.TabStop = false;
+            this.hintIconDouble.Visible = false;
+            this.hintIconTriple.Enabled = false;
+            this.hintIconTriple.Image = ((System.Drawing.Image)(resources.GetObject("pB_FFF.Image")));
+            this.hintIconTriple.Location = new System.Drawing.Point(72, 518);
+            this.hintIconTriple.Name = "pB_FFF";
+            this.hintIconTriple.Size = new System.Drawing.Size(34, 34);
+            this.hintIconTriple.TabIndex = 740;
+            this.hintIconTriple.TabStop = false;
+            this.hintIconTriple.Visible = false;
+            this.gBrechts.BackColor = System.Drawing.Color.Transparent;
+            this.gBrechts.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.gBrechts.Location = new System.Drawing.Point(660, 16);
+            this.gBrechts.Name = "gBrechts";
+            this.gBrechts.Size = new System.Drawing.Size(44, 481);
+            this.gBrechts.TabIndex = 741;
+            this.gBrechts.TabStop = false;
+            this.AutoScale = false;
+            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            this.BackColor = System.Drawing.Color.Navy;
+            this.ClientSize = new System.Drawing.Size(778, 669);
+            this.Controls.Add(this.logoBox);
+            this.Controls.Add(this.gBrechts);
+            this.Controls.Add(this.hintIconTriple);
+            this.Controls.Add(this.hintIconDouble);
+            this.Controls.Add(this.hintIconPlain);
+            this.Controls.Add(this.gBRahmen);
+            this.Controls.Add(this.gBmehr);
+            this.Controls.Add(this.gBNrButton);
+            this.Controls.Add(this.gBInfos);
+            this.ForeColor = System.Drawing.Color.White;
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
+            this.Menu = this.Menu1;
+            this.MinimumSize = new System.Drawing.Size(645, 570);
+            this.Name = "FrmSudoGu";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Frm_KeyDown);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Frm_Closing);
+            this.SizeChanged += new System.EventHandler(this.Frm_SizeChanged);
+            this.Load += new System.EventHandler(this.Frm_Load);
+            this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Frm_KeyUp);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.Frm_Paint);
+            this.gBInfos.ResumeLayout(false);
+            this.gBNrButton.ResumeLayout(false);
+            this.gBmehr.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}
