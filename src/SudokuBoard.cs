@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 
 
+namespace MitaRex {
 public partial class SudokuBoard
 {
 	#region "—-o—- InGrid Solvers —-o—-"
@@ -912,4 +913,5 @@ public partial class SudokuBoard
 		}
 	}
 	#endregion
+}
 }

@@ -497,7 +497,7 @@ namespace MitaRex
 							tmpInd = fALL_IX_AUS_ZSBD(mTabsFarbB[mFarbBlIndex[iZIX][0]], mFarbBlIndex, false);
 							break;
 					}
-					tmpiInfo = ValvaRaCls4.SudokuConstants.RegionCodes[i + 1];
+					tmpiInfo = SudoGuCls4.SudokuConstants.RegionCodes[i + 1];
 
 					if (tmpInd.Length == 0)
 						continue;

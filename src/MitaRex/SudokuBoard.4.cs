@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using ZendaRix;
-using MiscSubs;
-using static ZendaRix.LogikSubs;
-using static ZendaRix.SudokuErrors;
 
 namespace MitaRex
 {

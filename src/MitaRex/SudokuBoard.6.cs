@@ -186,7 +186,7 @@ namespace MitaRex
     private int fMV_X_WING_LOESCHEN(int i1, int i2, int i3, int i4, int iLöschKandi1, int iLöschKandi2, int iMaxSchritt)
     {
       int iLoesch = 0;
-      mTechnik = (byte)ESudTechnik.MultiValueXWING;
+      mTechnik = (byte)LoesTechn.MultiValueXWING;
 
       foreach (int index1 in fINTERSECTION_ZELLEN_VON(i1, i3))
       {
@@ -303,7 +303,7 @@ namespace MitaRex
                   }
                 }
                 //X und Y in der gleichen Zeile/Spalte und Unter/Obermengen??
-                mTechnik = (byte)ESudTechnik.AlmostPieEyed;
+                mTechnik = (byte)LoesTechn.AlmostPieEyed;
                 // Y is passed first, so inside fAPE_LOESCHEN the parameter X stands for cell Y.
                 iLoesch = fAPE_LOESCHEN(Y, X, iInterSection, iVarX, iVarY, iMaxSchritt);
                 if (iLoesch > 0)
@@ -407,7 +407,7 @@ namespace MitaRex
                       }
                     }
 
-                    mTechnik = (byte)ESudTechnik.DeadlyPattern;
+                    mTechnik = (byte)LoesTechn.DeadlyPattern;
                     iLoesch = fAPE_LOESCHEN(Y, X, iInterSection, iVarX, iVarY, iMaxSchritt);
                     if (iLoesch > 0)
                     {
@@ -622,7 +622,7 @@ namespace MitaRex
                       }
                     }
 
-                    mTechnik = (byte)ESudTechnik.ReispilzTriple;
+                    mTechnik = (byte)LoesTechn.ReispilzTriple;
                     // The order Y, X, Z maps to the parameters X, Y, Z of fATE_LOESCHEN.
                     iLoesch = fATE_LOESCHEN(Y, X, Z, InterZellenVonXYZ, iVarX, iVarY, iVarZ, iMaxSchritt);
                     if (iLoesch > 0)

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using ZendaRix;
-using ValvaRaCls3;
+using SudoGuCls3;
 
 namespace MitaRex
 {
@@ -52,7 +52,7 @@ namespace MitaRex
     private int[][] mFarbBlIndex;
     private int[][] mGZeLLenIndex;
     private SortedList SLprior = new SortedList();
-    private ValvaRaSchrittweise stepRecorder;
+    private SudoGuSchrittweise stepRecorder;
     private int[] iCCCmerk;
     private byte[] FarbWert = { 8, 9 };
     private SortedList Sl_TechZaehler = new SortedList();
@@ -182,7 +182,7 @@ namespace MitaRex
     }
     public void ALLE_TIPPS_NULL(SudokuBoard StartValvaRa)
     {
-      stepRecorder = new ValvaRaSchrittweise(StartValvaRa);
+      stepRecorder = new SudoGuSchrittweise(StartValvaRa);
     }
     public int ALLE_TIPPS_NR
     {
