@@ -1,0 +1,97 @@
+using MitaRex;
+using Xunit;
+using ZendaRix;
+
+namespace SudoGu.Tests
+{
+  public class SudokuBoardTests
+  {
+    internal const string Eindeutig = "...3.6149.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
+    internal const string Loesung = "758326149149758326326149758815672934934815672672934815287463591591287463463591287";
+    internal const string Zweideutig = ".......49.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
+    internal const string Doppelt = ".3.3.6149.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
+
+    internal static SudokuBoard Laden(string sName, string sGitter)
+    {
+      var board = new SudokuBoard(sName, 3, 3, 0);
+      for (int i = 0; i < 81; i++)
+      {
+        int iZiffer = sGitter[i] == '.' ? 0 : sGitter[i] - '0';
+        board.Zelle[i].Wert = iZiffer;
+        board.Zelle[i].Vorgabe = iZiffer;
+      }
+      board.LOESCHE_ALLE_UNMOEGL_KANDIDATEN();
+      return board;
+    }
+
+    /// <summary>As the form: solution from a "Crek" copy, and each change prunes the peers.</summary>
+    internal static SudokuBoard MitLoesung(string sGitter)
+    {
+      var board = Laden("C", sGitter);
+      var crek = Laden("Crek", sGitter);
+      Assert.Equal(1, crek.SUD_ITERATIV_LOESEN(3));
+      for (int i = 0; i < 81; i++)
+      {
+        board.Zelle[i].Ergebnis = crek.Zelle[i].Ergebnis;
+        board.Zelle[i].GeAEndert += (s, e) => board.LOESCHE_UNMOEGL_KANDIDATEN(((ClsSudZelle)s).Index);
+      }
+      board.MitLoesung = true;
+      board.Level = 8;
+      return board;
+    }
+
+    internal static string Werte(SudokuBoard board)
+    {
+      var sWerte = new char[81];
+      for (int i = 0; i < 81; i++) sWerte[i] = (char)('0' + board.Zelle[i].Wert);
+      return new string(sWerte);
+    }
+
+    [Theory]
+    [InlineData(Eindeutig, 1)]
+    [InlineData(Zweideutig, 2)]
+    [InlineData(Doppelt, 0)]
+    public void IterativeSolverCountsSolutions(string sGitter, int iAnzahl)
+    {
+      var crek = Laden("Crek", sGitter);
+      Assert.Equal(iAnzahl, crek.SUD_ITERATIV_LOESEN(3));
+      if (iAnzahl == 1)
+        for (int i = 0; i < 81; i++) Assert.Equal(Loesung[i] - '0', crek.Zelle[i].Ergebnis);
+    }
+
+    [Fact]
+    public void StepSolverSolvesTheFirstGridWithoutGuessing()
+    {
+      var board = MitLoesung(Eindeutig);
+      for (int n = 0; n < 200 && board.ANZAHL_UNGELOEST() > 0; n++)
+        Assert.True(board.NAECHSTER_LOESUNGSSCHRITT(true, true), "kein Schritt bei " + board.STAND());
+      Assert.Equal(Loesung, Werte(board));
+    }
+
+    [Fact]
+    public void PlacedValueLeavesItsColourGroupToo()
+    {
+      var board = new SudokuBoard("C", 3, 3, 0);
+      board.Zelle[0].Wert = 5;
+      Assert.Equal(24, board.LOESCHE_UNMOEGL_KANDIDATEN(0)); // 8 row, 8 column, 4 block, 4 colour
+      Assert.False(board.Zelle[30].fIstKandidatInZelle(5));
+      Assert.True(board.Zelle[31].fIstKandidatInZelle(5));
+    }
+
+    [Fact]
+    public void NewGridIsFullAndValid()
+    {
+      var board = new SudokuBoard("C", 3, 3, 0);
+      Assert.True(board.SUD_REKURSIV_NEU());
+      Assert.Equal(0, board.SUD_ERGEBNIS_TESTEN());
+    }
+
+    [Fact]
+    public void ResultCheckFlagsDoublesBeforeGaps()
+    {
+      Assert.Equal(5000, Laden("C", Doppelt).SUD_ERGEBNIS_TESTEN());
+      Assert.Equal(1000, Laden("C", Eindeutig).SUD_ERGEBNIS_TESTEN());
+      Assert.Equal(0, Laden("C", Loesung).SUD_ERGEBNIS_TESTEN());
+    }
+  }
+}
