@@ -103,10 +103,9 @@ private void Frm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
     if (this.ContMenu.MenuItems.Count > 0) this.ContMenu.MenuItems.Clear();
     else
     {
-        // Key value 17 is Control and 16 is Shift; the flags stay set until the matching KeyUp
-        // clears them.
-        if (e.KeyValue == 17 && bStrgTaste == false)  bStrgTaste  = true;
-        if (e.KeyValue == 16 && bShiftTaste == false) bShiftTaste = true;
+        // The flags stay set until the matching KeyUp clears them.
+        if (e.KeyCode == Keys.ControlKey && bStrgTaste == false)  bStrgTaste  = true;
+        if (e.KeyCode == Keys.ShiftKey && bShiftTaste == false) bShiftTaste = true;
         if (e.KeyCode == Keys.F10)
         {
             bAbbruch     = true;
@@ -136,8 +135,8 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         cellControls[iLetzInd].FOKUS(bOpti[0]);
     }
 
-    if (e.KeyValue == 17 && bStrgTaste == true)  bStrgTaste  = false;
-    if (e.KeyValue == 16 && bShiftTaste == true) bShiftTaste = false;
+    if (e.KeyCode == Keys.ControlKey && bStrgTaste == true)  bStrgTaste  = false;
+    if (e.KeyCode == Keys.ShiftKey && bShiftTaste == true) bShiftTaste = false;
     if (e.KeyCode  == Keys.F2 && e.Modifiers == Keys.None) GenerateNewPuzzle(true);
     if ((e.KeyCode == Keys.F7 && e.Modifiers == Keys.None) || 
         (e.KeyCode == Keys.Back && !gBmehr.Visible))       ZEIG_SCHRITT_VZ(false);

@@ -238,7 +238,7 @@ namespace SudoGu {
 		/// <summary>
 		/// FORMAT_ZEIT.
 		/// </summary>
-		string FormatZeit(TimeSpan ts) { return ts.TotalSeconds.ToString("  ( 0:") + ts.Milliseconds.ToString("000Sek. )"); }
+		string FormatZeit(TimeSpan ts) { return Math.Floor(ts.TotalSeconds).ToString("  ( 0:") + ts.Milliseconds.ToString("000'Sek. )'"); }
 		/// <summary>
 		/// CS_RESIZE.
 		/// </summary>

@@ -190,7 +190,7 @@ namespace SudoGu {
         DlgDat.Filter = "suG-Dateien (*.suG)|*.suG";
         int i = this.Text.IndexOf(" - ");
         // Takes the part of the window title after " - " as the proposed file name.
-        if (i > -1) DlgDat.FileName = this.Text.Remove(0, i + 2);
+        if (i > -1) DlgDat.FileName = this.Text.Remove(0, i + 3);
         if (DlgDat.ShowDialog() == DialogResult.OK) {
           bool bMitLoesung; MenuItem thisMenu = sender as MenuItem;
           // Menu entries whose text starts with 'A' save with the solution; calls from a button or

@@ -159,7 +159,7 @@ namespace SudoGu
 
       string sDateiOhnePfad = Path.GetFileName(sPfadDatei);
       // A path containing this marker is shown as the clipboard rather than as a file name.
-      if (sDateiOhnePfad.IndexOf("MiraLorZA") > -1)
+      if (sDateiOhnePfad.IndexOf("FadoGuZA") > -1)
         sDateiOhnePfad = "ZwischenAblage";
 
       try
@@ -867,7 +867,7 @@ namespace SudoGu
 
         _sout.Close();
         // Only the program's default file gets the executable's creation time as its timestamps.
-        if (sPfad_Datei.IndexOf("MiraLor.suG") > -1)
+        if (sPfad_Datei.IndexOf("FadoGu.suG") > -1)
           DATEI_ZEIT_SETZEN(sPfad_Datei);
 
         lblStatus.Text = "Sudoku ist gespeichert...";
