@@ -730,8 +730,7 @@ namespace MitaRex
         }
         /// <summary>
         /// For each digit j with at least 6 positions, the listed base/cover house-type patterns
-        /// are tried. 1, 2 and 3 are passed as house types (the order of fX_COLORS_MARKIEREN
-        /// suggests block, column, row, but the callees are not shown). With iMaxSchritt 0 the
+        /// are tried. 1, 2 and 3 are passed as house types: row, column and block. With iMaxSchritt 0 the
         /// first success ends the digit loop, otherwise each step is stored and iRemove keeps only
         /// the last call's count.
         /// </summary>
