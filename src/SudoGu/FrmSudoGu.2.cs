@@ -234,7 +234,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                             // in the selection are left unchanged.
                             if (EINGABE_BLOCKIERT(TastZeichen, iii2, false))  return;
                             board.ZM_SPEICHERN(TastZeichen, -1, iii2);
-                            board.Zelle[iii2].fLoeschKandidatInZelle(TastZeichen);
+                            board.Zelle[iii2].fLoeschKandidatInZelle(TastZeichen, true, false);
                         }
                         else
                         if (iOK.Length == 1 && board.Zelle[iii2].KandidatAnzahl > 0)
@@ -257,7 +257,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                     }
                 }
                 if (iLetzInd > -1) cellControls[iLetzInd].AKTUELL(board.Zelle[iLetzInd], bOpti[0], this.bBleistiftModus, icKandiArt);
-                if (board.MitLoesung == false || (board.MitLoesung && StandWert.Visible)) this.fERGEBNIS_ZEIGEN();
+                if (board.MitLoesung == false || (board.MitLoesung && lblRest.Visible)) this.fERGEBNIS_ZEIGEN();
                 if (iLetzInd > -1) cellControls[iLetzInd].FOKUS(bOpti[0]);
             }
         }
@@ -707,6 +707,12 @@ private void BtnNr_Click(Object sender, System.EventArgs e)
 private void btnSchrittNull_Click(System.Object sender, System.EventArgs e) => this.SUD_RUECKSETZEN();
 
 private void btnLoesungSuchen_Click(object sender, System.EventArgs e) => SUD_LOESG_SUCHE(301);
+
+private void btnNeu_Click(object sender, System.EventArgs e) => GenerateNewPuzzle(true);
+
+private void btnLeeren_Click(object sender, System.EventArgs e) => SUD_LEEREN();
+
+private void btnAbbruch_Click(object sender, System.EventArgs e) => Frm_KeyDown(sender, new KeyEventArgs(Keys.Escape));
 
 /// <summary>
 /// Levels above 4 are clamped to 3, so the "unsolved" level 7 is shown as menu entry 3.

@@ -30,13 +30,13 @@ namespace SudoGu {
                 i = -1;
                 switch (bLösungsTechnik) {     // Index wird hart im Method angegeben
                     case 32:    // Preemptive Sets
-                        iZgl = CTEND.GRID_ANALYSE(32);
+                        iZgl = CTEND.GRID_ANALYSE(32, 0);
                         break;
                     case 56:    // Lokale Stop-Muster
-                        iZgl = CTEND.GRID_ANALYSE(56);
+                        iZgl = CTEND.GRID_ANALYSE(56, 0);
                         break;
                     case 63:    // Unverändert übernommene Kandidaten
-                        iZgl = CTEND.GRID_ANALYSE(63);
+                        iZgl = CTEND.GRID_ANALYSE(63, 0);
                         break;
                     case 3:    // Two Legals Last
                         iZgl = 0;
@@ -48,68 +48,68 @@ namespace SudoGu {
                         do {
                             i = CTEND.fPRIORITÄTEN_LISTE(iPos++);
                             if (i > -1) {
-                                if (CTEND.ALL_IX_AUS_ZEILE(i).Length == 1 || CTEND.ALL_IX_AUS_SPALTE(i).Length == 1 || CTEND.ALL_IX_AUS_BLOCK(i).Length == 1) {
-                                    iZgl += CTEND.NACKTE_SUCHEN(i, 1);
+                                if (CTEND.ALL_IX_AUS_ZEILE(i, false).Length == 1 || CTEND.ALL_IX_AUS_SPALTE(i, false).Length == 1 || CTEND.ALL_IX_AUS_BLOCK(i, false).Length == 1) {
+                                    iZgl += CTEND.NACKTE_SUCHEN(i, 1, 0);
                                 }
                             }
                         } while (iZgl == 0 && i > -1);
                         if (iZgl > 0)
                             break;
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 1);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 1, 0);
                         break;
                     case 22:    // Naked Pair
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 2);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 2, 0);
                         break;
                     case 29:    // Naked Triple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 3);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 3, 0);
                         break;
                     case 43:    // Naked Quadruple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 4);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 4, 0);
                         break;
                     case 60:    // Naked Quintuple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 5);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 5, 0);
                         break;
                     case 77:    // Naked Sextuple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 6);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 6, 0);
                         break;
                     case 79:    // Naked Hepthuple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 7);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 7, 0);
                         break;
                     case 81:    // Naked Octuple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 8);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 8, 0);
                         break;
                     case 82:    // Naked Nonuple
-                        iZgl = CTEND.NACKTE_SUCHEN(-1, 9);
+                        iZgl = CTEND.NACKTE_SUCHEN(-1, 9, 0);
                         break;
                     case 1:    // Hidden Single
-                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 1);
+                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 1, 0, false);
                         break;
                     case 31:    // Hidden Pair
-                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 2);
+                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 2, 0, false);
                         break;
                     case 44:    // Hidden Triple
-                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 3);
+                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 3, 0, false);
                         break;
                     case 76:    // Hidden Quadruple
-                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 4);
+                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 4, 0, false);
                         break;
                     case 78:    // Hidden Quintuple
-                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 5);
+                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 5, 0, false);
                         break;
                     case 80:    // Hidden Sextuple
-                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 6);
+                        iZgl = CTEND.VERSTECKTE_SUCHEN(-1, 6, 0, false);
                         break;
                     case 4:    // Box Line Reduction (Lockout)
-                        iZgl = CTEND.GRID_ANALYSE(4);
+                        iZgl = CTEND.GRID_ANALYSE(4, 0);
                         break;
                     case 6:    // Naked Exclusion Pair
-                        iZgl = CTEND.GRID_ANALYSE(6);
+                        iZgl = CTEND.GRID_ANALYSE(6, 0);
                         break;
                     case 12:    // Hidden Exclusion Pair
-                        iZgl = CTEND.GRID_ANALYSE(12);
+                        iZgl = CTEND.GRID_ANALYSE(12, 0);
                         break;
                     case 24:    // Pointing Exclusion
-                        iZgl = CTEND.GRID_ANALYSE(24);
+                        iZgl = CTEND.GRID_ANALYSE(24, 0);
                         break;
                     case 48:    // XY (Y) WING (X-Chain)
                         iZgl = CTEND.XY_WING(0);
@@ -143,37 +143,37 @@ namespace SudoGu {
                         iZgl = CTEND.SolveBivalueUniversalGrave(123, 0);
                         break;
                     case 66:    // Empty Rectangle
-                        iZgl = CTEND.GRID_ANALYSE(66);
+                        iZgl = CTEND.GRID_ANALYSE(66, 0);
                         break;
                     case 108:    // Ant Mill
-                        iZgl = CTEND.GRID_ANALYSE(108);
+                        iZgl = CTEND.GRID_ANALYSE(108, 0);
                         break;
                     case 109:    // Franken-/ Mutant-Fish
-                        iZgl = CTEND.FRANKEN_MUTANT_FISH(109);
+                        iZgl = CTEND.FRANKEN_MUTANT_FISH(109, 0);
                         break;
                     case 110:    // Finned Franken-/ Mutant-Fish
-                        iZgl = CTEND.FRANKEN_MUTANT_FISH(110);
+                        iZgl = CTEND.FRANKEN_MUTANT_FISH(110, 0);
                         break;
                     case 45:    // UR 
-                        iZgl = CTEND.FindUniquenessRectangle(45);
+                        iZgl = CTEND.FindUniquenessRectangle(45, 0);
                         break;
                     case 46:
-                        iZgl = CTEND.FindUniquenessRectangle(46);
+                        iZgl = CTEND.FindUniquenessRectangle(46, 0);
                         break;
                     case 51:    //  (Reverse BUG)  'Type1
-                        iZgl = CTEND.FindUniquenessRectangle(51);
+                        iZgl = CTEND.FindUniquenessRectangle(51, 0);
                         break;
                     case 52:    //  (Reverse BUG)  'Type3
-                        iZgl = CTEND.FindUniquenessRectangle(52);
+                        iZgl = CTEND.FindUniquenessRectangle(52, 0);
                         break;
                     case 50:    //  (Reverse BUG)
-                        iZgl = CTEND.FindUniquenessRectangle(50);
+                        iZgl = CTEND.FindUniquenessRectangle(50, 0);
                         break;
                     case 53:    //  (Reverse BUG)
-                        iZgl = CTEND.FindUniquenessRectangle(53);
+                        iZgl = CTEND.FindUniquenessRectangle(53, 0);
                         break;
                     case 55:    // Hidden UR
-                        iZgl = CTEND.FindUniquenessRectangle(55);
+                        iZgl = CTEND.FindUniquenessRectangle(55, 0);
                         break;
                     case 36:    // Aligned Reduction
                         iZgl = CTEND.FindAndApplyTechnique(123, 0);
@@ -182,28 +182,28 @@ namespace SudoGu {
                         iZgl = CTEND.SolveSueDeCoq(0);
                         break;
                     case 33:    // 3-Coloring
-                        iZgl = CTEND.COLORING_CHAIN(3);
+                        iZgl = CTEND.COLORING_CHAIN(3, 0);
                         break;
                     case 62:    // 5-Coloring (Strängelänge 5  Advanced 2 Wrap-around example)
-                        iZgl = CTEND.COLORING_CHAIN(5);
+                        iZgl = CTEND.COLORING_CHAIN(5, 0);
                         break;
                     case 84:    // 7-Coloring
-                        iZgl = CTEND.COLORING_CHAIN(7);
+                        iZgl = CTEND.COLORING_CHAIN(7, 0);
                         break;
                     case 85:    // 9-Coloring
-                        iZgl = CTEND.COLORING_CHAIN(9);
+                        iZgl = CTEND.COLORING_CHAIN(9, 0);
                         break;
                     case 67:    // Turbuloides 2-Strang (Color Wrap)
-                        iZgl = CTEND.COLORING(67);
+                        iZgl = CTEND.COLORING(67, 0);
                         break;
                     case 68:    // Turbuloides 3-Strang (Color Wrap)
                     case 69:    // Turbuloides 3-Strang (Color Wrap)   (Two For Zahl oder Einer für (nur) eine andere Zahl)
-                        iZgl = CTEND.COLORING(68);
+                        iZgl = CTEND.COLORING(68, 0);
                         break;
                     case 86:    // Turbuloides 5-Strang (Color Wrap)
                     case 87:    // Turbuloides 5-Strang (Color Wrap)
                     case 88:    // Turbuloides 5-Strang (Color Wrap)
-                        iZgl = CTEND.COLORING(86);
+                        iZgl = CTEND.COLORING(86, 0);
                         break;
                     case 102:   // Unprätentiöse Cs   WXYZ-Wing erweitert
                         iZgl = CTEND.FindColorContradiction(0);
@@ -215,7 +215,7 @@ namespace SudoGu {
                         iZgl = CTEND.FINNED_X_WING(0);
                         break;
                     case 90:    // ALS X-Chain
-                        iZgl = CTEND.GRID_ANALYSE(90);
+                        iZgl = CTEND.GRID_ANALYSE(90, 0);
                         break;
                     case 91:    // ALS 2-er
                         iZgl = CTEND.FindAlsPairs(0);
@@ -336,7 +336,7 @@ namespace SudoGu {
 				// step uses technique 24 or higher.
 				if(bAbbruchctXwing) {
                     bSchrittBetrieb = false;
-                    bErtrag = board.NAECHSTER_LOESUNGSSCHRITT(false);
+                    bErtrag = board.NAECHSTER_LOESUNGSSCHRITT(false, false);
                     bSchrittBetrieb = true;
                     if(bErtrag && board.Technik >= 24)
 						break;
@@ -349,7 +349,7 @@ namespace SudoGu {
                         break;
                     pBFortSchritt.Width = lblStatus.Width * (cellCount -  board.ANZAHL_UNGELOEST()) / cellCount;
                 }
-                bErtrag = board.NAECHSTER_LOESUNGSSCHRITT(true);
+                bErtrag = board.NAECHSTER_LOESUNGSSCHRITT(true, false);
 			} while(bErtrag && !bAbbruch);
 			pBFortSchritt.Width = 0;
 			Cursor = Cursors.Default;

@@ -455,6 +455,27 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
         Application.Exit();
       }
     }//Closing    
+    private void Frm_Load(object sender, EventArgs e) {
+      // Reads FadoGu.dat as Frm_Closing writes it; without the file the defaults stay.
+      string sFileNameODT = sProgrPfad + "FadoGu.dat";
+      if (File.Exists(sFileNameODT)) {
+        byte[] arrDat = File.ReadAllBytes(sFileNameODT);
+        const string sZ = "FadoGuFadoGuFadoGuFadoGu";
+        int iAkt = 0;
+        if (arrDat.Length > bOpti.Length + 3) {
+          for (; iAkt < bOpti.Length; iAkt++) bOpti[iAkt] = arrDat[iAkt] == sZ[iAkt];
+          for (byte k = 1; k <= 3; k++, iAkt++) if (arrDat[iAkt] == sZ[iAkt]) icKandiArt = k;
+          for (iAkt = Array.IndexOf(arrDat, (byte)207) + 1; iAkt > 0 && iAkt < arrDat.Length; iAkt++)
+            sLetztPfad += Convert.ToChar(arrDat[iAkt]);
+        }
+      }
+      Tag = String.Empty;
+      SUD_INIT(3, 3, 124);
+      if (bArgusDa) DATEI_IMPORT_3x3(sArgument[0]);
+      else if (File.Exists(sProgrPfad + "FadoGu.suG")) DATEI_LESEN(sProgrPfad + "FadoGu.suG", ref board);
+      if (stepper == null) GenerateNewPuzzle(true);
+      ZEIG_MOOMENTO_FORM(false);
+    }//Load
     private void ZEIG_MEHR_KANDI_LOESCHEN(int iIndex) {
       if (HtStrgTaste.Count > 0) bStrgTaste = true;
       // Places the input box next to the chosen cell and moves it left when it would overlap the

@@ -10,6 +10,7 @@ using ZendaRix;
 using MitaRex;
 using SudoGuCls3;
 using SudoGuCls4;
+using ValvaRa;
 
 namespace SudoGu {
     public partial class FrmSudoGu : Form {
@@ -74,6 +75,7 @@ namespace SudoGu {
         string sProgrPfad = String.Empty;
         string sLetztPfad = String.Empty;
         static string[] sArgument;
+        static bool bArgusDa = false;
 
         private Button btnSchrittVor;
         private Button btnSchrittNull;
@@ -263,6 +265,8 @@ namespace SudoGu {
         }
 
     }
+
+    public delegate void Nr1Eventer(object sender, EventArgs e);
 
     public static class DLLapi {
 

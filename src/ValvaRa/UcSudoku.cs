@@ -86,8 +86,7 @@ namespace ValvaRa
 		PointF point3;
 		PointF[] points;
 	    /// <summary>
-	    /// Used in OnPaint for all candidate drawing but never assigned here; it must be set before
-	    /// candidates are painted, or drawing fails on null.
+	    /// Graphics of lbl0 for the candidate drawing, taken anew in each OnPaint.
 	    /// </summary>
 	    Graphics e_lbl0;
 
@@ -148,6 +147,7 @@ namespace ValvaRa
 				{
 					// Leaves a 2 pixel margin on each side of the candidate area.
 					iGroesse = mGroesse - 4;
+					e_lbl0 = lbl0.CreateGraphics();
 					if(lbl0.BackColor == Color.Peru)
 					{
 						e_lbl0.FillRectangle(new SolidBrush(Color.LightGreen),0,0,lbl0.Width ,lbl0.Height);
@@ -264,10 +264,43 @@ namespace ValvaRa
 							}
 						}
 					}
+					e_lbl0.Dispose();
 				}
 			}
 			// The field is cleared after every paint.
 			BleistiftZelle = null;
+		}
+		/// <summary>
+		/// Binds the cell and sizes the control; RESIZE calls it again on every resize.
+		/// </summary>
+		public void INIT(ref ClsSudZelle SudokuZelle, byte iSudokuTyp, int iBreite, int iHoehe, int iGroesse,
+			bool bMitAnzeige, bool bMitHover, bool bBleistift, bool bBuchstabe, byte KandiArt)
+		{
+			SudZelle = SudokuZelle;
+			icSudTyp = iSudokuTyp;
+			Size = new Size(iBreite, iHoehe);
+			lbl0.Location = new Point(2, 2);
+			lbl0.Size = new Size(iBreite - 4, iHoehe - 4);
+			lbl0.TabIndex = SudZelle.Index;
+			mGroesse = iGroesse;
+			icZei = SudZelle.ZeilenFaktor;
+			icSpa = SudZelle.SpaltenFaktor;
+			icZS = (byte)(icZei * icSpa);
+			if(KandiFarbe == null || KandiFarbe.Length != icZS)
+			{
+				KandiFarbe = new Color[icZS];
+				for(int trans=0;trans<icZS;trans++) KandiFarbe[trans]=Color.Black;
+			}
+			mBuchstabe = bBuchstabe ? 9 : 0;
+			mMitHoverEffekt = bMitHover;
+			b_MitAnzeige = bMitAnzeige;
+			b_Bleistift = bBleistift;
+			icKandiArt = KandiArt;
+			point1 = new PointF(lbl0.Width, 0);
+			point2 = new PointF(lbl0.Width, lbl0.Height);
+			point3 = new PointF(0, lbl0.Height);
+			points = new PointF[] {point1, point2, point3};
+			Invalidate();
 		}
 		public void NORMAL(bool bMitAnzeige, bool bMitKandiFarbe)
 		{
@@ -442,6 +475,9 @@ namespace ValvaRa
 			lbl0.TabIndex = 0;
 			lbl0.MouseHover += new System.EventHandler(UcSudoku_MouseHover);
 			lbl0.MouseLeave += new System.EventHandler(UcSudoku_MouseLeave);
+			lbl0.MouseDown += new System.Windows.Forms.MouseEventHandler(Label_MouseDown);
+			lbl0.MouseUp += new System.Windows.Forms.MouseEventHandler(Label_MouseUp);
+			lbl0.DoubleClick += new System.EventHandler(Label_DoubleClick);
 			// 
 			// UcSudoku
 			// 
