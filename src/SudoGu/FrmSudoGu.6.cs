@@ -383,6 +383,8 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
     #endregion
     private void mI_Dbeenden_Click(object sender, EventArgs e) => this.Close();
     private void Frm_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
+      // Application.Exit below raises Closing again; FrmOptionen is null from the first pass on.
+      if (FrmOptionen == null) return;
       try {
         bAbbruch = true;
         board.bAbbruch = true;
