@@ -189,8 +189,8 @@ namespace SudoGu {
         DlgDat.InitialDirectory = sLetztPfad;
         DlgDat.Filter = "suG-Dateien (*.suG)|*.suG";
         int i = this.Text.IndexOf(" - ");
-        // Takes the part of the window title after " - " as the proposed file name.
-        if (i > -1) DlgDat.FileName = this.Text.Remove(0, i + 3);
+        // Takes the file name in the window title after " - ", without extension; the dialog adds .suG.
+        if (i > -1) DlgDat.FileName = Path.GetFileNameWithoutExtension(this.Text.Remove(0, i + 3));
         if (DlgDat.ShowDialog() == DialogResult.OK) {
           bool bMitLoesung; MenuItem thisMenu = sender as MenuItem;
           // Menu entries whose text starts with 'A' save with the solution; calls from a button or
@@ -383,14 +383,10 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
     #endregion
     private void mI_Dbeenden_Click(object sender, EventArgs e) => this.Close();
     private void Frm_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
-      // Application.Exit below raises Closing again; FrmOptionen is null from the first pass on.
-      if (FrmOptionen == null) return;
       try {
         bAbbruch = true;
         board.bAbbruch = true;
         BackupBoard.bAbbruch = true;
-        FrmOptionen.Close();
-        FrmOptionen = null;
         TECH_THREAD_ENDE();
         //FadoGu.dat löschen und neu beschreiben
         string sFileNameODT = sProgrPfad + "FadoGu.dat";
@@ -446,15 +442,12 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
           DialogResult DRes = fMESSAGEBOX("das aktuelle Sudoku speichern");
           if (DRes == DialogResult.Yes) mI_Dspeichern_Click(sender, e);
           if (DRes == DialogResult.Cancel) e.Cancel = true;
-          else Application.Exit();
         }
-        else Application.Exit();
       }
       catch {
         bAbbruch = true;
         board.bAbbruch = true;
         BackupBoard.bAbbruch = true;
-        Application.Exit();
       }
     }//Closing    
     private void Frm_Load(object sender, EventArgs e) {

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MitaRex;
+using SudoGuCls3;
+using Xunit;
+
+// Forms on two test threads at once share Mono's one X connection; a clipboard read can then
+// hang until it times out empty.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SudoGu.Tests
+{
+  public class FileTests : IDisposable
+  {
+    const string sEindeutig = "...3.6149.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
+    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+    readonly FrmSudoGu frm;
+
+    public FileTests()
+    {
+      Directory.CreateDirectory(sOrdner);
+      frm = new FrmSudoGu();
+      Feld("sProgrPfad").SetValue(frm, sOrdner);
+      frm.Show();
+      Application.DoEvents();
+    }
+
+    public void Dispose()
+    {
+      if (!frm.IsDisposed) frm.Close();
+      Directory.Delete(sOrdner, true);
+    }
+
+    static FieldInfo Feld(string sName) => typeof(FrmSudoGu).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance);
+    object Rufe(string sName, params object[] args) => typeof(FrmSudoGu).GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, args);
+    SudokuBoard Board => (SudokuBoard)Feld("board").GetValue(frm);
+    SudoGuSchrittweise Stepper => (SudoGuSchrittweise)Feld("stepper").GetValue(frm);
+    string Status => frm.Controls.Find("lblStatus", true).Single().Text;
+    string Vorgaben => string.Concat(Board.Zelle.Select(z => z.Vorgabe == 0 ? "." : z.Vorgabe.ToString()));
+    int[] Werte => Board.Zelle.Select(z => z.Wert).ToArray();
+
+    string Datei(string sName, string sInhalt)
+    {
+      File.WriteAllText(sOrdner + sName, sInhalt);
+      return sOrdner + sName;
+    }
+
+    [Fact]
+    public void SavedSuGOpensWithTheSameGivensAndSteps()
+    {
+      // Three cells short of the solution, so each solving step sets a value its peers no longer
+      // hold as a candidate.
+      string sFast = ".583261491497583263261497588156729349348.567267293481528746359159128746346359128.";
+      Rufe("DATEI_IMPORT_3x3", Datei("fast.txt", sFast));
+      Rufe("mI_LoesSchritt_Click", null, EventArgs.Empty);
+      Rufe("mI_LoesSchritt_Click", null, EventArgs.Empty);
+      int[] werte = Werte;
+      Assert.Equal(2, Stepper.SchrittMax);
+      Rufe("DATEI_SCHREIBEN", sOrdner + "s.suG", false, false);
+      Rufe("DATEI_IMPORT_3x3", Datei("eind.txt", sEindeutig));
+      Rufe("DATEI_LESEN", sOrdner + "s.suG", Board);
+      Assert.Equal(sFast, Vorgaben);
+      Assert.Equal(werte, Werte);
+      Assert.Equal(2, Stepper.SchrittMax);
+    }
+
+    [Fact]
+    public void ExportedTxtImportsAsTheSameGrid()
+    {
+      Rufe("DATEI_IMPORT_3x3", Datei("eind.txt", sEindeutig));
+      Rufe("DATEI_SCHREIBEN", sOrdner + "e.txt", true, true);
+      Rufe("DATEI_IMPORT_3x3", Datei("zwei.txt", sEindeutig.Replace('4', '.')));
+      Rufe("DATEI_IMPORT_3x3", sOrdner + "e.txt");
+      Assert.Equal(sEindeutig, Vorgaben);
+      Assert.Contains("'...\\e.txt' importiert", Status);
+    }
+
+    [Fact]
+    public void PastedGridTextLoadsFromTheClipboardAndCopyGivesItBack()
+    {
+      Clipboard.SetText(sEindeutig);
+      Rufe("mI_DEinfuegen_Click", null, EventArgs.Empty);
+      Assert.Equal(sEindeutig, Vorgaben);
+      Assert.StartsWith("Sudoku '...\\ZwischenAblage' importiert", Status);
+      Clipboard.SetText("x");
+      ((System.Threading.Thread)Feld("MeinThread").GetValue(frm)).Join();
+      Rufe("mI_DKopieren_Click", null, EventArgs.Empty);
+      Assert.Equal(sEindeutig, Clipboard.GetText());
+    }
+
+    [Theory]
+    [InlineData("kurz.txt", "Error DI7")]
+    [InlineData("kurz.suG", "Error DL1")]
+    public void ShortFileIsRefusedWithItsErrorAndTheBoardStays(string sName, string sFehler)
+    {
+      int[] werte = Werte;
+      Rufe("DATEI_IMPORT_3x3", Datei(sName, sEindeutig.Substring(0, 80)));
+      Assert.StartsWith(sFehler, Status);
+      Assert.Equal(werte, Werte);
+    }
+
+    [Fact]
+    public void ClosingWritesSettingsAndLastPuzzleOnce()
+    {
+      int iClosing = 0;
+      frm.Closing += (s, e) => iClosing++;
+      string vorgaben = Vorgaben.Replace('.', '0');
+      Rufe("mI_Dbeenden_Click", null, EventArgs.Empty);
+      Assert.Equal(1, iClosing);
+      Assert.True(frm.IsDisposed);
+      Assert.True(File.Exists(sOrdner + "FadoGu.dat"));
+      Assert.Equal(vorgaben, System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(sOrdner + "FadoGu.suG"), 3, 81));
+    }
+  }
+}
