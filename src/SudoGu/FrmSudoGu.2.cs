@@ -400,8 +400,9 @@ private void ClsGeAEndert(Object sender, System.EventArgs e)
         if(!board.SUD_DOPPLER_TESTEN())
         {
             int iTec       = board.Technik;
-            // A step is recorded only when removing impossible candidates for this cell returns 0.
-            if(board.LOESCHE_UNMOEGL_KANDIDATEN(cZelle.Index) == 0)
+            // The value is removed from its peers' candidates and the step is recorded, whatever
+            // count that removal returns.
+            if(board.LOESCHE_UNMOEGL_KANDIDATEN(cZelle.Index) >= 0)
             {
                 stepper.SchrittHinzufuegen(board);
                 lblStatus.Text    = string.Empty;
@@ -483,15 +484,15 @@ private void ZEIG_MOOMENTO_FORM(bool bSichtbar)
 }
 
 /// <summary>
-/// Puts the old value back as a candidate in every empty cell that shares a region with the cell,
-/// then sets the new value and rebuilds all impossible candidates.
+/// Puts the old value back as a candidate in every empty cell that shares a row, column, block or
+/// colour block with the cell, then sets the new value and rebuilds all impossible candidates.
 /// </summary>
 private void fWERT_LOESCHEN(int iIndex, int iNeuerWert)
 {
     bSchrittBetrieb = false;
      int iletzWert        = board.Zelle[iIndex].Wert;
-    for (int im = 0; im < cellCount; im++)
-        if (board.fINDEX_IN_EINER_REGION(im, iIndex) && board.Zelle[im].Wert == 0)
+    foreach (int im in board.fALL_IX_FUER_ZELLE(iIndex))
+        if (board.Zelle[im].Wert == 0)
             board.Zelle[im].fSetzKandidatInZelle(iletzWert);
     // Step handling is switched back on before the value is set, so the value change still goes
     // through ClsGeAEndert.

@@ -166,7 +166,9 @@ namespace SudoGu
         {
 
             Label frmL = sender as Label;
-            if (gBmehr.Visible) gBmehr.Visible = false;
+            // Only the left button closes the panel: the right button's mouse-up can come after
+            // the menu click that opened it.
+            if (gBmehr.Visible && e.Button == System.Windows.Forms.MouseButtons.Left) gBmehr.Visible = false;
 
             //  MOUSE gedrückt und sichtbarer Fokus
             if (e.Button == System.Windows.Forms.MouseButtons.Left && iLetzInd > -1)
@@ -392,9 +394,9 @@ namespace SudoGu
                         if (frmM.Text.IndexOf(" löschen") > 0)
                         {
 
-                            // A menu with exactly three entries is taken to mean the cell holds a
-                            // value, so the value is deleted instead of candidates.
-                            if (ContMenu.MenuItems.Count == 3)
+                            // A menu with exactly two entries (the entry and its separator) is
+                            // taken to mean the cell holds a value, so the value is deleted.
+                            if (ContMenu.MenuItems.Count == 2)
                             {
                                 // nur ein Menüeintrag ist der "Löschen"
 
