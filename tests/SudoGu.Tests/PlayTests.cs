@@ -9,14 +9,8 @@ using Xunit;
 
 namespace SudoGu.Tests
 {
-  // Under Mono a form shown on one test thread hangs while another test thread shows one, so
-  // these tests run alone.
-  [CollectionDefinition("Spielen", DisableParallelization = true)]
-  public class SpielenSammlung { }
-
   // Keys, clicks and menu entries reach the form's own handlers in the order Mono's Windows Forms
   // delivers them: the modifier in KeyData, a menu item's Click before the right button's MouseUp.
-  [Collection("Spielen")]
   public class PlayTests : IDisposable
   {
     const string sRaetsel = "...3.6149.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
