@@ -722,11 +722,12 @@ namespace SudoGu
             try
             {
                 PictureBox bmp2 = new PictureBox();
+                Application.DoEvents();
                 bmp2.Image = ScreenShotSave();
-                // ScreenShotSave yields a screen image, so the window position is added to reach
-                // screen coordinates.
-                destinationRectangle.Y = destinationRectangle.Y + this.Top;
-                destinationRectangle.X = destinationRectangle.X + this.Left;
+                // ScreenShotSave yields a screen image, so the client area's screen position, less the
+                // frame counted above, is added to reach screen coordinates.
+                destinationRectangle.Y = destinationRectangle.Y + this.PointToScreen(Point.Empty).Y - (this.Size.Height - this.ClientSize.Height - Rx);
+                destinationRectangle.X = destinationRectangle.X + this.PointToScreen(Point.Empty).X - Rx;
                 g1.DrawImage(bmp2.Image, sourceRectangle, destinationRectangle, GraphicsUnit.Pixel);
                 bmp2 = null;
 

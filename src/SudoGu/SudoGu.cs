@@ -211,8 +211,8 @@ namespace SudoGu {
             toolTip1.SetToolTip(this.TemplateButton, "löscht FarbMarkierungen");
             toolTip1.SetToolTip(this.btn1d, "zeigt alle Kandidatenpaare");
             sProgrPfad = System.Windows.Forms.Application.StartupPath;
-            if (sProgrPfad[sProgrPfad.Length - 1] != '\\') 
-              sProgrPfad += '\\';
+            if (sProgrPfad[sProgrPfad.Length - 1] != System.IO.Path.DirectorySeparatorChar) 
+              sProgrPfad += System.IO.Path.DirectorySeparatorChar;
 
             C_INIT();
             BackupBoard = new SudokuBoard("Crek", 3, 3, 0);
