@@ -7,10 +7,6 @@ using MitaRex;
 using SudoGuCls3;
 using Xunit;
 
-// Forms on two test threads at once share Mono's one X connection; a clipboard read can then
-// hang until it times out empty.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SudoGu.Tests
 {
   public class FileTests : IDisposable
