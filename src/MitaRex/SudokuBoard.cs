@@ -902,8 +902,9 @@ namespace MitaRex
         }
         ZM_INDEX = new int[0];
       }
-      // Lets the form handle pending input during long step recordings.
-      Application.DoEvents(); //anstehende Eingaben der Oberfläche verarbeiten
+      // Lets the form handle pending input during long step recordings; not on the rating
+      // thread's copy "CT", whose pumping would run beside the form's own and crash Mono's drawing.
+      if (mName != "CT") Application.DoEvents(); //anstehende Eingaben der Oberfläche verarbeiten
       return (stepRecorder.SchrittNr == iMaxSchritt);
     }
 

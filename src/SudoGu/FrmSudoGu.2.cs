@@ -400,8 +400,8 @@ private void ClsGeAEndert(Object sender, System.EventArgs e)
         if(!board.SUD_DOPPLER_TESTEN())
         {
             int iTec       = board.Technik;
-            // A step is recorded only when removing impossible candidates for this cell returns 0.
-            if(board.LOESCHE_UNMOEGL_KANDIDATEN(cZelle.Index) == 0)
+            // The placed value leaves the cell's peers before the step is recorded.
+            if(board.LOESCHE_UNMOEGL_KANDIDATEN(cZelle.Index) >= 0)
             {
                 stepper.SchrittHinzufuegen(board);
                 lblStatus.Text    = string.Empty;

@@ -445,7 +445,7 @@ namespace SudoGu
 					cellControls[iIndex].AKTUELL(board.Zelle[iIndex],bOpti[(int)CALCARTEN.IndiKandiErsetzen],bBleistiftModus, 
 										icKandiArt); 
 					//gP_Normal des Label muß neu sein, sonst gibt Umschalten bei Wert zu den Kandis rote Rand mit falschem Background
-					cellControls[iIndex].KANDIDAT_FARBIG(iVar,iCol); //die stehen bleibenden roten Kandis
+					if (cellControls[iIndex].KANDIDAT_FARBE(iVar)!=iCol) cellControls[iIndex].KANDIDAT_FARBIG(iVar,iCol); //die stehen bleibenden roten Kandis
 					// The cell is registered in HtStrgTaste and becomes the focused cell, so the
 					// last painted cell ends up active.
 					HtStrgTaste[iIndex]=iIndex; 

@@ -357,6 +357,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
       FrmOptionen.rBtn2Check = icKandiArt == 2;
       FrmOptionen.rBtn3Check = icKandiArt == 3;
       FrmOptionen.ShowDialog();
+      lblStatus.Text = String.Empty;
       // Values are taken over only when the dialog tag is "Ok"; the candidate style changes only
       // with option 0 on.
       if (FrmOptionen.Tag.Equals("Ok")) {
@@ -377,7 +378,6 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
         }
         if (bOpti[1]) fFEHLER_HINWEIS(); //PLausibilität überprüfen
       }
-      lblStatus.Text = String.Empty;
       LADE_IN_UCS();
     }//Option
     #endregion
