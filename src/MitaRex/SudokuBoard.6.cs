@@ -564,8 +564,9 @@ namespace MitaRex
                         for (int ii = 1; ii <= Zelle[Z].KandidatAnzahl; ii++)
                         {
                           // The triple loop can run long. DoEvents keeps the form responsive and
-                          // lets mAbbruch be set during the run.
-                          Application.DoEvents();
+                          // lets mAbbruch be set during the run; the rating thread's board "CT"
+                          // must not pump the form's messages.
+                          if (Name != "CT") Application.DoEvents();
                           if (mAbbruch) return 0;
                           int yx = Zelle[Y].KandidatNr(i),
                              yz = Zelle[X].KandidatNr(j),

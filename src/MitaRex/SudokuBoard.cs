@@ -902,8 +902,9 @@ namespace MitaRex
         }
         ZM_INDEX = new int[0];
       }
-      // Lets the form handle pending input during long step recordings.
-      Application.DoEvents(); //anstehende Eingaben der Oberfläche verarbeiten
+      // Lets the form handle pending input during long step recordings; not on the rating
+      // thread's board "CT", as only the form's own thread may pump its messages.
+      if (Name != "CT") Application.DoEvents(); //anstehende Eingaben der Oberfläche verarbeiten
       return (stepRecorder.SchrittNr == iMaxSchritt);
     }
 

@@ -738,6 +738,8 @@ private void ZEIG_TITEL_LEVEL(bool bMitSchwierigkeit)
 /// </summary>
 private void Berech_Sud_Tech()
 {
+  try
+  {
     this.computationDone += new Nr1Eventer(this.R_OnBerechnungBeendet);
     bool bisND;
     CcThread             = new MitaRex.SudokuBoard("CT", rowCount, columnCount, puzzleType);
@@ -778,6 +780,10 @@ private void Berech_Sud_Tech()
         computationDone(CcThread, null);
     CcThread             = null;
     CsStartThread        = null;
+  }
+  // An abort that lands inside a framework sort comes out wrapped in another exception, which
+  // would end the whole process on this thread.
+  catch { }
 }
 
 /// <summary>

@@ -72,9 +72,10 @@ namespace SudoGu {
           iAnzLoesungen = 0;
           // The search runs only when fewer than 65 cells are unsolved; otherwise the count stays
           // 0 and "keine eindeutige Lösung" is shown.
-          if (board.ALL_IX_MIT_UNGELOEST().Length < 65) iAnzLoesungen = board.SUD_ITERATIV_LOESEN(2);
+          ARRAY_SPEICHERN(board, Crek);
+          if (board.ALL_IX_MIT_UNGELOEST().Length < 65) iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(2);
           if (iAnzLoesungen == 1) {
-            for (short i = 0; i < cellCount; i++) board.Zelle[i].Wert = board.Zelle[i].Ergebnis;
+            for (short i = 0; i < cellCount; i++) board.Zelle[i].Wert = board.Zelle[i].Ergebnis = Crek.Zelle[i].Ergebnis;
             stepper.SchrittHinzufuegen(board);
             board.ZM_INDEX = new int[0];
           }

@@ -378,7 +378,7 @@ namespace SudoGu
             for (short i = 0; i < cellCount; i++)
               board.Zelle[i].Ergebnis = Crek.Zelle[i].Ergebnis;
 
-            board.MitLoesung = true;
+            board.MitLoesung = iAnzLoesungen == 1;
             clockLabel.Tag = DateTime.Now.ToString(); // Start-Zeit
           }
           else

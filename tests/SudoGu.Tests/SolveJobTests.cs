@@ -1,0 +1,171 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MitaRex;
+using Xunit;
+using static SudoGu.Tests.SudokuBoardTests;
+
+// Forms made on two test threads at once break Mono's WinForms (a form test then fails or hangs).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SudoGu.Tests
+{
+  public class SolveJobTests : IDisposable
+  {
+    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+    readonly FrmSudoGu frm;
+
+    public SolveJobTests()
+    {
+      Directory.CreateDirectory(sOrdner);
+      frm = new FrmSudoGu();
+      Feld("sProgrPfad").SetValue(frm, sOrdner);
+      frm.Show();
+      Application.DoEvents();
+    }
+
+    public void Dispose()
+    {
+      frm.Close();
+      Directory.Delete(sOrdner, true);
+    }
+
+    static FieldInfo Feld(string sName) => typeof(FrmSudoGu).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance);
+    object Wert(string sName) => Feld(sName).GetValue(frm);
+    void Rufe(string sName, object sender = null, EventArgs e = null) =>
+      typeof(FrmSudoGu).GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new[] { sender ?? frm, e ?? EventArgs.Empty });
+    void Taste(Keys k) => Rufe("Frm_KeyUp", e: new KeyEventArgs(k));
+    string Status => ((Label)Wert("lblStatus")).Text;
+    string Level => ((Label)Wert("lblLevel")).Text;
+    SudokuBoard Board => (SudokuBoard)Wert("board");
+    string Werte => string.Concat(Board.Zelle.Select(z => z.Wert));
+    string Vorgaben => string.Concat(Board.Zelle.Select(z => z.Vorgabe));
+
+    /// <summary>Empty-grid button, then each digit typed into its cell; a digit the cell no longer
+    /// offers is put back as a candidate with Ctrl+digit first, as a user must for a doubled one.</summary>
+    void Eintippen(string sGitter)
+    {
+      Rufe("btnLeeren_Click");
+      for (int i = 0; i < 81; i++)
+      {
+        if (sGitter[i] == '.') continue;
+        Feld("iLetzInd").SetValue(frm, i);
+        Keys k = Keys.D0 + (sGitter[i] - '0');
+        Taste(k);
+        if (Board.Zelle[i].Wert == 0) { Taste(k | Keys.Control); Taste(k); }
+      }
+      Assert.Equal(sGitter.Replace('.', '0'), Werte);
+    }
+
+    void Importieren(string sGitter)
+    {
+      File.WriteAllText(sOrdner + "g.txt", sGitter);
+      typeof(FrmSudoGu).GetMethod("DATEI_IMPORT_3x3", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { sOrdner + "g.txt" });
+    }
+
+    void LoesungsAnzahl(int iAnzahl)
+    {
+      Rufe("mI_LoesAnz_Click");
+      Assert.Matches(@"^\.\.\.Anzahl Lösungen: " + iAnzahl + @"  \( \d+:\d{3}Sek\. \)$", Status);
+    }
+
+    [Fact]
+    public void LevelMenuMakesASymmetricPuzzleWithOneSolution()
+    {
+      var harmlos = ((MenuItem)Wert("mI_SolverMenu")).MenuItems[0];
+      Assert.False(harmlos.Checked);
+      Rufe("Menu_W_Click", harmlos);
+      Assert.Equal("Sudoku erstellt...", Status);
+      Assert.Equal("-Harmlos-", Level);
+      string v = Vorgaben;
+      bool bSpiegel = Enumerable.Range(0, 81).All(i => (v[i] == '0') == (v[i / 9 * 9 + 8 - i % 9] == '0'));
+      bool bPunkt = Enumerable.Range(0, 81).All(i => (v[i] == '0') == (v[80 - i] == '0'));
+      Assert.True(bSpiegel || bPunkt);
+      LoesungsAnzahl(1);
+    }
+
+    [Fact]
+    public void CancelButtonDuringF2KeepsThePuzzle()
+    {
+      string sVorher = Werte;
+      using (var uhr = new System.Windows.Forms.Timer { Interval = 1 })
+      {
+        uhr.Tick += (s, e) =>
+        {
+          if (Wert("FrmMomento") == null) return;
+          uhr.Stop();
+          Rufe("btnAbbruch_Click");
+        };
+        uhr.Start();
+        Taste(Keys.F2);
+      }
+      Assert.Equal("Abbruch...", Status);
+      Assert.Equal(sVorher, Werte);
+    }
+
+    [Theory]
+    [InlineData(Eindeutig, "Prüfung beendet; Sudoku eindeutig!", 1)]
+    [InlineData(Zweideutig, "...Sudoku UNGÜLTIG, mit mehreren Lösungen!", 2)]
+    [InlineData(Doppelt, "...Sudoku UNGÜLTIG, OHNE Lösung!", 0)]
+    public void TypedGridIsCheckedAsGivenAndItsSolutionsCounted(string sGitter, string sPruefung, int iAnzahl)
+    {
+      Eintippen(sGitter);
+      Rufe("mI_Dvorgabe_Click");
+      Assert.Equal(sPruefung, Status);
+      Assert.Equal(iAnzahl == 1, Board.MitLoesung);
+      LoesungsAnzahl(iAnzahl);
+    }
+
+    [Fact]
+    public void CtrlEMakesAUniquePuzzleKeepingTheTypedDigits()
+    {
+      Eintippen(Zweideutig);
+      Taste(Keys.E | Keys.Control);
+      Assert.Equal("Sudoku aus Vorgabe erstellt...", Status);
+      string v = Vorgaben;
+      Assert.All(Enumerable.Range(0, 81).Where(i => Zweideutig[i] != '.'), i => Assert.Equal(Zweideutig[i], v[i]));
+      LoesungsAnzahl(1);
+    }
+
+    [Fact]
+    public void SearchSolvesByLogicAndShowFillsAtOnce()
+    {
+      Eintippen(Eindeutig);
+      Rufe("mI_Dvorgabe_Click");
+      Rufe("btnLoesungSuchen_Click");
+      Assert.StartsWith("Sudoku gelöst...", Status);
+      Assert.Equal(Loesung, Werte);
+      Rufe("btnSchrittNull_Click");
+      Assert.Equal(Eindeutig.Replace('.', '0'), Werte);
+      Rufe("mI_LoesZei_Click");
+      Assert.StartsWith("Sudoku gezeigt...", Status);
+      Assert.Equal(Loesung, Werte);
+    }
+
+    [Theory]
+    [InlineData(Zweideutig, false)]
+    [InlineData(Doppelt, false)]
+    [InlineData(Zweideutig, true)]
+    public void ShowOnAGridWithoutOneSolutionLeavesItAsItWas(string sGitter, bool bImport)
+    {
+      if (bImport) Importieren(sGitter);
+      else Eintippen(sGitter);
+      Rufe("mI_LoesZei_Click");
+      Assert.Equal("...keine eindeutige Lösung", Status);
+      Assert.Equal(sGitter.Replace('.', '0'), Werte);
+    }
+
+    [Fact]
+    public void ImportRatesTheLevelInTheBackground()
+    {
+      Assert.NotEqual("-Einfach-", Level);
+      Importieren(Eindeutig);
+      Assert.True(((Thread)Wert("MeinThread")).Join(10000));
+      Assert.Equal("-Einfach-", Level);
+      Assert.True(((MenuItem)Wert("mI_SolverMenu")).MenuItems[1].Checked);
+    }
+  }
+}
