@@ -9,28 +9,12 @@ using Xunit;
 
 namespace SudoGu.Tests
 {
-  public class FileTests : IDisposable
+  public class FileTests : FormTest
   {
     const string sEindeutig = "...3.6149.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
-    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-    readonly FrmSudoGu frm;
 
-    public FileTests()
-    {
-      Directory.CreateDirectory(sOrdner);
-      frm = new FrmSudoGu();
-      Feld("sProgrPfad").SetValue(frm, sOrdner);
-      frm.Show();
-      Application.DoEvents();
-    }
+    public FileTests() => Starten();
 
-    public void Dispose()
-    {
-      if (!frm.IsDisposed) frm.Close();
-      Directory.Delete(sOrdner, true);
-    }
-
-    static FieldInfo Feld(string sName) => typeof(FrmSudoGu).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance);
     object Rufe(string sName, params object[] args) => typeof(FrmSudoGu).GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, args);
     SudokuBoard Board => (SudokuBoard)Feld("board").GetValue(frm);
     SudoGuSchrittweise Stepper => (SudoGuSchrittweise)Feld("stepper").GetValue(frm);

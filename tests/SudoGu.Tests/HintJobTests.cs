@@ -12,16 +12,12 @@ using static SudoGu.Tests.SudokuBoardTests;
 
 namespace SudoGu.Tests
 {
-  public class HintJobTests : IDisposable
+  public class HintJobTests : FormTest
   {
-    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-    FrmSudoGu frm;
-
-    public void Dispose()
+    public override void Dispose()
     {
-      frm?.Close();
+      base.Dispose();
       typeof(FrmSudoGu).GetField("bArgusDa", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-      Directory.Delete(sOrdner, true);
     }
 
     /// <summary>Starts the program with the grid as its command line file, as a user would.</summary>
@@ -31,10 +27,7 @@ namespace SudoGu.Tests
       File.WriteAllText(sOrdner + "gitter.txt", sGitter);
       typeof(FrmSudoGu).GetField("sArgument", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new[] { sOrdner + "gitter.txt" });
       typeof(FrmSudoGu).GetField("bArgusDa", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-      frm = new FrmSudoGu();
-      typeof(FrmSudoGu).GetField("sProgrPfad", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, sOrdner);
-      frm.Show();
-      Application.DoEvents();
+      Starten();
     }
 
     T Feld<T>(string sName) => (T)typeof(FrmSudoGu).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);

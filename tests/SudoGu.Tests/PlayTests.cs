@@ -11,30 +11,16 @@ namespace SudoGu.Tests
 {
   // Keys, clicks and menu entries reach the form's own handlers in the order Mono's Windows Forms
   // delivers them: the modifier in KeyData, a menu item's Click before the right button's MouseUp.
-  public class PlayTests : IDisposable
+  public class PlayTests : FormTest
   {
     const string sRaetsel = "...3.6149.497..32.32....7...1.6....49......7......4..52.....5..591....634.359.2..";
-    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-    readonly FrmSudoGu frm;
 
     public PlayTests()
     {
-      Directory.CreateDirectory(sOrdner);
-      frm = new FrmSudoGu();
-      Feld("sProgrPfad").SetValue(frm, sOrdner);
-      frm.Show();
-      Application.DoEvents();
+      Starten();
       File.WriteAllText(sOrdner + "Raetsel.txt", sRaetsel);
       Rufe("DATEI_IMPORT_3x3", sOrdner + "Raetsel.txt");
     }
-
-    public void Dispose()
-    {
-      frm.Close();
-      Directory.Delete(sOrdner, true);
-    }
-
-    static FieldInfo Feld(string sName) => typeof(FrmSudoGu).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance);
 
     void Rufe(string sName, params object[] args) =>
       typeof(FrmSudoGu).GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, args);

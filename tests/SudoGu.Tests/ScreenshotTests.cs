@@ -8,35 +8,23 @@ using Xunit;
 
 namespace SudoGu.Tests
 {
-  public class ScreenshotTests : IDisposable
+  public class ScreenshotTests : FormTest
   {
-    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-
-    public void Dispose() => Directory.Delete(sOrdner, true);
-
     const BindingFlags Privat = BindingFlags.NonPublic | BindingFlags.Instance;
 
     [Fact]
     public void AlsBildSpeichernWritesThePictureOfTheGridFrameInTheProgramFolder()
     {
-      Directory.CreateDirectory(sOrdner);
-      var frm = new FrmSudoGu();
-      typeof(FrmSudoGu).GetField("sProgrPfad", Privat).SetValue(frm, sOrdner);
-      frm.Show();
-      Application.DoEvents();
-      try
+      Starten();
+      // Without the stand-in this throws here instead of stopping on the handler's error box.
+      DLLapi.GetDesktopWindow();
+      typeof(FrmSudoGu).GetMethod("mI_Dbildspeichern_Click", Privat)
+        .Invoke(frm, new[] { typeof(FrmSudoGu).GetField("mI_Dbildspeichern", Privat).GetValue(frm), EventArgs.Empty });
+      using (var bild = new Bitmap(sOrdner + "FadoGu.jpg"))
       {
-        // Without the stand-in this throws here instead of stopping on the handler's error box.
-        DLLapi.GetDesktopWindow();
-        typeof(FrmSudoGu).GetMethod("mI_Dbildspeichern_Click", Privat)
-          .Invoke(frm, new[] { typeof(FrmSudoGu).GetField("mI_Dbildspeichern", Privat).GetValue(frm), EventArgs.Empty });
-        using (var bild = new Bitmap(sOrdner + "FadoGu.jpg"))
-        {
-          Assert.Equal(frm.Controls.Find("gBRahmen", false).Single().Size, bild.Size);
-          Assert.True(Enumerable.Range(0, bild.Width * bild.Height).Select(i => bild.GetPixel(i % bild.Width, i / bild.Width)).Distinct().Skip(1).Any());
-        }
+        Assert.Equal(frm.Controls.Find("gBRahmen", false).Single().Size, bild.Size);
+        Assert.True(Enumerable.Range(0, bild.Width * bild.Height).Select(i => bild.GetPixel(i % bild.Width, i / bild.Width)).Distinct().Skip(1).Any());
       }
-      finally { frm.Close(); }
     }
   }
 }

@@ -10,27 +10,11 @@ using static SudoGu.Tests.SudokuBoardTests;
 
 namespace SudoGu.Tests
 {
-  public class SolveJobTests : IDisposable
+  public class SolveJobTests : FormTest
   {
-    readonly string sOrdner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-    readonly FrmSudoGu frm;
 
-    public SolveJobTests()
-    {
-      Directory.CreateDirectory(sOrdner);
-      frm = new FrmSudoGu();
-      Feld("sProgrPfad").SetValue(frm, sOrdner);
-      frm.Show();
-      Application.DoEvents();
-    }
+    public SolveJobTests() => Starten();
 
-    public void Dispose()
-    {
-      frm.Close();
-      Directory.Delete(sOrdner, true);
-    }
-
-    static FieldInfo Feld(string sName) => typeof(FrmSudoGu).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance);
     object Wert(string sName) => Feld(sName).GetValue(frm);
     void Rufe(string sName, object sender = null, EventArgs e = null) =>
       typeof(FrmSudoGu).GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new[] { sender ?? frm, e ?? EventArgs.Empty });
