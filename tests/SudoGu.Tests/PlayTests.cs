@@ -112,5 +112,16 @@ namespace SudoGu.Tests
       Assert.False(gBmehr.Visible);
       Assert.All(new[] { 31, 32 }, i => Assert.Equal(new[] { 2, 5, 8 }, Board.Zelle[i].fAlleKandidatenAusZelle()));
     }
+
+    [Fact]
+    public void AClickAndADoubleClickOnACellsLabelReachTheForm()
+    {
+      ((bool[])Feld("bOpti").GetValue(frm))[0] = true;
+      var links = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+      foreach (var (sName, e) in new (string, EventArgs)[] { ("OnMouseDown", links), ("OnMouseUp", links), ("OnDoubleClick", EventArgs.Empty) })
+        typeof(Control).GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Zelle(67), new object[] { e });
+      Assert.Equal(67, Feld("iLetzInd").GetValue(frm));
+      Assert.Equal(8, Board.Zelle[67].Wert); // its one candidate
+    }
   }
 }
