@@ -155,8 +155,8 @@ namespace ValvaRa
 					}
 					var Outp = new
 					{
-					Spalten = 3,
-					Zeilen = 3
+					Spalten = icSpa,
+					Zeilen = icZei
 					};
 					Spalten = Outp.Spalten;
 					Zeilen = Outp.Zeilen;
@@ -165,17 +165,19 @@ namespace ValvaRa
 					{
 						tmpKZ = Spalten;
 						// Above three candidates, half of them (rounded up) go in one row, capped
-						// at three columns: 5 candidates give 3 columns, 2 rows.
+						// at Spalten columns: 5 candidates in a 3x3 cell give 3 columns, 2 rows.
 						if(SudZelle.KandidatAnzahl > 3) //Anpassen an Spalten
 						{
 							tmpKZ = SudZelle.KandidatAnzahl/2;
 							if(SudZelle.KandidatAnzahl%2!=0) tmpKZ ++;
 						}
 						if(tmpKZ > Spalten) tmpKZ = Spalten;
-						SpalteAkt = SudZelle.KandidatAnzahl;
+						// A cell without candidates still counts one column and one row, so the
+						// sizes below never divide by zero.
+						SpalteAkt = Math.Max(SudZelle.KandidatAnzahl, 1);
 						if(SudZelle.KandidatAnzahl > tmpKZ) SpalteAkt = tmpKZ;
 						ZeileAkt = SudZelle.KandidatAnzahl/tmpKZ;
-						if(SudZelle.KandidatAnzahl%tmpKZ > 0) ZeileAkt ++;
+						if(SudZelle.KandidatAnzahl%tmpKZ > 0 || ZeileAkt == 0) ZeileAkt ++;
 						// The font size follows the tighter of height per row and width per
 						// column, so with mGroesse 40 and 3 rows, i is (int)(36/3/1.48) = 8.
 						i = (int)(iGroesse/ZeileAkt/1.48);
@@ -242,7 +244,7 @@ namespace ValvaRa
 							drawBrush = new SolidBrush(KandiFarbe[sout]);
 							if(icKandiArt == 3)
 							{
-								if(KandiFarbe[sout]==Color.Black) drawBrush = new SolidBrush(Color.Gray);
+								if(KandiFarbe[sout]==Color.Black) drawBrush.Color = Color.Gray;
 								e_lbl0.DrawString(Int_ToString(sout+1+mBuchstabe), AdrawFont,drawBrush,(int)x,(int)y,drawFormat);
 								x = x + (int)Hoehe;
 								// Wraps to a new line after tmpKZ drawn candidates, but not after
@@ -257,13 +259,16 @@ namespace ValvaRa
 							else
 							{
 								drawFont = new Font(lbl0.Font.Name,i,FontStyle.Regular);
-								if(KandiFarbe[sout]!=Color.Black) drawFont = new Font(lbl0.Font.Name,i,FontStyle.Bold);
-								else if(b_Bleistift && !b_MitAnzeige) drawBrush = new SolidBrush(Color.DarkViolet);
+								if(KandiFarbe[sout]!=Color.Black) { drawFont.Dispose(); drawFont = new Font(lbl0.Font.Name,i,FontStyle.Bold); }
+								else if(b_Bleistift && !b_MitAnzeige) drawBrush.Color = Color.DarkViolet;
 								if(icKandiArt == 1)e_lbl0.FillEllipse(drawBrush,KZ+i/2f,KY+i/2f,(float)(mGroesse/9),(float)(mGroesse/9));
 				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(sout+1+mBuchstabe), drawFont,drawBrush,(int)KZ,(int)KY,drawFormat);
+								drawFont.Dispose();
 							}
+							drawBrush.Dispose();
 						}
 					}
+					if(icKandiArt==3) AdrawFont.Dispose();
 					e_lbl0.Dispose();
 				}
 			}
