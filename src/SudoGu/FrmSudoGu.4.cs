@@ -698,12 +698,11 @@ namespace SudoGu {
                         m = o * DigitCount + r;
                         j = p * DigitCount + q;
                     }
-                    // A mirrored index still inside the pool is overwritten with the last entry,
+                    // The mirrored index still inside the pool gives its slot to the last entry,
                     // so it is not drawn again.
-                    if(m < FeldInhalt.Length)										// i ist ja index des letzten Feldes
-                        FeldInhalt[m] = FeldInhalt[--i];
-                    else if(j < FeldInhalt.Length)
-                        FeldInhalt[j] = FeldInhalt[--i];
+                    int iPlatz = Array.IndexOf(FeldInhalt, m < FeldInhalt.Length ? m : j, 0, i);
+                    if(iPlatz > -1 && FeldInhalt[iPlatz] != k)						// i ist ja index des letzten Feldes
+                        FeldInhalt[iPlatz] = FeldInhalt[--i];
                     int[] FeldIndexs = new int[4] { k, l, m, j };
                     if(SYM_LOESCHEN_SETZEN(FeldIndexs) == 1) {						// diese Felder dürfen auf Null gesetzt werden
                         if(board.ANZAHL_UNGELOEST() >= iSollAnzUngelöst) {
@@ -711,9 +710,9 @@ namespace SudoGu {
                         }
                     }
 				}
-				// Swap-with-last removal: the drawn index leaves the pool, which shrinks by one
-				// each pass.
-				FeldInhalt[k] = FeldInhalt[--i];
+				// Swap-with-last removal: the slot now holding the drawn index takes the last
+				// entry, so the pool shrinks by one each pass.
+				FeldInhalt[Array.IndexOf(FeldInhalt, k, 0, i)] = FeldInhalt[--i];
 			} FeldInhalt = null;
 		}
 		/// <summary>
@@ -733,7 +732,7 @@ namespace SudoGu {
             short n;
             for (n = 0; n < i; n++)
 				FeldInhalt[n] = n;
-			for(n = 0; n <= i; n++) {
+			for(n = 0; n <= cellCount / l; n++) {
 				if(i < 1) break;
 				k = FeldInhalt[z.Next(0, i)];
                 if(board.Zelle[k].Wert != 0) {
@@ -759,7 +758,7 @@ namespace SudoGu {
 							break;
 					}
 				}
-				FeldInhalt[k] = FeldInhalt[--i];
+				FeldInhalt[Array.IndexOf(FeldInhalt, k, 0, i)] = FeldInhalt[--i];
 			} FeldInhalt = null;
             return iSym;
 		}

@@ -148,5 +148,23 @@ namespace SudoGu.Tests
       Assert.Equal("-Einfach-", Level);
       Assert.True(((MenuItem)Wert("mI_SolverMenu")).MenuItems[1].Checked);
     }
+
+    /// <summary>A second run on the grid the first left has nothing more to empty: each group of
+    /// cells in the pool was tried once (the centre aside, which four-fold removal may leave last).</summary>
+    [Theory]
+    [InlineData("RemoveFourFoldSymmetric")]
+    [InlineData("RemoveTwoFoldSymmetric")]
+    public void SymmetricRemovalTriesEveryCellOfItsPool(string sArt)
+    {
+      var entfernen = typeof(FrmSudoGu).GetMethod(sArt, BindingFlags.NonPublic | BindingFlags.Instance);
+      for (int n = 0; n < 3; n++)
+      {
+        Board.SUD_REKURSIV_NEU();
+        entfernen.Invoke(frm, new object[] { 81 });
+        string sNachEinem = Werte.Remove(40, 1);
+        entfernen.Invoke(frm, new object[] { 81 });
+        Assert.Equal(sNachEinem, Werte.Remove(40, 1));
+      }
+    }
   }
 }
