@@ -385,6 +385,12 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
     private void mI_Dbeenden_Click(object sender, EventArgs e) => this.Close();
     private void Frm_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
       try {
+        //Datei-SaveDialog öffnen; Abbrechen lässt alles, wie es ist
+        if (bOpti[3] && stepper.SchrittMax > 0) {
+          DialogResult DRes = fMESSAGEBOX("das aktuelle Sudoku speichern");
+          if (DRes == DialogResult.Yes) mI_Dspeichern_Click(sender, e);
+          if (DRes == DialogResult.Cancel) { e.Cancel = true; return; }
+        }
         bAbbruch = true;
         board.bAbbruch = true;
         BackupBoard.bAbbruch = true;
@@ -419,10 +425,11 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
         for (; iAkt < 50; iAkt++) sWriteStreem.WriteByte(35);
         // The 207 byte separates the fixed option block from the last folder path that follows.
         sWriteStreem.WriteByte(207);
-        // Each path char is written as one byte; a char above 255 makes Convert.ToByte throw, and
-        // the catch below then exits without saving the puzzle.
-        for (iAkt = 0; iAkt < sLetztPfad.Length; iAkt++)
-          sWriteStreem.WriteByte(Convert.ToByte(sLetztPfad[iAkt]));
+        // Each path char is written as one byte; a path with a char above 255 does not fit and is
+        // left out.
+        if (Array.TrueForAll(sLetztPfad.ToCharArray(), c => c <= 255))
+          for (iAkt = 0; iAkt < sLetztPfad.Length; iAkt++)
+            sWriteStreem.WriteByte(Convert.ToByte(sLetztPfad[iAkt]));
         sWriteStreem.Close();
         file = null;
         sWriteStreem = null;
@@ -437,12 +444,6 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
         for (iAkt = 0; iAkt < 4; iAkt++) {
           try { File.Delete(sFileNameODT + SudokuConstants.FileExtensions[iAkt]); }
           catch { }
-        }
-        //Datei-SaveDialog öffnen
-        if (bOpti[3] && stepper.SchrittMax > 0) {
-          DialogResult DRes = fMESSAGEBOX("das aktuelle Sudoku speichern");
-          if (DRes == DialogResult.Yes) mI_Dspeichern_Click(sender, e);
-          if (DRes == DialogResult.Cancel) e.Cancel = true;
         }
       }
       catch {

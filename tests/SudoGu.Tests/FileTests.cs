@@ -82,9 +82,14 @@ namespace SudoGu.Tests
       Assert.Equal(werte, Werte);
     }
 
-    [Fact]
-    public void ClosingWritesSettingsAndLastPuzzleOnce()
+    /// <summary>The last folder is kept as one byte a character; a folder name beyond Latin-1
+    /// (here with '€') still lets the puzzle be saved.</summary>
+    [Theory]
+    [InlineData("")]
+    [InlineData("Rätsel€")]
+    public void ClosingWritesSettingsAndLastPuzzleOnce(string sLetztOrdner)
     {
+      Feld("sLetztPfad").SetValue(frm, sOrdner + sLetztOrdner);
       int iClosing = 0;
       frm.Closing += (s, e) => iClosing++;
       string vorgaben = Vorgaben.Replace('.', '0');
@@ -93,6 +98,33 @@ namespace SudoGu.Tests
       Assert.True(frm.IsDisposed);
       Assert.True(File.Exists(sOrdner + "FadoGu.dat"));
       Assert.Equal(vorgaben, System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(sOrdner + "FadoGu.suG"), 3, 81));
+    }
+
+    [Fact]
+    public void CancelAtTheSavePromptOnClosingKeepsTheFormAndTheTypedDigits()
+    {
+      bool[] bOpti = (bool[])Feld("bOpti").GetValue(frm);
+      bOpti[3] = true;
+      Rufe("btnLeeren_Click", null, EventArgs.Empty);
+      Feld("iLetzInd").SetValue(frm, 0);
+      Rufe("Frm_KeyUp", frm, new KeyEventArgs(Keys.D5));
+      string sFrage = null;
+      var uhr = new Timer { Interval = 200 };
+      uhr.Tick += (s, e) =>
+      {
+        Form Box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != frm && f.Visible && f.Text == "FadoGu V1.4 [C#-2010/13]");
+        if (Box == null) return;
+        uhr.Stop();
+        sFrage = string.Join(" ", Box.Controls.Cast<Control>().Select(c => c.Text));
+        Box.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+      };
+      uhr.Start();
+      frm.Close();
+      uhr.Dispose();
+      bOpti[3] = false;
+      Assert.Contains("Cancel", sFrage);
+      Assert.False(frm.IsDisposed);
+      Assert.Equal(5, Board.Zelle[0].Wert);
     }
   }
 }
