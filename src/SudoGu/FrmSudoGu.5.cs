@@ -130,7 +130,7 @@ namespace SudoGu
 						for (j=1;j<=ZZs.KandidatAnzahl;j++)
 						{
 							k=ZZs.KandidatNr(j); //den Kandi aus der beiden Punkteklassen nacheinander ausprobieren
-							ZN.Kandidaten=0;ZS2.Kandidaten=0;ZBl.Kandidaten=0;
+							ZN.Kandidaten=0;ZS2.Kandidaten=0;ZBl.Kandidaten=0;sI=String.Empty;
 							for (m=0;m<board.ZM_INDEX.Length;m++)
 							{
 								ii=board.ZM_INDEX[m];
