@@ -144,7 +144,7 @@ namespace SudoGu
 
     private void DATEI_IMPORT_3x3(string sPfadDatei) // lädt das 9x9 - Sudoku
     {
-      FileInfo fi;
+      FileInfo fi = null;
       int IX = 0; // Character-Zeiger im Dateibyte-Array
       int iCou = 0; // Element-Zeiger im Zellenarray 0...80
       int iZeichen = 0; // aktuelles Zeichen
@@ -181,9 +181,8 @@ namespace SudoGu
         {
           fi = new FileInfo(sPfadDatei);
 
-          // Files in the program's own format go to DATEI_LESEN, which has its own finally; the
-          // return here still runs this method's finally, so the finish routine runs twice for
-          // such files.
+          // Files in the program's own format go to DATEI_LESEN, which has its own finally with the
+          // finish routine; the return here still runs this method's finally, which then skips it.
           if (fi.Extension.Equals(SudokuConstants.FileExtensions[5])) // * .suG
           {
             DATEI_LESEN(sPfadDatei, ref board); // * .suG
@@ -420,12 +419,13 @@ namespace SudoGu
       }
       finally
       {
-        fi = null;
         bOpti[0] = bOpti_Speich; // Wert wieder herstellen
 
         LADE_IN_UCS(); // jetzt anzeigen...
 
-        fDATEI_IMPORT_LESEN_FERTIG();
+        if (fi == null || !fi.Extension.Equals(SudokuConstants.FileExtensions[5]))
+          fDATEI_IMPORT_LESEN_FERTIG();
+        fi = null;
       }
     }//f
 
@@ -633,7 +633,7 @@ namespace SudoGu
       this.Cursor = Cursors.WaitCursor;
 
       System.IO.FileInfo fi;
-      System.IO.Stream _sout;
+      System.IO.Stream _sout = null;
 
       try
       {
@@ -876,6 +876,7 @@ namespace SudoGu
       finally
       {
         fi = null;
+        if (_sout != null) _sout.Close();
         _sout = null;
         this.Cursor = Cursors.Default;
       }
