@@ -460,6 +460,7 @@ namespace SudoGu {
             finally {
                 r = null;
 				timer1.Stop();
+                logoBox.Image.Dispose();
                 logoBox.Image = Icon.ToBitmap();
 				board.Technik = 0;
 				bOpti[0] = iOpti0;

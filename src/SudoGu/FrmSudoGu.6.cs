@@ -174,6 +174,7 @@ namespace SudoGu {
         catch { }
         finally {
           timer1.Stop();
+          logoBox.Image.Dispose();
           logoBox.Image = Icon.ToBitmap();
           board.Technik = 0;
           bSchrittBetrieb = true;

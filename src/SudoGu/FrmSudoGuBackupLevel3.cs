@@ -1042,6 +1042,7 @@ namespace SudoGu
         lblStatus.Text += " beendet..." + FormatZeit(System.DateTime.Now.Subtract(deStart));
 
       timer1.Stop();
+      logoBox.Image.Dispose();
       logoBox.Image = base.Icon.ToBitmap(); // wieder herstellen.
 
       bAbbruch = false;
