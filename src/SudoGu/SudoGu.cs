@@ -224,11 +224,12 @@ namespace SudoGu {
                 byte iZeiSpaMultiOld = DigitCount;
                 rowCount = iZeilenAnzahl;
                 columnCount = iSpaltenAnzahl;
-                puzzleType = 124;
-                DigitCount = 9;
+                puzzleType = iSudokuTyp;
+                DigitCount = (byte)(rowCount * columnCount);
                 cellCount = DigitCount * DigitCount;
                 iLetzInd = -1;
                 gBRahmen.Visible = false;
+                if (cellControls != null) foreach (UcSudoku uc in cellControls) uc.Dispose();
                 gBRahmen.Controls.Clear();
                 gBNrButton.Tag = 0;
                 C_INIT();

@@ -34,5 +34,17 @@ namespace SudoGu.Tests
       Assert.Equal(Enumerable.Range(0, 15).Select(i => i == 8), (bool[])Feld("bOpti").GetValue(frm));
       Assert.Equal((byte)3, Feld("icKandiArt").GetValue(frm));
     }
+
+    [Fact]
+    public void SudInitTakesTheRequestedTypeAndRebuildsOnlyWhenItChanges()
+    {
+      Starten();
+      frm.SUD_INIT(3, 3, 0);
+      var zellen = Feld("cellControls").GetValue(frm);
+      Assert.Equal((byte)0, ((MitaRex.SudokuBoard)Feld("board").GetValue(frm)).SudokuTyp);
+      Assert.Equal((byte)0, ((MitaRex.SudokuBoard)Feld("BackupBoard").GetValue(frm)).SudokuTyp);
+      frm.SUD_INIT(3, 3, 0);
+      Assert.Same(zellen, Feld("cellControls").GetValue(frm));
+    }
   }
 }
