@@ -765,18 +765,23 @@ private void Berech_Sud_Tech()
       }
      }
     } while (bisND);
+    // Level, title, start steps and the visible board are set on the form's thread; this thread
+    // only queues them, so it never waits on a form thread that aborts it.
+    bool bUngeloest      = CcThread.ANZAHL_UNGELOEST() > 0;
+    SudoGuCls3.SudoGuSchrittweise CsFertig = CsStartThread;
+    this.BeginInvoke(new MethodInvoker(delegate
+    {
     // Cells left unsolved force level 7, which SCHWIERIGKEIT_NEU turns into 3.
-    if (CcThread.ANZAHL_UNGELOEST() > 0)
+    if (bUngeloest)
     {
      lblinfo.Tag         = " u. a.";
      SCHWIERIGKEIT_NEU(7);
     }
-    else SCHWIERIGKEIT_NEU(fLEVEL_AUS_TECHNIKEN_ERMITTELN(CsStartThread.TECHNIK_LISTE()));
+    else SCHWIERIGKEIT_NEU(fLEVEL_AUS_TECHNIKEN_ERMITTELN(CsFertig.TECHNIK_LISTE()));
     ZEIG_TITEL_LEVEL(true);
-    CsStart              = CsStartThread;
+    CsStart              = CsFertig;
     board.TechZaehler    = CsStart.TECHNIK_LISTE();
-    // The finish event aborts this same thread from its handler, so anything placed after this
-    // call may not run.
+    }));
     if (computationDone != null)
         computationDone(CcThread, null);
     CcThread             = null;
@@ -788,11 +793,12 @@ private void Berech_Sud_Tech()
 }
 
 /// <summary>
-/// The handler is removed again, so the next rating run does not subscribe it twice.
+/// The handler is removed again, so the next rating run does not subscribe it twice; the rating
+/// thread itself, which raises the event at its end, is not aborted.
 /// </summary>
 private void R_OnBerechnungBeendet(object sender, EventArgs e)
 {
-    if(MeinThread.IsAlive) MeinThread.Abort();
+    if(MeinThread.IsAlive && MeinThread != Thread.CurrentThread) MeinThread.Abort();
     computationDone -= new Nr1Eventer(this.R_OnBerechnungBeendet);
 }
 

@@ -143,9 +143,13 @@ namespace SudoGu.Tests
     public void ImportRatesTheLevelInTheBackground()
     {
       Assert.NotEqual("-Einfach-", Level);
+      Thread zuletzt = null;
+      ((Label)Wert("lblLevel")).TextChanged += (s, e) => zuletzt = Thread.CurrentThread;
       Importieren(Eindeutig);
       Assert.True(((Thread)Wert("MeinThread")).Join(10000));
+      Application.DoEvents();
       Assert.Equal("-Einfach-", Level);
+      Assert.Same(Thread.CurrentThread, zuletzt);
       Assert.True(((MenuItem)Wert("mI_SolverMenu")).MenuItems[1].Checked);
     }
   }
