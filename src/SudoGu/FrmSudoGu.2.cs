@@ -43,7 +43,9 @@ namespace SudoGu
 private void NR_BTN_DEF()
 {
     // Clearing removes every button, so the template and btn1d are added back first and keep their
-    // place ahead of the digit buttons.
+    // place ahead of the digit buttons; the old digit buttons are disposed.
+    for (int i = gBNrButton.Controls.Count - 1; i >= 0; i--)
+        if (gBNrButton.Controls[i] != TemplateButton && gBNrButton.Controls[i] != btn1d) gBNrButton.Controls[i].Dispose();
     gBNrButton.Controls.Clear();
     gBNrButton.Controls.Add(TemplateButton);
     gBNrButton.Controls.Add(btn1d);
@@ -167,16 +169,16 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
     {
         cellControls[iLetzInd].NORMAL(bOpti[0], board.Technik < 150);
         // Confirming at the last cell sets the index to -1, so the increment below lands on cell
-        // 0.
-        if (iLetzInd == cellCount - 1 && 
+        // 0; Shift+Tab there steps back without asking, and a declined Tab keeps the cell.
+        if (iLetzInd == cellCount - 1 && (int)e.Modifiers != (int)Keys.Shift &&
             this.fMESSAGEBOX("zurück zur ERSTEN Sudoku-Zelle") == DialogResult.Yes) iLetzInd = -1;
-        if (iLetzInd < cellCount - 1)
+        if (iLetzInd < cellCount - 1 || (int)e.Modifiers == (int)Keys.Shift)
         {
             if ((int)e.Modifiers == (int)Keys.Shift &&
                 iLetzInd > 0)                       iLetzInd--;
             else                                    iLetzInd++;
-            cellControls[iLetzInd].FOKUS(bOpti[0]);
         }
+        cellControls[iLetzInd].FOKUS(bOpti[0]);
     }
 
     if (e.KeyCode == Keys.Delete && e.Modifiers == Keys.None && iLetzInd > -1 &&
@@ -248,10 +250,10 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                     // the digit is still one of its candidates.
                     if (iOK.Length == 1 && board.Zelle[iLetzInd].fIstKandidatInZelle(TastZeichen))
                     {
-                        // The placement is recorded before the block check, so a blocked entry
-                        // still leaves a record.
-                        board.ZM_SPEICHERN(-1, TastZeichen, iLetzInd);
+                        // The placement is recorded after the block check, so a blocked entry
+                        // leaves no record.
                         if (EINGABE_BLOCKIERT(TastZeichen, iLetzInd, true))  return;
+                        board.ZM_SPEICHERN(-1, TastZeichen, iLetzInd);
                         board.Zelle[iLetzInd].Wert = TastZeichen;
                     }
                 }
@@ -431,8 +433,8 @@ private void ClsGeAEndert(Object sender, System.EventArgs e)
 }
 
 /// <summary>
-/// Wait window, created once and reused. Hiding it drops the reference, so the next show builds a
-/// new window.
+/// Wait window, created once and reused. Hiding it disposes it and drops the reference, so the
+/// next show builds a new window.
 /// </summary>
 private void ZEIG_MOOMENTO_FORM(bool bSichtbar)
 {
@@ -477,6 +479,7 @@ private void ZEIG_MOOMENTO_FORM(bool bSichtbar)
         if (FrmMomento != null)
         {
              FrmMomento.Visible = false;
+             FrmMomento.Dispose();
              FrmMomento = null;
         }
         logoBox.Image      = (Image)this.Icon.ToBitmap();
@@ -565,7 +568,7 @@ private bool DATEI_DIALOG(int iTypNr)
         case 3: DlgDatei.Title        = "Importiere 3x3-Sudoku-Datei:";
                 DlgDatei.Filter       = "Text-Dateien (*" + "." + "txt" + ")|" + 
                                         "*" + "." + "txt" + "|" +
-                                        "Sudoku-Dateien (*.Alle Dateien (*.*)|*.*";
+                                        "Sudoku-Dateien (*.ss;*.sdx;*.sdk)|*.ss;*.sdx;*.sdk|Alle Dateien (*.*)|*.*";
                 DlgDatei.FilterIndex  = 1;
                 break;
     }

@@ -376,10 +376,10 @@ namespace SudoGu
                     if (frmM.Text.IndexOf("setzen") > 0)
                     {
 
-                        //  Speichern vor der Änderung
-                        board.ZM_SPEICHERN(-1, iMeinMenuItemIndex, sfsd[0]);
                         if (EINGABE_BLOCKIERT(iMeinMenuItemIndex, sfsd[0], true))
                             return;
+                        //  Speichern vor der Änderung
+                        board.ZM_SPEICHERN(-1, iMeinMenuItemIndex, sfsd[0]);
                         board.Zelle[sfsd[0]].Wert = iMeinMenuItemIndex;
 
                         LADE_IN_UCS();
@@ -687,6 +687,7 @@ namespace SudoGu
             finally
             {
                 pBL = (PictureBox)null;
+                g1.Dispose();
             }
         }
         private void SCREENSHOT(bool bMitSpeichern)
