@@ -482,6 +482,7 @@ private void ZEIG_MOOMENTO_FORM(bool bSichtbar)
              FrmMomento.Dispose();
              FrmMomento = null;
         }
+        logoBox.Image.Dispose();
         logoBox.Image      = (Image)this.Icon.ToBitmap();
     }
 }
