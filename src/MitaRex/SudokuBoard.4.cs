@@ -559,9 +559,10 @@ namespace MitaRex
 			int tmpBCMtelIND; // Id der Zelle mit einer Farbe
 			var indexLst = new ArrayList();
 
-			// Only an uncoloured start is expanded; a coloured one returns -1 at once, which ends
-			// each branch and keeps the recursion from cycling.
-			if (Zelle[iStartIndex].FCfarbe == 0) {
+			// iStartIndex is the start's place in iPaarIndex. The start is white or, from the
+			// caller, coloured opposite to FolgeFarbe; a start already carrying FolgeFarbe would
+			// pass its own colour on, so it returns -1 at once and ends that branch.
+			if (Zelle[iPaarIndex[iStartIndex]].FCfarbe != FolgeFarbe) {
 				iKontrolle = iPaarIndex[iStartIndex];
 				for (int i = 0; i < iPaarIndex.Length; i++) {
 					tmpBCMtelIND = iPaarIndex[i];

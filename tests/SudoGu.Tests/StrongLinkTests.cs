@@ -71,5 +71,19 @@ namespace SudoGu.Tests
       Assert.Equal(0, board.FINNED_X_WING(0));
       Assert.Equal(vorher, Masken(board));
     }
+
+    [Fact]
+    public void TwoChainColouringFollowsTheFirstChainToItsEnd()
+    {
+      // The 3 links r0c3-r0c6 (row 0), r0c6-r1c6 (column 6), r1c6-r1c0 (row 1) and r1c0-r2c0
+      // (block 0), and apart r7c0-r8c2 (block 6). r7c0 sees r1c0 and r2c0, one of which is 3, so
+      // the second chain's colour of r7c0 is false and r7c0 loses the 3.
+      var board = Stellung(3, 4, 15, 4, 18, 4, 74, 4, 6, 3, 9, 3, 63, 3);
+      var erwartet = Masken(board);
+      erwartet[63] = 1 << 4;
+      Assert.Equal(1, board.COLORING(68, 0));
+      Assert.Equal(erwartet, Masken(board));
+      Assert.Equal(68, board.Technik);
+    }
   }
 }
