@@ -108,18 +108,10 @@ namespace MitaRex
         mTabsSpalt[i] = i % gridSize; //1.Spalte: Index (0; 9; 18; ...; 72) == 0
         // For a 3 x 3 box, cell 40 is row 4, column 4, so its block is (4 / 3) * 3 + 4 / 3 = 4.
         mTabsBlock[i] = Math.Abs(mTabsZeile[i] / blockRows) * blockRows + Math.Abs(mTabsSpalt[i] / blockColumns);
+        // The colour block is the cell's place inside its block, e.g. 4 for the middle cell of a
+        // 3 x 3 block.
+        mTabsFarbB[i] = (mTabsZeile[i] % blockRows) * blockColumns + mTabsSpalt[i] % blockColumns;
       }
-      mTabsFarbB = new int[] {
-        0, 1, 2, 0, 1, 2, 0, 1, 2,
-        3, 4, 5, 3, 4, 5, 3, 4, 5,
-        6, 7, 8, 6, 7, 8, 6, 7, 8,
-        0, 1, 2, 0, 1, 2, 0, 1, 2,
-        3, 4, 5, 3, 4, 5, 3, 4, 5,
-        6, 7, 8, 6, 7, 8, 6, 7, 8,
-        0, 1, 2, 0, 1, 2, 0, 1, 2,
-        3, 4, 5, 3, 4, 5, 3, 4, 5,
-        6, 7, 8, 6, 7, 8, 6, 7, 8
-      };
       //linker/rechter Bit-/Ziffernwert                
       LowDigit = new int[allCandidates + 1];
       HighDigit = new int[allCandidates + 1];
@@ -223,15 +215,15 @@ namespace MitaRex
           if (iSLprior > sA) iSLprior = sA;
           int bA = ALL_IX_AUS_BLOCK(iCZ, false).Length;
           if (iSLprior > bA) iSLprior = bA;
-          // The key packs several fields from most to least significant. First comes the smallest
-          // count of open cells among the cell's row, column and block. Then comes the product of
-          // those three counts, then the candidate count, so cells with few possibilities rank
-          // first.
-          iSLprior <<= 25;
+          // The key packs four 16-bit fields from most to least significant. First comes the
+          // smallest count of open cells among the cell's row, column and block. Then comes the
+          // product of those three counts, then the candidate count, so cells with few
+          // possibilities rank first.
+          iSLprior <<= 16;
           iSLprior += (zA * sA * bA);
-          iSLprior <<= 25;
+          iSLprior <<= 16;
           iSLprior += NumDigits[Zelle[iCZ].Kandidaten]; //wenige Möglichkeiten zuerst
-          iSLprior <<= 25;
+          iSLprior <<= 16;
           // The cell index in the lowest field keeps keys from different cells apart. Without it,
           // a later cell would overwrite an earlier one under the same key.
           iSLprior += iCZ;

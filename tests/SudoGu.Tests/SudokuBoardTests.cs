@@ -93,5 +93,26 @@ namespace SudoGu.Tests
       Assert.Equal(1000, Laden("C", Eindeutig).SUD_ERGEBNIS_TESTEN());
       Assert.Equal(0, Laden("C", Loesung).SUD_ERGEBNIS_TESTEN());
     }
+
+    [Fact]
+    public void HintGoesFirstToTheCellWithTheEmptiestHouse()
+    {
+      // r6c0 and r7c3 both take a hidden single. r6c0's row has 5 open cells, every house of r7c3
+      // at least 6; only the product of the three counts (280 against 252) would put r7c3 first.
+      var board = MitLoesung("....2....42.........64....8..2..46..............8..73..5.3.6.9...4..8.........2.3");
+      Assert.True(board.NAECHSTER_LOESUNGSSCHRITT(true, true));
+      Assert.Equal(2, board.Zelle[54].Wert);
+      Assert.Equal(0, board.Zelle[66].Wert);
+    }
+
+    [Fact]
+    public void SixteenBySixteenGridHasItsColourGroupsToo()
+    {
+      var board = new SudokuBoard("C", 4, 4, 0);
+      board.Zelle[255].Wert = 5;
+      Assert.Equal(48, board.LOESCHE_UNMOEGL_KANDIDATEN(255)); // 15 row, 15 column, 9 block, 9 colour
+      Assert.False(board.Zelle[187].fIstKandidatInZelle(5)); // r11c11, the same place in its block
+      Assert.True(board.Zelle[186].fIstKandidatInZelle(5));
+    }
   }
 }
