@@ -56,15 +56,12 @@ namespace MitaRex {
                                 // The fourth corner: same row as Spalt, same column as x. With x =
                                 // 10 and Spalt = 23 this is 23 + 1 - 5 = 19, row 2 col 1.
                                 iSpalt_IX2 = Spalt + (x % gridSize) - (Spalt % gridSize);
-                                // Skip the rectangle when all four corners have the same
-                                // mTabsFarbB value; every pairwise comparison is spelled out, so
-                                // all six must hold for the skip.
-                                if(mTabsFarbB[iSpalt_IX1] == mTabsFarbB[iSpalt_IX2] &&
-                                    mTabsFarbB[x] == mTabsFarbB[Spalt] &&
-                                    mTabsFarbB[x] == mTabsFarbB[iSpalt_IX1] &&
-                                    mTabsFarbB[x] == mTabsFarbB[iSpalt_IX2] &&
-                                    mTabsFarbB[iSpalt_IX1] == mTabsFarbB[Spalt] &&
-                                    mTabsFarbB[iSpalt_IX2] == mTabsFarbB[Spalt]) continue;
+                                // Colour regions carry a digit rule too: swapping the pair keeps
+                                // them only when x shares its mTabsFarbB value with the corner of
+                                // its row or of its column. Else the rectangle is no deadly
+                                // pattern and is skipped.
+                                if(mTabsFarbB[x] != mTabsFarbB[iSpalt_IX1] &&
+                                    mTabsFarbB[x] != mTabsFarbB[iSpalt_IX2]) continue;
                                 // All four corners must still hold both digits of the pair.
                                 // Requiring x < iSpalt_IX1 makes x the left corner of its row, so
                                 // each rectangle is taken only once from this corner.

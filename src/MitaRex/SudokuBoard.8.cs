@@ -63,19 +63,16 @@ namespace MitaRex
 
                                     if (this.Zelle[iNo].Vorgabe == 0 && this.Zelle[ZAdrei].Vorgabe == 0)
                                     {
-                                        // alle vier Zellen im selben Farbblock
+                                        // kein Farbblock mit zwei Ecken einer Zeile oder Spalte
                                         if (
-                                            this.mTabsFarbB[iNo] == this.mTabsFarbB[ZAdrei]
-                                            && this.mTabsFarbB[iZa] == this.mTabsFarbB[ZAzwei]
-                                            && this.mTabsFarbB[iZa] == this.mTabsFarbB[iNo]
-                                            && this.mTabsFarbB[iZa] == this.mTabsFarbB[ZAdrei]
-                                            && this.mTabsFarbB[iNo] == this.mTabsFarbB[ZAzwei]
-                                            && this.mTabsFarbB[ZAdrei] == this.mTabsFarbB[ZAzwei]
+                                            this.mTabsFarbB[iZa] != this.mTabsFarbB[iNo]
+                                            && this.mTabsFarbB[iZa] != this.mTabsFarbB[ZAdrei]
                                             )
                                         {
-                                            // If all four cells lie in one colour region, the
-                                            // rectangle is skipped, because colour regions carry a
-                                            // digit rule too.
+                                            // Colour regions carry a digit rule too: swapping the
+                                            // two digits keeps them only when the corners of a row
+                                            // or of a column share one. Else the rectangle is no
+                                            // deadly pattern and is skipped.
                                             continue;
                                         }
                                         // Zeile
@@ -236,7 +233,7 @@ namespace MitaRex
                                                         if (this.Zelle[ZAzwei].Wert > 0
                                                             && this.Zelle[iZa].KandidatAnzahl == 2
                                                             && this.Zelle[iZa].fIstKandidatInZelle(this.Zelle[ZAzwei].Wert)
-                                                            && !this.Zelle[iZa].fIstKandidatInZelle(this.Zelle[ZAdrei].Wert)
+                                                            && !this.Zelle[iZa].fIstKandidatInZelle(this.Zelle[iNo].Wert)
                                                             && this.Zelle[ZAdrei].fIstKandidatInZelle(this.Zelle[iNo].Wert)
                                                             && !this.Zelle[ZAdrei].fIstKandidatInZelle(this.Zelle[ZAzwei].Wert)
                                                         )

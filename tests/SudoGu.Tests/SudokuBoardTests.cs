@@ -114,5 +114,18 @@ namespace SudoGu.Tests
       Assert.False(board.Zelle[187].fIstKandidatInZelle(5)); // r11c11, the same place in its block
       Assert.True(board.Zelle[186].fIstKandidatInZelle(5));
     }
+
+    /// <summary>Swapping the pair of these rectangles breaks a colour group, so they are no
+    /// deadly pattern: one with three bivalue corners, one with three solved corners.</summary>
+    [Theory]
+    [InlineData("9..2.4.6.72.5....8..........4...5.2.....1.....8.3........8.............18.6....9.")]
+    [InlineData("............2...4..17..9.3.24...............46.........2.........3.8.9..1...527..")]
+    public void SolvingTakesNoRectangleTheColourGroupsBreak(string sGitter)
+    {
+      var board = MitLoesung(sGitter);
+      for (int n = 0; n < 200 && board.ANZAHL_UNGELOEST() > 0; n++)
+        Assert.True(board.NAECHSTER_LOESUNGSSCHRITT(true, false), "kein Schritt bei " + board.STAND());
+      for (int i = 0; i < 81; i++) Assert.Equal(board.Zelle[i].Ergebnis, board.Zelle[i].Wert);
+    }
   }
 }
