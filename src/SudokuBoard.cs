@@ -342,7 +342,7 @@ public partial class SudokuBoard
 	/// </summary>
 	public int BUG_LITE(int iMaxSchritt) {
 		if (!MitLoesung) return 0;
-		int iAnz = 0, iI, iJ;
+		int iAnz = 0, iSumme = 0, iI, iJ;
 		ZendaRix.ClsSudZelle clsZNeunIrregulärPaar = new ZendaRix.ClsSudZelle();
 		ZendaRix.ClsSudZelle clsZ = new ZendaRix.ClsSudZelle();
 		ZendaRix.ClsSudZelle clsZZ = new ZendaRix.ClsSudZelle();
@@ -409,22 +409,25 @@ public partial class SudokuBoard
 																		&& ((Zelle[iEck3].Kandidaten & iKandiPaarZelle2) != iKandiPaarZelle2)) {
 																		iAnz = fBUG_LITE_I_LOESCHEN(clsZ, 
 																			iMaxSchritt, iI, iJ, iDritt, iEck1, iEck2, iEck3);
+																		iSumme += iAnz;
 																		if (iAnz > 0) {
-																			if (iMaxSchritt > 0) {
-																				// With a step limit, the search continues through
-																				// the remaining corners after a recorded step.
+																			if (iMaxSchritt > 0 && stepRecorder.SchrittNr < iMaxSchritt) {
+																				// With a step limit not yet reached, the search
+																				// continues through the remaining corners after a
+																				// recorded step; iSumme adds up the removals of all.
 																				continue;
 																			} else {
-																				return iAnz;
+																				return iSumme;
 																			}
 																		}
 																		if (iAnz == 0) {
 																			iAnz = fBUG_LITE_II_LOESCHEN(clsZ, iMaxSchritt, iI, iJ, iDritt, iEck1, iEck2, iEck3);
+																			iSumme += iAnz;
 																			if (iAnz > 0) {
-																				if (iMaxSchritt > 0) {
+																				if (iMaxSchritt > 0 && stepRecorder.SchrittNr < iMaxSchritt) {
 																					continue;
 																				} else {
-																					return iAnz;
+																					return iSumme;
 																				}
 																			}
 																		}
@@ -443,7 +446,7 @@ public partial class SudokuBoard
 					}
 				}
 			}
-			return iAnz;
+			return iSumme;
 		}catch{
 			return 0;
 		}finally{
@@ -561,7 +564,7 @@ public partial class SudokuBoard
 		try{
 			CCCs_SCHRITT_SPEICHERN(0); 
 			int iI; int iJ; int iPaar;
-			short iK; int iL; int iR; int iAnz = 0;
+			short iK; int iL; int iR; int iAnz = 0; int iSumme = 0;
 			iAlleIdxPaare = fALL_IX_MIT_KANDIDATENPAAR();
 			if (iAlleIdxPaare.Length < 4) {
 				return 0;
@@ -649,10 +652,11 @@ public partial class SudokuBoard
 											}
 										}
 									}
+									iSumme += iAnz;
 									if (iAnz > 0) {
 										if (iMaxSchritt > 0){
 											if(CCCs_SCHRITT_SPEICHERN(iMaxSchritt)){
-												return iAnz;
+												return iSumme;
 											}
 										} else {
 											return iAnz;
@@ -664,7 +668,7 @@ public partial class SudokuBoard
 					}
 				}
 			}
-			return 0;
+			return iSumme;
 		}finally{
 			iPaarIndex = null;
 			clsZ = null;
@@ -696,46 +700,46 @@ public partial class SudokuBoard
 			
 			for (short iE = 0; iE < gridSize; iE++) {
 				iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 1, 2, 3, iTechnik, iMaxSchritt);
-				if (iAnz > 0 && iMaxSchritt == 0) {
+				if (iAnz > 0) {
 					break;
 				}
 				iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 2, 1, 3, iTechnik, iMaxSchritt);
-				if (iAnz > 0 && iMaxSchritt == 0) {
+				if (iAnz > 0) {
 					break;
 				}
 				if (blnE4erSuchOn && iE < 2) {
 					iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 1, 4, 3, iTechnik, iMaxSchritt);
-					if (iAnz > 0 && iMaxSchritt == 0) {
+					if (iAnz > 0) {
 						break;
 					}
 					iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 2, 4, 3, iTechnik, iMaxSchritt);
-					if (iAnz > 0 && iMaxSchritt == 0) {
+					if (iAnz > 0) {
 						break;
 					}
 					iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 4, 1, 3, iTechnik, iMaxSchritt);
-					if (iAnz > 0 && iMaxSchritt == 0) {
+					if (iAnz > 0) {
 						break;
 					}
 					iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 4, 2, 3, iTechnik, iMaxSchritt);
-					if (iAnz > 0 && iMaxSchritt == 0) {
+					if (iAnz > 0) {
 						break;
 					}
 					iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 3, 4, 1, iTechnik, iMaxSchritt);
-					if (iAnz > 0 && iMaxSchritt == 0) {
+					if (iAnz > 0) {
 						break;
 					}
 					iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 4, 3, 2, iTechnik, iMaxSchritt);
-					if (iAnz > 0 && iMaxSchritt == 0) {
+					if (iAnz > 0) {
 						break;
 					}
 					if (iTechnik < 4 && iTechnik > 12) {
 						// != Pointer2
 						iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 1, 2, 4, iTechnik, iMaxSchritt);
-						if (iAnz > 0 && iMaxSchritt == 0) {
+						if (iAnz > 0) {
 							break;
 						}
 						iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 2, 1, 4, iTechnik, iMaxSchritt);
-						if (iAnz > 0 && iMaxSchritt == 0) {
+						if (iAnz > 0) {
 							break;
 						}
 					}
@@ -753,24 +757,25 @@ public partial class SudokuBoard
 				}
 				// != Kraken=Filter2=Pointer1=USFish=BF6Fish
 				iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 1, 3, 2, iTechnik, iMaxSchritt);
-				if (iAnz > 0 && iMaxSchritt == 0) {
+				if (iAnz > 0) {
 					break;
 				}
 				iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 2, 3, 1, iTechnik, iMaxSchritt);
-				if (iAnz > 0 && iMaxSchritt == 0) {
+				if (iAnz > 0) {
 					break;
 				}
 				iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 3, 1, 2, iTechnik, iMaxSchritt);
-				if (iAnz > 0 && iMaxSchritt == 0) {
+				if (iAnz > 0) {
 					break;
 				}
 				iAnz = fGRID_SUCHEN(iI, iE, iPaarIndex, -1, iE4Index, 3, 2, 1, iTechnik, iMaxSchritt);
-				if (iAnz > 0 && iMaxSchritt == 0) {
+				if (iAnz > 0) {
 					break;
 				}
 			}
-			// Without a step limit, the first digit with a removal ends the scan.
-			if (iAnz > 0 && iMaxSchritt == 0) {
+			// The first digit with a removal ends the scan; with a step limit fGRID_SUCHEN returns
+			// a count only for the step that reaches the limit.
+			if (iAnz > 0) {
 				break;
 			}
 		}

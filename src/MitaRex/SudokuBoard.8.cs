@@ -25,6 +25,7 @@ namespace MitaRex
                 // decides whether a found step ends the search.
                 this.CCCs_SCHRITT_SPEICHERN(0);
                 int iAnz_loeschungen = 0;
+                int iAnz_gesamt = 0;
                 int iLoeche_WertErg = 0;
                 int[] iKONa;
                 int iNo;
@@ -165,6 +166,7 @@ namespace MitaRex
                                                                     iAnz_loeschungen += this.Zelle[iKONa[0]].fLoeschKandidatInZelle(iLoeche_WertErg, true, true);
                                                                 }
 
+                                                                iAnz_gesamt += iAnz_loeschungen;
                                                                 if (iAnz_loeschungen > 0)
                                                                 {
                                                                     if (iMaxSchritt > 0)
@@ -261,6 +263,7 @@ namespace MitaRex
                                                                 iAnz_loeschungen += this.fLOESCHE_KANDIDAT(ElseEr, iLoeche_WertErg);
                                                             }
 
+                                                            iAnz_gesamt += iAnz_loeschungen;
                                                             if (iAnz_loeschungen > 0)
                                                             {
                                                                 if (iMaxSchritt > 0)
@@ -339,6 +342,7 @@ namespace MitaRex
                                                         iAnz_loeschungen += this.fLOESCHE_KANDIDAT(this.ZM_INDEX[3], this.Zelle[iNo].KandidatNr(1));
                                                         iAnz_loeschungen += this.fLOESCHE_KANDIDAT(this.ZM_INDEX[3], this.Zelle[iNo].KandidatNr(2));
 
+                                                        iAnz_gesamt += iAnz_loeschungen;
                                                         if (iAnz_loeschungen > 0)
                                                         {
                                                             if (iMaxSchritt > 0)
@@ -364,8 +368,8 @@ namespace MitaRex
                     }
                 }
 
-                // Returns the count from the last rectangle tried, or 0 if nothing matched.
-                return iAnz_loeschungen;
+                // Returns the count of all rectangles that removed candidates, or 0 if none did.
+                return iAnz_gesamt;
             }
             finally
             {

@@ -85,5 +85,16 @@ namespace SudoGu.Tests
       NurGeloescht(vorher, b, 34);
       Assert.Equal(4, b.Zelle[44].FCfarbe);
     }
+
+    [Fact]
+    public void TheFishThatFillsTheStepLimitEndsTheSearch()
+    {
+      var b = XWing(new[] { 1, 7 }, new[] { 8 });
+      var vorher = Masken(b);
+      Assert.Equal(1, b.GRID_ANALYSE(24, 1));
+      Assert.Equal(1, b.ALLE_TIPPS_MAX);
+      Assert.Equal(24, b.ALLE_TIPPS_SCHRITT(1).Technik);
+      NurGeloescht(vorher, b);
+    }
   }
 }

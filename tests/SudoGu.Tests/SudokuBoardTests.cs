@@ -127,5 +127,37 @@ namespace SudoGu.Tests
         Assert.True(board.NAECHSTER_LOESUNGSSCHRITT(true, false), "kein Schritt bei " + board.STAND());
       for (int i = 0; i < 81; i++) Assert.Equal(board.Zelle[i].Ergebnis, board.Zelle[i].Wert);
     }
+
+    [Fact]
+    public void BugLiteWithAStepLimitStopsThereAndKeepsItsCount()
+    {
+      // Rows 0 and 1 in columns 0, 3, 6 hold {1,2} {1,3} {2,3}, r1c6 also the 4: it loses 2 and 3.
+      // Rows 6 and 7 in columns 1, 4, 7 repeat that with {2,3,4,5} twice, which removes nothing.
+      var board = new SudokuBoard("C", 3, 3, 0) { MitLoesung = true };
+      int[] iMaske = { 3, 5, 6, 3, 5, 14, 3, 5, 30, 3, 5, 30 };
+      int[] iZelle = { 0, 3, 6, 9, 12, 15, 55, 58, 61, 64, 67, 70 };
+      for (int k = 0; k < iZelle.Length; k++) board.Zelle[iZelle[k]].Kandidaten = iMaske[k];
+      Assert.Equal(2, board.BUG_LITE(1));
+      Assert.Equal(1, board.ALLE_TIPPS_MAX);
+      Assert.Equal(8, board.ALLE_TIPPS_SCHRITT(1).Zelle[15].Kandidaten);
+      Assert.Equal(14, board.Zelle[15].Kandidaten);
+    }
+
+    [Fact]
+    public void SueDeCoqWithAStepLimitReportsTheRecordedStep()
+    {
+      // r1c0 {1,3} and r1c1 {2,4} (r1c2 solved) with r0c0 {1,2} in their block and r1c5 {3,4} in
+      // their row: the rest of block 0 loses 1 and 2, the rest of row 1 loses 3 and 4.
+      var board = new SudokuBoard("C", 3, 3, 0);
+      board.Zelle[0].Kandidaten = 3;
+      board.Zelle[9].Kandidaten = 5;
+      board.Zelle[10].Kandidaten = 10;
+      board.Zelle[11].Wert = 5;
+      board.Zelle[14].Kandidaten = 12;
+      Assert.Equal(20, board.SolveSueDeCoq(5));
+      Assert.Equal(1, board.ALLE_TIPPS_MAX);
+      Assert.Equal(508, board.ALLE_TIPPS_SCHRITT(1).Zelle[20].Kandidaten);
+      Assert.Equal(511, board.Zelle[20].Kandidaten);
+    }
   }
 }
