@@ -487,6 +487,7 @@ namespace MitaRex {
                                                             // removed from every corner with more than two
                                                             // candidates.
                                                             if(NumDigits[Zelle[iCoord3].Kandidaten] == 2) {
+                                                                iCol = 0;
                                                                 if((fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iKan1) == 2 &&
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iKan1) == 2 &&
                                                                     (fKANDI_ANZ_AUS_ZEILE(iCoord3, iKan1) != 2 ||
@@ -504,14 +505,14 @@ namespace MitaRex {
                                                                         if(NumDigits[Zelle[aCoord[iTemp2]].Kandidaten] > 2)
                                                                             iCol += fLOESCHE_KANDIDAT(aCoord[iTemp2], iKan1);
                                                                 }
-                                                                // iCol stays 0 from before unless the block above
-                                                                // removed something.
+                                                                // iCol is 0 unless the block above removed something.
                                                                 if(iCol > 0) {
                                                                     if(iMaxSchritt > 0) {
                                                                         if(CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) return iCol;
                                                                     } else
                                                                         return iCol;
                                                                 }
+                                                                iCol = 0;
                                                                 if((fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iKan2) == 2 &&
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iKan2) == 2 &&
                                                                     (fKANDI_ANZ_AUS_ZEILE(iCoord3, iKan2) != 2 ||

@@ -386,7 +386,7 @@ namespace MitaRex
 						if(k == 0) continue;
 						
 						// f is frame
-						for(f = j+1; f<max-1; f++) {
+						for(f = j+1; f<max; f++) {
 							if(i==f) continue;
 							notcommonAlsCnt = 0;
 							

@@ -400,7 +400,7 @@ namespace MitaRex
             string sNameVor = Name;
 
             // A temporary name marks the board as busy with trial and error; it is restored on
-            // every exit except the early return on abort.
+            // every exit.
             Name = "Crek";
 
             try
@@ -417,7 +417,10 @@ namespace MitaRex
                     for (i = 0; i < iST.Length; i++)
                     {
                         if (mAbbruch)
+                        {
+                            Name = sNameVor;
                             return -1;
+                        }
                         Zelle[iZa].Wert = iST[i];
                         LOESCHE_UNMOEGL_KANDIDATEN(iZa);
                         // Each candidate of the chosen cell is tried, solving for up to 3

@@ -407,9 +407,9 @@ namespace MitaRex
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = M_WING(0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = AlmostPairElimination(0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = AlmostTripleElimination(0);
-      // An abort request ends the search between the expensive techniques. It is checked again
-      // before each later group.
-      if (mAbbruch) return false;
+      // An abort request ends the search between the expensive techniques, unless a step was
+      // already found. It is checked again before each later group.
+      if (mAbbruch && SolutionStep == 0) return false;
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = COLORING_CHAIN(7, 0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = COLORING_CHAIN(9, 0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = COLORING(86, 0);
@@ -417,18 +417,18 @@ namespace MitaRex
       {
         if (mLevel < 8 && bMitDiabolischAbbruch) return false;
       }
-      if (mAbbruch) return false;
+      if (mAbbruch && SolutionStep == 0) return false;
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = GRID_ANALYSE(90, 0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindAlsPairs(0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindThreeAlsPattern(0);
-      if (mAbbruch) return false;
+      if (mAbbruch && SolutionStep == 0) return false;
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = SolveSueDeCoq(0);
-      if (mAbbruch) return false;
+      if (mAbbruch && SolutionStep == 0) return false;
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindColorContradiction(0);
       // From here on, a failing technique always stops the search when bMitDiabolischAbbruch is
       // set, whatever the level.
       if (SolutionStep == 0 && bMitDiabolischAbbruch) return false;
-      if (mAbbruch) return false;
+      if (mAbbruch && SolutionStep == 0) return false;
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = GRID_ANALYSE(108, 0);
       if (SolutionStep == 0 && !mAbbruch) SolutionStep = FRANKEN_MUTANT_FISH(109, 0);
       if (SolutionStep == 0 && bMitDiabolischAbbruch) return false;
