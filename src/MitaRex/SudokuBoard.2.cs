@@ -56,15 +56,12 @@ namespace MitaRex {
                                 // The fourth corner: same row as Spalt, same column as x. With x =
                                 // 10 and Spalt = 23 this is 23 + 1 - 5 = 19, row 2 col 1.
                                 iSpalt_IX2 = Spalt + (x % gridSize) - (Spalt % gridSize);
-                                // Skip the rectangle when all four corners have the same
-                                // mTabsFarbB value; every pairwise comparison is spelled out, so
-                                // all six must hold for the skip.
-                                if(mTabsFarbB[iSpalt_IX1] == mTabsFarbB[iSpalt_IX2] &&
-                                    mTabsFarbB[x] == mTabsFarbB[Spalt] &&
-                                    mTabsFarbB[x] == mTabsFarbB[iSpalt_IX1] &&
-                                    mTabsFarbB[x] == mTabsFarbB[iSpalt_IX2] &&
-                                    mTabsFarbB[iSpalt_IX1] == mTabsFarbB[Spalt] &&
-                                    mTabsFarbB[iSpalt_IX2] == mTabsFarbB[Spalt]) continue;
+                                // Colour regions carry a digit rule too: swapping the pair keeps
+                                // them only when x shares its mTabsFarbB value with the corner of
+                                // its row or of its column. Else the rectangle is no deadly
+                                // pattern and is skipped.
+                                if(mTabsFarbB[x] != mTabsFarbB[iSpalt_IX1] &&
+                                    mTabsFarbB[x] != mTabsFarbB[iSpalt_IX2]) continue;
                                 // All four corners must still hold both digits of the pair.
                                 // Requiring x < iSpalt_IX1 makes x the left corner of its row, so
                                 // each rectangle is taken only once from this corner.
@@ -490,6 +487,7 @@ namespace MitaRex {
                                                             // removed from every corner with more than two
                                                             // candidates.
                                                             if(NumDigits[Zelle[iCoord3].Kandidaten] == 2) {
+                                                                iCol = 0;
                                                                 if((fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iKan1) == 2 &&
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iKan1) == 2 &&
                                                                     (fKANDI_ANZ_AUS_ZEILE(iCoord3, iKan1) != 2 ||
@@ -507,14 +505,14 @@ namespace MitaRex {
                                                                         if(NumDigits[Zelle[aCoord[iTemp2]].Kandidaten] > 2)
                                                                             iCol += fLOESCHE_KANDIDAT(aCoord[iTemp2], iKan1);
                                                                 }
-                                                                // iCol stays 0 from before unless the block above
-                                                                // removed something.
+                                                                // iCol is 0 unless the block above removed something.
                                                                 if(iCol > 0) {
                                                                     if(iMaxSchritt > 0) {
                                                                         if(CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) return iCol;
                                                                     } else
                                                                         return iCol;
                                                                 }
+                                                                iCol = 0;
                                                                 if((fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iKan2) == 2 &&
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iKan2) == 2 &&
                                                                     (fKANDI_ANZ_AUS_ZEILE(iCoord3, iKan2) != 2 ||

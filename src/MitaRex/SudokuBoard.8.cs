@@ -25,6 +25,7 @@ namespace MitaRex
                 // decides whether a found step ends the search.
                 this.CCCs_SCHRITT_SPEICHERN(0);
                 int iAnz_loeschungen = 0;
+                int iAnz_gesamt = 0;
                 int iLoeche_WertErg = 0;
                 int[] iKONa;
                 int iNo;
@@ -63,19 +64,16 @@ namespace MitaRex
 
                                     if (this.Zelle[iNo].Vorgabe == 0 && this.Zelle[ZAdrei].Vorgabe == 0)
                                     {
-                                        // alle vier Zellen im selben Farbblock
+                                        // kein Farbblock mit zwei Ecken einer Zeile oder Spalte
                                         if (
-                                            this.mTabsFarbB[iNo] == this.mTabsFarbB[ZAdrei]
-                                            && this.mTabsFarbB[iZa] == this.mTabsFarbB[ZAzwei]
-                                            && this.mTabsFarbB[iZa] == this.mTabsFarbB[iNo]
-                                            && this.mTabsFarbB[iZa] == this.mTabsFarbB[ZAdrei]
-                                            && this.mTabsFarbB[iNo] == this.mTabsFarbB[ZAzwei]
-                                            && this.mTabsFarbB[ZAdrei] == this.mTabsFarbB[ZAzwei]
+                                            this.mTabsFarbB[iZa] != this.mTabsFarbB[iNo]
+                                            && this.mTabsFarbB[iZa] != this.mTabsFarbB[ZAdrei]
                                             )
                                         {
-                                            // If all four cells lie in one colour region, the
-                                            // rectangle is skipped, because colour regions carry a
-                                            // digit rule too.
+                                            // Colour regions carry a digit rule too: swapping the
+                                            // two digits keeps them only when the corners of a row
+                                            // or of a column share one. Else the rectangle is no
+                                            // deadly pattern and is skipped.
                                             continue;
                                         }
                                         // Zeile
@@ -168,6 +166,7 @@ namespace MitaRex
                                                                     iAnz_loeschungen += this.Zelle[iKONa[0]].fLoeschKandidatInZelle(iLoeche_WertErg, true, true);
                                                                 }
 
+                                                                iAnz_gesamt += iAnz_loeschungen;
                                                                 if (iAnz_loeschungen > 0)
                                                                 {
                                                                     if (iMaxSchritt > 0)
@@ -236,7 +235,7 @@ namespace MitaRex
                                                         if (this.Zelle[ZAzwei].Wert > 0
                                                             && this.Zelle[iZa].KandidatAnzahl == 2
                                                             && this.Zelle[iZa].fIstKandidatInZelle(this.Zelle[ZAzwei].Wert)
-                                                            && !this.Zelle[iZa].fIstKandidatInZelle(this.Zelle[ZAdrei].Wert)
+                                                            && !this.Zelle[iZa].fIstKandidatInZelle(this.Zelle[iNo].Wert)
                                                             && this.Zelle[ZAdrei].fIstKandidatInZelle(this.Zelle[iNo].Wert)
                                                             && !this.Zelle[ZAdrei].fIstKandidatInZelle(this.Zelle[ZAzwei].Wert)
                                                         )
@@ -264,6 +263,7 @@ namespace MitaRex
                                                                 iAnz_loeschungen += this.fLOESCHE_KANDIDAT(ElseEr, iLoeche_WertErg);
                                                             }
 
+                                                            iAnz_gesamt += iAnz_loeschungen;
                                                             if (iAnz_loeschungen > 0)
                                                             {
                                                                 if (iMaxSchritt > 0)
@@ -342,6 +342,7 @@ namespace MitaRex
                                                         iAnz_loeschungen += this.fLOESCHE_KANDIDAT(this.ZM_INDEX[3], this.Zelle[iNo].KandidatNr(1));
                                                         iAnz_loeschungen += this.fLOESCHE_KANDIDAT(this.ZM_INDEX[3], this.Zelle[iNo].KandidatNr(2));
 
+                                                        iAnz_gesamt += iAnz_loeschungen;
                                                         if (iAnz_loeschungen > 0)
                                                         {
                                                             if (iMaxSchritt > 0)
@@ -367,8 +368,8 @@ namespace MitaRex
                     }
                 }
 
-                // Returns the count from the last rectangle tried, or 0 if nothing matched.
-                return iAnz_loeschungen;
+                // Returns the count of all rectangles that removed candidates, or 0 if none did.
+                return iAnz_gesamt;
             }
             finally
             {
@@ -399,7 +400,7 @@ namespace MitaRex
             string sNameVor = Name;
 
             // A temporary name marks the board as busy with trial and error; it is restored on
-            // every exit except the early return on abort.
+            // every exit.
             Name = "Crek";
 
             try
@@ -416,7 +417,10 @@ namespace MitaRex
                     for (i = 0; i < iST.Length; i++)
                     {
                         if (mAbbruch)
+                        {
+                            Name = sNameVor;
                             return -1;
+                        }
                         Zelle[iZa].Wert = iST[i];
                         LOESCHE_UNMOEGL_KANDIDATEN(iZa);
                         // Each candidate of the chosen cell is tried, solving for up to 3
