@@ -745,7 +745,7 @@ private void Berech_Sud_Tech()
 {
   try
   {
-    this.computationDone += new Nr1Eventer(this.R_OnBerechnungBeendet);
+    this.computationDone += new EventHandler(this.R_OnBerechnungBeendet);
     bool bisND;
     CcThread             = new MitaRex.SudokuBoard("CT", rowCount, columnCount, puzzleType);
     this.ARRAY_SPEICHERN(board, CcThread);
@@ -803,7 +803,7 @@ private void Berech_Sud_Tech()
 private void R_OnBerechnungBeendet(object sender, EventArgs e)
 {
     if(MeinThread.IsAlive && MeinThread != Thread.CurrentThread) MeinThread.Abort();
-    computationDone -= new Nr1Eventer(this.R_OnBerechnungBeendet);
+    computationDone -= new EventHandler(this.R_OnBerechnungBeendet);
 }
 
 /// <summary>

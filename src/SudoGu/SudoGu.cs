@@ -14,8 +14,8 @@ using ValvaRa;
 
 namespace SudoGu {
     public partial class FrmSudoGu : Form {
-        private Nr1Eventer computationDone;
-        private event Nr1Eventer OnSudokuErstellt {
+        private EventHandler computationDone;
+        private event EventHandler OnSudokuErstellt {
             add { computationDone += value; }
             remove { computationDone -= value; }
         }
@@ -266,8 +266,6 @@ namespace SudoGu {
         }
 
     }
-
-    public delegate void Nr1Eventer(object sender, EventArgs e);
 
     public static class DLLapi {
 
