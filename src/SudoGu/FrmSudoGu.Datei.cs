@@ -360,10 +360,10 @@ namespace SudoGu
           lblStatus.Refresh();
           // Array kopieren
           board.LOESCHE_ALLE_UNMOEGL_KANDIDATEN();
-          ARRAY_SPEICHERN(board, Crek);
+          ARRAY_SPEICHERN(board, CheckBoard);
 
           // The count is capped at 300, so 300 means "at least 300" and is shown with '>'.
-          iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(300);
+          iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(300);
           if (iAnzLoesungen > 0)
           { // Lösung vorhanden
 
@@ -375,7 +375,7 @@ namespace SudoGu
             // The solver's result is copied into Ergebnis only when a solution exists; otherwise
             // Ergebnis takes the givens.
             for (short i = 0; i < cellCount; i++)
-              board.Zelle[i].Ergebnis = Crek.Zelle[i].Ergebnis;
+              board.Zelle[i].Ergebnis = CheckBoard.Zelle[i].Ergebnis;
 
             board.MitLoesung = iAnzLoesungen == 1;
             clockLabel.Tag = DateTime.Now.ToString(); // Start-Zeit
@@ -485,15 +485,15 @@ namespace SudoGu
 
 
             board.LOESCHE_ALLE_UNMOEGL_KANDIDATEN();
-            ARRAY_SPEICHERN(board, Crek);
+            ARRAY_SPEICHERN(board, CheckBoard);
 
             // A limit of 3 is enough to tell no, one or several solutions for the givens.
-            iAnzStartLoesungen = Crek.SUD_ITERATIV_LOESEN(3);
+            iAnzStartLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(3);
 
             if (iAnzStartLoesungen > 0)
             {
               for (short ix = 0; ix < cellCount; ix++)
-                board.Zelle[ix].Ergebnis = Crek.Zelle[ix].Ergebnis;
+                board.Zelle[ix].Ergebnis = CheckBoard.Zelle[ix].Ergebnis;
               board.MitLoesung = true;
             }
             else
@@ -579,9 +579,9 @@ namespace SudoGu
             lblStatus.Text += "geprüft...";
             lblStatus.Refresh();
             // Array kopieren
-            ARRAY_SPEICHERN(board, Crek);
+            ARRAY_SPEICHERN(board, CheckBoard);
 
-            iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(300);
+            iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(300);
 
             // The flag is restored before LADE_IN_UCS so cells are drawn with the user's setting;
             // finally restores it again.
@@ -1014,10 +1014,10 @@ namespace SudoGu
       }
       else
       {
-        ARRAY_SPEICHERN(board, Crek);
+        ARRAY_SPEICHERN(board, CheckBoard);
         // Searching for one more than the allowed count is enough to detect too many solutions
         // without enumerating them all.
-        iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN((short)(iMaxAnzahlLösungen + 1));
+        iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN((short)(iMaxAnzahlLösungen + 1));
         if (iAnzLoesungen > iMaxAnzahlLösungen)
         {
           LADE_IN_UCS();

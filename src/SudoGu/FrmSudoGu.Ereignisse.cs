@@ -92,7 +92,7 @@ private void Frm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
             bAbbruch     = true;
             board.bAbbruch   = true;
             BackupBoard.bAbbruch  = true;
-            if (Crek != null) Crek.bAbbruch = true;
+            if (CheckBoard != null) CheckBoard.bAbbruch = true;
             this.TECH_THREAD_ENDE();
         }
     }
@@ -380,8 +380,8 @@ private void C_INIT()
         bylev      = board.Level;
     }
     board          = new MitaRex.SudokuBoard("C",  rowCount, columnCount, puzzleType);
-    Crek           = new MitaRex.SudokuBoard("Crek",rowCount, columnCount, puzzleType);
-    // Only board "C" is wired to ClsGeAEndert here; the "Crek" board gets no handler.
+    CheckBoard     = new MitaRex.SudokuBoard("Crek",rowCount, columnCount, puzzleType);
+    // Only board "C" is wired to ClsGeAEndert here; the CheckBoard copy ("Crek") gets no handler.
     for (int ii = 0; ii < cellCount; ii++)
     board.Zelle[ii].GeAEndert += new ZendaRix.Eventer(ClsGeAEndert);
     board.Titel    = string.Empty;

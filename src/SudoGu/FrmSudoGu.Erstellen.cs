@@ -640,13 +640,13 @@ namespace SudoGu {
 					if(board.Zelle[i].Wert == 0)
 						board.Zelle[i].Kandidaten = COrg.Zelle[i].Kandidaten;
 				}
-				ARRAY_SPEICHERN(board, Crek);
+				ARRAY_SPEICHERN(board, CheckBoard);
 				// Solution values are copied only when the iterative solver reports exactly one
 				// solution.
-				int iErg = Crek.SUD_ITERATIV_LOESEN(3);
+				int iErg = CheckBoard.SUD_ITERATIV_LOESEN(3);
 				if(iErg == 1)
 					for(int i = 0;i < cellCount; i++)
-                        board.Zelle[i].Ergebnis = Crek.Zelle[i].Ergebnis;
+                        board.Zelle[i].Ergebnis = CheckBoard.Zelle[i].Ergebnis;
 				board.LOESCHE_ALLE_UNMOEGL_KANDIDATEN();
 				if(!bAbbruch) {
 					if(iSchwGrd == 0) 
@@ -797,22 +797,22 @@ namespace SudoGu {
 		/// iAnzLoesungen ist ein globaler Rückgabeparameter
 		/// </summary>
 		private short SYM_LOESCHEN_SETZEN(params int[] i) {
-            // Works on the scratch board Crek, so board is changed only after the uniqueness check
+            // Works on the scratch board CheckBoard, so board is changed only after the uniqueness check
             // passes.
-            ARRAY_SPEICHERN(board, Crek);
+            ARRAY_SPEICHERN(board, CheckBoard);
 			for(int n = 0;n < cellCount; n++)
-                if (Crek.Zelle[n].Wert == 0) { // nur dann Einschränkung
+                if (CheckBoard.Zelle[n].Wert == 0) { // nur dann Einschränkung
                     for(int m = 0;m < i.Length; m++)
-						Crek.Zelle[n].fSetzKandidatInZelle(board.Zelle[i[m]].Wert);
+						CheckBoard.Zelle[n].fSetzKandidatInZelle(board.Zelle[i[m]].Wert);
 				}
 			// The cleared cells are set to zero on the copy only; board keeps its values until the
 			// solve count is known.
 			for(int n = 0;n < i.Length; n++)
-                Crek.Zelle[i[n]].Wert = 0;
-			Crek.LOESCHE_ALLE_UNMOEGL_KANDIDATEN();
+                CheckBoard.Zelle[i[n]].Wert = 0;
+			CheckBoard.LOESCHE_ALLE_UNMOEGL_KANDIDATEN();
 			// Removal is accepted only when the reduced grid still has exactly one solution; the
 			// return value is stored in the shared iAnzLoesungen as well as returned.
-			iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(2);
+			iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(2);
 			if(iAnzLoesungen == 1)
 				for(int n = 0;n < i.Length; n++) {
 					board.Zelle[i[n]].Wert = 0;

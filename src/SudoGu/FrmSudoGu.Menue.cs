@@ -72,10 +72,10 @@ namespace SudoGu {
           iAnzLoesungen = 0;
           // The search runs only when fewer than 65 cells are unsolved; otherwise the count stays
           // 0 and "keine eindeutige Lösung" is shown.
-          ARRAY_SPEICHERN(board, Crek);
-          if (board.ALL_IX_MIT_UNGELOEST().Length < 65) iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(2);
+          ARRAY_SPEICHERN(board, CheckBoard);
+          if (board.ALL_IX_MIT_UNGELOEST().Length < 65) iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(2);
           if (iAnzLoesungen == 1) {
-            for (short i = 0; i < cellCount; i++) board.Zelle[i].Wert = board.Zelle[i].Ergebnis = Crek.Zelle[i].Ergebnis;
+            for (short i = 0; i < cellCount; i++) board.Zelle[i].Wert = board.Zelle[i].Ergebnis = CheckBoard.Zelle[i].Ergebnis;
             stepper.SchrittHinzufuegen(board);
             board.ZM_INDEX = new int[0];
           }
@@ -115,12 +115,12 @@ namespace SudoGu {
           bSchrittBetrieb = true;
           fLAYOUT_RESET();
           lblStatus.Text = "moomento..";
-          // Relies on iAnzLoesungen from an earlier uniqueness check; Ergebnis is taken from Crek,
+          // Relies on iAnzLoesungen from an earlier uniqueness check; Ergebnis is taken from CheckBoard,
           // which that check solved.
           if (iAnzLoesungen == 1) {
             board.MitLoesung = true;
             for (int i = 0; i < cellCount; i++) {
-              board.Zelle[i].Ergebnis = Crek.Zelle[i].Ergebnis;
+              board.Zelle[i].Ergebnis = CheckBoard.Zelle[i].Ergebnis;
               board.Zelle[i].Vorgabe = board.Zelle[i].Wert;
             }
             TECH_THREAD_START(1);
@@ -144,18 +144,18 @@ namespace SudoGu {
           bSchrittBetrieb = false;
           //berechneten Schritt als Vorgabe prüfen   PRÜFUNG  1
           for (short i = 0; i < cellCount; i++) board.Zelle[i].Vorgabe = board.Zelle[i].Wert;
-          ARRAY_SPEICHERN(board, Crek);
-          iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(2);
+          ARRAY_SPEICHERN(board, CheckBoard);
+          iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(2);
           // No solution means contradictory givens; fFEHLER_HINWEIS reports it and the finally
           // block still restores the UI.
           if (iAnzLoesungen == 0) {
             fFEHLER_HINWEIS();
             return;
           }
-          // Several solutions: the board is restored from Crek and RemoveSelfSymmetric runs with
+          // Several solutions: the board is restored from CheckBoard and RemoveSelfSymmetric runs with
           // 65.
           if (iAnzLoesungen > 1) {
-            ARRAY_SPEICHERN(Crek, board);
+            ARRAY_SPEICHERN(CheckBoard, board);
             RemoveSelfSymmetric(65);
           }
           CsStart = null;

@@ -600,13 +600,13 @@ namespace SudoGu
 				{
 					this.Cursor = Cursors.WaitCursor;		   
 					lblStatus.Text = "moomento..";
-					// The board is copied into Crek so the count does not touch the displayed
+					// The board is copied into CheckBoard so the count does not touch the displayed
 					// puzzle.
-					ARRAY_SPEICHERN(board,Crek);  //Solvenzcheck
+					ARRAY_SPEICHERN(board,CheckBoard);  //Solvenzcheck
 					DateTime dStart = DateTime.Now;
 					// The limit of 301 lets the search stop once more than 300 solutions are
 					// found. Any result above 300 is reported as invalid.
-					iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(301);
+					iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(301);
 					if (iAnzLoesungen>300) lblStatus.Text = "...zu viele mögliche Lösungen! (>300) ...Sudoku UNGÜLTIG!";
 					else lblStatus.Text = "...Anzahl Lösungen: " + iAnzLoesungen + FormatZeit(DateTime.Now.Subtract(dStart));
 					this.Cursor=Cursors.Default;

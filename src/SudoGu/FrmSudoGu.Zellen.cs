@@ -278,19 +278,19 @@ namespace SudoGu
             if (bOpti[10])
             {
 
-                // The solution is computed once, on the copy Crek, and is only stored when exactly
+                // The solution is computed once, on the copy CheckBoard, and is only stored when exactly
                 // one solution exists; otherwise Ergebnis stays unset and no input is blocked.
                 if (!board.MitLoesung)
                 {
                     //   kompletten Sud vorher noch nicht analysiert
-                    ARRAY_SPEICHERN(board, Crek);
+                    ARRAY_SPEICHERN(board, CheckBoard);
                     // The argument 3 lets the solver stop once more than one solution is seen; a
                     // result of 1 means unique.
-                    int iLoesAnz = Crek.SUD_ITERATIV_LOESEN(3);
+                    int iLoesAnz = CheckBoard.SUD_ITERATIV_LOESEN(3);
                     if (iLoesAnz == 1)
                     {
                         for (int i3 = 0; i3 < cellCount; i3++)
-                            board.Zelle[i3].Ergebnis = Crek.Zelle[i3].Ergebnis;
+                            board.Zelle[i3].Ergebnis = CheckBoard.Zelle[i3].Ergebnis;
                         board.MitLoesung = true;
                     }
                 }
@@ -605,10 +605,10 @@ namespace SudoGu
             if (lblStatus.Text.IndexOf("UNGÜLTIG") > -1) lblStatus.Text = string.Empty;
 
             //   Sud-Array für Checks sichern
-            ARRAY_SPEICHERN(board, Crek);
-            // The board is copied to Crek first so the solver does not change the shown board; 0
+            ARRAY_SPEICHERN(board, CheckBoard);
+            // The board is copied to CheckBoard first so the solver does not change the shown board; 0
             // solutions and more than 1 both count as errors.
-            iAnzLoesungen = Crek.SUD_ITERATIV_LOESEN(3);
+            iAnzLoesungen = CheckBoard.SUD_ITERATIV_LOESEN(3);
 
             if (iAnzLoesungen == 0)
             {

@@ -21,7 +21,7 @@ namespace SudoGu {
         }
         int TastZeichen;
         SudokuBoard board;
-        SudokuBoard Crek;
+        SudokuBoard CheckBoard;
         SudokuBoard BackupBoard;
         SudokuBoard CcThread;
         SudoGuSchrittweise stepper;
