@@ -429,7 +429,7 @@ private void ClsGeAEndert(Object sender, System.EventArgs e)
             }
         }
     }
-    else if (cZelle.Name.Equals("CT")) CcThread.LOESCHE_UNMOEGL_KANDIDATEN(cZelle.Index);
+    else if (cZelle.Name.Equals("CT")) RatingBoard.LOESCHE_UNMOEGL_KANDIDATEN(cZelle.Index);
 }
 
 /// <summary>
@@ -747,22 +747,22 @@ private void Berech_Sud_Tech()
   {
     this.computationDone += new EventHandler(this.R_OnBerechnungBeendet);
     bool bisND;
-    CcThread             = new MitaRex.SudokuBoard("CT", rowCount, columnCount, puzzleType);
-    this.ARRAY_SPEICHERN(board, CcThread);
-    CsStartThread        = new SudoGuCls3.SudoGuSchrittweise(CcThread);
+    RatingBoard          = new MitaRex.SudokuBoard("CT", rowCount, columnCount, puzzleType);
+    this.ARRAY_SPEICHERN(board, RatingBoard);
+    CsStartThread        = new SudoGuCls3.SudoGuSchrittweise(RatingBoard);
     for (int ii = 0; ii < cellCount; ii++)
-      CcThread.Zelle[ii].GeAEndert += new ZendaRix.Eventer(ClsGeAEndert);
+      RatingBoard.Zelle[ii].GeAEndert += new ZendaRix.Eventer(ClsGeAEndert);
     lblinfo.Tag          = string.Empty;
-    CcThread.Level       = 8;
-    CcThread.MitLoesung  = board.MitLoesung;
+    RatingBoard.Level    = 8;
+    RatingBoard.MitLoesung = board.MitLoesung;
     do
     {
-     bisND               = CcThread.NAECHSTER_LOESUNGSSCHRITT(true, true);
+     bisND               = RatingBoard.NAECHSTER_LOESUNGSSCHRITT(true, true);
      if (bisND)
      {
-      CsStartThread.SchrittHinzufuegen(CcThread);
+      CsStartThread.SchrittHinzufuegen(RatingBoard);
       // A technique number above 90 ends the rating early, and the label gets the " u. a." suffix.
-      if (CcThread.Technik > 90)
+      if (RatingBoard.Technik > 90)
       {
        lblinfo.Tag       = " u. a.";
        break;
@@ -771,7 +771,7 @@ private void Berech_Sud_Tech()
     } while (bisND);
     // Level, title, start steps and the visible board are set on the form's thread; this thread
     // only queues them, so it never waits on a form thread that aborts it.
-    bool bUngeloest      = CcThread.ANZAHL_UNGELOEST() > 0;
+    bool bUngeloest      = RatingBoard.ANZAHL_UNGELOEST() > 0;
     SudoGuCls3.SudoGuSchrittweise CsFertig = CsStartThread;
     this.BeginInvoke(new MethodInvoker(delegate
     {
@@ -787,8 +787,8 @@ private void Berech_Sud_Tech()
     board.TechZaehler    = CsStart.TECHNIK_LISTE();
     }));
     if (computationDone != null)
-        computationDone(CcThread, null);
-    CcThread             = null;
+        computationDone(RatingBoard, null);
+    RatingBoard          = null;
     CsStartThread        = null;
   }
   // An abort that lands inside a framework sort comes out wrapped in another exception, which

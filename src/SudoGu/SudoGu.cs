@@ -23,7 +23,7 @@ namespace SudoGu {
         SudokuBoard board;
         SudokuBoard CheckBoard;
         SudokuBoard BackupBoard;
-        SudokuBoard CcThread;
+        SudokuBoard RatingBoard;
         SudoGuSchrittweise stepper;
         SudoGuSchrittweise CsStart;
         SudoGuSchrittweise CsStartThread;
