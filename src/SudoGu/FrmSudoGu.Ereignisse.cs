@@ -196,7 +196,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 
     if (iLetzInd > -1 && !gBmehr.Visible)
     {
-        TastZeichen          = 0;
+        iTastNr              = 0;
         string sssTaste      = e.KeyCode.ToString();
         // Key names are turned into one character: "D5" becomes "5", "NumPad5" gives the character
         // at index 6, "5". Single letters such as "A" pass through, and any other longer name is
@@ -214,11 +214,11 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
             {
                 if (bt.Text.Equals(sssTaste))
                 {
-                    TastZeichen = bt.TabIndex;
+                    iTastNr = bt.TabIndex;
                     break;
                 }
             }
-            if (TastZeichen != 0)
+            if (iTastNr != 0)
             {
                 board.Technik       = 151;
                 int[] iOK       = this.fALLE_MARKIERTEN_ZELLEN(iLetzInd);
@@ -229,17 +229,17 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                 {
                     foreach (int iii2 in iOK)
                     {
-                        if (board.Zelle[iii2].fIstKandidatInZelle(TastZeichen))
+                        if (board.Zelle[iii2].fIstKandidatInZelle(iTastNr))
                         {
                             // When the entry is blocked the whole handler returns, so later cells
                             // in the selection are left unchanged.
-                            if (EINGABE_BLOCKIERT(TastZeichen, iii2, false))  return;
-                            board.ZM_SPEICHERN(TastZeichen, -1, iii2);
-                            board.Zelle[iii2].fLoeschKandidatInZelle(TastZeichen, true, false);
+                            if (EINGABE_BLOCKIERT(iTastNr, iii2, false))  return;
+                            board.ZM_SPEICHERN(iTastNr, -1, iii2);
+                            board.Zelle[iii2].fLoeschKandidatInZelle(iTastNr, true, false);
                         }
                         else
                         if (iOK.Length == 1 && board.Zelle[iii2].KandidatAnzahl > 0)
-                            board.Zelle[iii2].fSetzKandidatInZelle(TastZeichen);
+                            board.Zelle[iii2].fSetzKandidatInZelle(iTastNr);
                         cellControls[iii2].AKTUELL(board.Zelle[iii2], bOpti[0], this.bBleistiftModus, icKandiArt);
                     }
                     foreach (int iii2 in iOK) if (board.Zelle[iii2].KandidatAnzahl > 1) cellControls[iii2].FOKUS(bOpti[0]);
@@ -248,13 +248,13 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                 {
                     // Without Ctrl a value is placed only in a single selected cell and only if
                     // the digit is still one of its candidates.
-                    if (iOK.Length == 1 && board.Zelle[iLetzInd].fIstKandidatInZelle(TastZeichen))
+                    if (iOK.Length == 1 && board.Zelle[iLetzInd].fIstKandidatInZelle(iTastNr))
                     {
                         // The placement is recorded after the block check, so a blocked entry
                         // leaves no record.
-                        if (EINGABE_BLOCKIERT(TastZeichen, iLetzInd, true))  return;
-                        board.ZM_SPEICHERN(-1, TastZeichen, iLetzInd);
-                        board.Zelle[iLetzInd].Wert = TastZeichen;
+                        if (EINGABE_BLOCKIERT(iTastNr, iLetzInd, true))  return;
+                        board.ZM_SPEICHERN(-1, iTastNr, iLetzInd);
+                        board.Zelle[iLetzInd].Wert = iTastNr;
                     }
                 }
                 if (iLetzInd > -1) cellControls[iLetzInd].AKTUELL(board.Zelle[iLetzInd], bOpti[0], this.bBleistiftModus, icKandiArt);

@@ -19,7 +19,7 @@ namespace SudoGu {
             add { computationDone += value; }
             remove { computationDone -= value; }
         }
-        int TastZeichen;
+        int iTastNr;
         SudokuBoard board;
         SudokuBoard CheckBoard;
         SudokuBoard BackupBoard;
