@@ -67,7 +67,7 @@ private void NR_BTN_DEF()
         neuBt.Tag       = "Btn1";
         neuBt.Image     = TemplateButton.Image;
         neuBt.Text      = this.Int_ToString_B(i);
-        toolTip1.SetToolTip(neuBt, string.Format("zeigt alle möglichen '{0}'-Kandidaten", this.Int_ToString_B(i)));
+        toolTip.SetToolTip(neuBt, string.Format("zeigt alle möglichen '{0}'-Kandidaten", this.Int_ToString_B(i)));
         neuBt.Click    += new System.EventHandler(this.BtnNr_Click);
         gBNrButton.Controls.Add(neuBt);
     }

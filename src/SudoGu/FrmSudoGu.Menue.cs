@@ -598,17 +598,17 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
       if (lblStatus.Text.IndexOf("Lösungstipp:") > -1) {
         btnLoesungsTipp.Tag = "??";
         btnLoesungsTipp.Image = hintIconDouble.Image;
-        toolTip1.SetToolTip(btnLoesungsTipp, "einen " + mI_LoesSchrittZeigen.Text);
+        toolTip.SetToolTip(btnLoesungsTipp, "einen " + mI_LoesSchrittZeigen.Text);
       }
       else if (lblStatus.Text.IndexOf("Tipp: ") > -1) {
         btnLoesungsTipp.Tag = ">>";
         btnLoesungsTipp.Image = hintIconTriple.Image;
-        toolTip1.SetToolTip(btnLoesungsTipp, "den angezeigten " + mI_LoesSchritt.Text);
+        toolTip.SetToolTip(btnLoesungsTipp, "den angezeigten " + mI_LoesSchritt.Text);
       }
       else {
         btnLoesungsTipp.Tag = "?";
         btnLoesungsTipp.Image = hintIconPlain.Image;
-        toolTip1.SetToolTip(btnLoesungsTipp, "einen " + mI_LoesTipp.Text);
+        toolTip.SetToolTip(btnLoesungsTipp, "einen " + mI_LoesTipp.Text);
       }
     }
   }//Form Class

@@ -42,7 +42,7 @@ namespace SudoGu
             this.gBmehr = new System.Windows.Forms.GroupBox();
             this.moreCandidatesTextBox = new System.Windows.Forms.TextBox();
             this.gBRahmen = new System.Windows.Forms.GroupBox();
-            this.Menu1 = new System.Windows.Forms.MainMenu();
+            this.mainMenu = new System.Windows.Forms.MainMenu();
             this.mI_Datei = new System.Windows.Forms.MenuItem();
             this.mI_Doeffnen = new System.Windows.Forms.MenuItem();
             this.mI_Dspeichern = new System.Windows.Forms.MenuItem();
@@ -60,7 +60,7 @@ namespace SudoGu
             this.mI_FileItem04 = new System.Windows.Forms.MenuItem();
             this.mI_DKopieren = new System.Windows.Forms.MenuItem();
             this.mI_DEinfuegen = new System.Windows.Forms.MenuItem();
-            this.menuItem4 = new System.Windows.Forms.MenuItem();
+            this.mI_FileItem05 = new System.Windows.Forms.MenuItem();
             this.mI_Dbeenden = new System.Windows.Forms.MenuItem();
             this.mI_SolverMenu = new System.Windows.Forms.MenuItem();
             this.mI_LOESG = new System.Windows.Forms.MenuItem();
@@ -320,7 +320,7 @@ namespace SudoGu
             this.gBRahmen.Size = new System.Drawing.Size(461, 480);
             this.gBRahmen.TabIndex = 724;
             this.gBRahmen.TabStop = false;
-            this.Menu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                 this.mI_Datei,
                 this.mI_SolverMenu,
                 this.mI_LOESG,
@@ -344,7 +344,7 @@ namespace SudoGu
                 this.mI_FileItem04 ,
                 this.mI_DKopieren,
                 this.mI_DEinfuegen,
-                this.menuItem4,
+                this.mI_FileItem05,
                 this.mI_Dbeenden});
             this.mI_Datei.Text = "Datei ";
             this.mI_Doeffnen.Index = (0);
@@ -393,8 +393,8 @@ namespace SudoGu
             this.mI_DEinfuegen.Shortcut = System.Windows.Forms.Shortcut.CtrlV;
             this.mI_DEinfuegen.Text = "Einfügen";
             this.mI_DEinfuegen.Click += new System.EventHandler(this.mI_DEinfuegen_Click);
-            this.menuItem4.Index = (16);
-            this.menuItem4.Text = "-";
+            this.mI_FileItem05.Index = (16);
+            this.mI_FileItem05.Text = "-";
             this.mI_Dbeenden.Index = (17);
             this.mI_Dbeenden.Text = "Beenden";
             this.mI_Dbeenden.Click += new System.EventHandler(this.mI_Dbeenden_Click);
@@ -503,7 +503,7 @@ namespace SudoGu
             this.ForeColor = System.Drawing.Color.White;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.KeyPreview = true;
-            this.Menu = this.Menu1;
+            this.Menu = this.mainMenu;
             this.MinimumSize = new System.Drawing.Size(645, 570);
             this.Name = "FrmSudoGu";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

@@ -66,7 +66,7 @@ namespace SudoGu {
         bool bSchrittBetrieb = false;
         bool bAbbruch = false;
         bool bBleistiftModus = false;
-        ToolTip toolTip1 = new ToolTip();
+        ToolTip toolTip = new ToolTip();
         FrmOption FrmOptionen = new FrmOption();
         OpenFileDialog DlgDatei = new OpenFileDialog();
         bool[] bOpti = new bool[15];
@@ -94,7 +94,7 @@ namespace SudoGu {
         private GroupBox gBRahmen;
         private GroupBox gBNrButton;
         private ContextMenu ContMenu;
-        private MainMenu Menu1;
+        private MainMenu mainMenu;
         private MenuItem mI_Datei;
         private MenuItem mI_Dspeichern;
         private MenuItem mI_Dimport;
@@ -111,7 +111,7 @@ namespace SudoGu {
         private TextBox moreCandidatesTextBox;
         private System.Windows.Forms.Timer timer1;
         private System.Windows.Forms.Timer Tmoment;
-        private MenuItem menuItem4;
+        private MenuItem mI_FileItem05;
         private MenuItem mI_DKopieren;
         private MenuItem mI_DEinfuegen;
         private MenuItem mI_DerstellenAusVorg;
@@ -194,22 +194,22 @@ namespace SudoGu {
             gBInfos.Controls.Add(clockLabel);
             clockLabel.BringToFront();
 
-            toolTip1.AutoPopDelay = 8000;
-            toolTip1.InitialDelay = 500;
-            toolTip1.ReshowDelay = 500;
-            toolTip1.ShowAlways = true;
-            toolTip1.SetToolTip(this.logoBox, "FadoGu V1.4 [C#-2010/13]");
-            toolTip1.SetToolTip(this.btnNeu, "neues Sudoku  erstellen");
-            toolTip1.SetToolTip(this.btnLeeren, "leeres Sudoku  erstellen");
-            toolTip1.SetToolTip(this.btnLoesungSuchen2, " aktuelles Sudoku vom Computer lösen lassen");
-            toolTip1.SetToolTip(this.btnSchrittNull, "Rücksetzen des aktuellen Sudoku ");
-            toolTip1.SetToolTip(this.btnAbbruch, "Suchlauf abbrechen");
-            toolTip1.SetToolTip(this.btnSchrittZurueck, "wenn vorhanden, ein Lösungsschritt zurück");
-            toolTip1.SetToolTip(this.btnSchrittVor, "wenn vorhanden, ein Lösungsschritt vor oder vollständiger Lösungstipp");
-            toolTip1.SetToolTip(this.lblinfo, "Anzahl Lösungsschritte");
-            toolTip1.SetToolTip(this.lblRest, "Gelöst + Ungelöst = Gesamt");
-            toolTip1.SetToolTip(this.TemplateButton, "löscht FarbMarkierungen");
-            toolTip1.SetToolTip(this.btn1d, "zeigt alle Kandidatenpaare");
+            toolTip.AutoPopDelay = 8000;
+            toolTip.InitialDelay = 500;
+            toolTip.ReshowDelay = 500;
+            toolTip.ShowAlways = true;
+            toolTip.SetToolTip(this.logoBox, "FadoGu V1.4 [C#-2010/13]");
+            toolTip.SetToolTip(this.btnNeu, "neues Sudoku  erstellen");
+            toolTip.SetToolTip(this.btnLeeren, "leeres Sudoku  erstellen");
+            toolTip.SetToolTip(this.btnLoesungSuchen2, " aktuelles Sudoku vom Computer lösen lassen");
+            toolTip.SetToolTip(this.btnSchrittNull, "Rücksetzen des aktuellen Sudoku ");
+            toolTip.SetToolTip(this.btnAbbruch, "Suchlauf abbrechen");
+            toolTip.SetToolTip(this.btnSchrittZurueck, "wenn vorhanden, ein Lösungsschritt zurück");
+            toolTip.SetToolTip(this.btnSchrittVor, "wenn vorhanden, ein Lösungsschritt vor oder vollständiger Lösungstipp");
+            toolTip.SetToolTip(this.lblinfo, "Anzahl Lösungsschritte");
+            toolTip.SetToolTip(this.lblRest, "Gelöst + Ungelöst = Gesamt");
+            toolTip.SetToolTip(this.TemplateButton, "löscht FarbMarkierungen");
+            toolTip.SetToolTip(this.btn1d, "zeigt alle Kandidatenpaare");
             sProgrPfad = System.Windows.Forms.Application.StartupPath;
             if (sProgrPfad[sProgrPfad.Length - 1] != System.IO.Path.DirectorySeparatorChar) 
               sProgrPfad += System.IO.Path.DirectorySeparatorChar;
