@@ -994,7 +994,7 @@ namespace SudoGu
 
       this.Cursor = Cursors.WaitCursor;
       fLAYOUT_RESET();
-      timer1.Start();
+      logoTimer.Start();
 
       bAbbruch = false;
       board.bAbbruch = false;
@@ -1041,7 +1041,7 @@ namespace SudoGu
       else
         lblStatus.Text += " beendet..." + FormatZeit(System.DateTime.Now.Subtract(deStart));
 
-      timer1.Stop();
+      logoTimer.Stop();
       logoBox.Image.Dispose();
       logoBox.Image = base.Icon.ToBitmap(); // wieder herstellen.
 

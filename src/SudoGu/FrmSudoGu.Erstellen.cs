@@ -365,7 +365,7 @@ namespace SudoGu {
 				Cursor = Cursors.WaitCursor;
                 TECH_THREAD_ENDE();
 				lblStatus.Text = "moomento..";
-				timer1.Start();
+				logoTimer.Start();
 				Text = "FadoGu © DortaVik2013";
 				ARRAY_SPEICHERN(board, BackupBoard);
 				// The old stepper and start history are kept so that a cancelled build can put
@@ -459,7 +459,7 @@ namespace SudoGu {
 			} catch {    }
             finally {
                 r = null;
-				timer1.Stop();
+				logoTimer.Stop();
                 logoBox.Image.Dispose();
                 logoBox.Image = Icon.ToBitmap();
 				board.Technik = 0;

@@ -173,7 +173,7 @@ namespace SudoGu {
         }
         catch { }
         finally {
-          timer1.Stop();
+          logoTimer.Stop();
           logoBox.Image.Dispose();
           logoBox.Image = Icon.ToBitmap();
           board.Technik = 0;
@@ -544,12 +544,12 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
       ZreK = null;
       return S;
     }//ELIM Kandis
-    private void timer1_Tick(object sender, EventArgs e) {
+    private void logoTimer_Tick(object sender, EventArgs e) {
       // Turns the logo a quarter each tick, so four ticks make a full turn.
       logoBox.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
       logoBox.Refresh();
     }//90 Grad quadrat-Drehung
-    private void Tmoment_Tick(object sender, EventArgs e) {//moomento Animation
+    private void clockTimer_Tick(object sender, EventArgs e) {//moomento Animation
       if (!lblRest.Text.Equals(String.Empty)) {
         if (bOpti[8]) {
           if (clockLabel.Tag.ToString().Length > 0) { //Laufuhr

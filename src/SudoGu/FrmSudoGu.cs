@@ -76,8 +76,8 @@ namespace SudoGu
             this.mI_HelpRoot = new System.Windows.Forms.MenuItem();
             this.mI_Hilfe = new System.Windows.Forms.MenuItem();
             this.mI_Ueber = new System.Windows.Forms.MenuItem();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
-            this.Tmoment = new System.Windows.Forms.Timer(this.components);
+            this.logoTimer = new System.Windows.Forms.Timer(this.components);
+            this.clockTimer = new System.Windows.Forms.Timer(this.components);
             this.hintIconPlain = new System.Windows.Forms.PictureBox();
             this.hintIconDouble = new System.Windows.Forms.PictureBox();
             this.hintIconTriple = new System.Windows.Forms.PictureBox();
@@ -451,11 +451,11 @@ namespace SudoGu
             this.mI_Ueber.Index = (1);
             this.mI_Ueber.Text = "Über";
             this.mI_Ueber.Click += new System.EventHandler(this.mI_Über_Click);
-            this.timer1.Interval = 300;
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
-            this.Tmoment.Enabled = true;
-            this.Tmoment.Interval = 200;
-            this.Tmoment.Tick += new System.EventHandler(this.Tmoment_Tick);
+            this.logoTimer.Interval = 300;
+            this.logoTimer.Tick += new System.EventHandler(this.logoTimer_Tick);
+            this.clockTimer.Enabled = true;
+            this.clockTimer.Interval = 200;
+            this.clockTimer.Tick += new System.EventHandler(this.clockTimer_Tick);
             this.hintIconPlain.Enabled = false;
             this.hintIconPlain.Image = ((System.Drawing.Image)(resources.GetObject("pB_F.Image")));
             this.hintIconPlain.Location = new System.Drawing.Point(17, 463);

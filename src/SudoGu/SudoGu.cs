@@ -109,8 +109,8 @@ namespace SudoGu {
         private MenuItem mI_FileItem03;
         private MenuItem mI_FileItem04;
         private TextBox moreCandidatesTextBox;
-        private System.Windows.Forms.Timer timer1;
-        private System.Windows.Forms.Timer Tmoment;
+        private System.Windows.Forms.Timer logoTimer;
+        private System.Windows.Forms.Timer clockTimer;
         private MenuItem mI_FileItem05;
         private MenuItem mI_DKopieren;
         private MenuItem mI_DEinfuegen;
