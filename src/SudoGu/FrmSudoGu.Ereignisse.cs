@@ -723,17 +723,17 @@ private void btnAbbruch_Click(object sender, System.EventArgs e) => Frm_KeyDown(
 /// </summary>
 private void SCHWIERIGKEIT_NEU(int iLevelNeu)
 {
-    foreach (MenuItem ii in this.mI_SolverMenu.MenuItems) ii.Checked = false;
+    foreach (MenuItem ii in this.mI_LevelMenu.MenuItems) ii.Checked = false;
     if (iLevelNeu > 4) iLevelNeu  = 3;
     board.Level           = iLevelNeu;
-    mI_SolverMenu.MenuItems[iLevelNeu - 1].Checked = true;
+    mI_LevelMenu.MenuItems[iLevelNeu - 1].Checked = true;
     if (stepper != null)  stepper.SchrittLevelSetzen(board.Level);
 }
 
 private void ZEIG_TITEL_LEVEL(bool bMitSchwierigkeit)
 {
     lblLevel.Text         = string.Empty;
-    if(bMitSchwierigkeit) lblLevel.Text = lblLevel.Text + '-' + mI_SolverMenu.MenuItems[board.Level-1].Text + '-';
+    if(bMitSchwierigkeit) lblLevel.Text = lblLevel.Text + '-' + mI_LevelMenu.MenuItems[board.Level-1].Text + '-';
     else                  lblLevel.Text = lblLevel.Text + ' ' + '?';
 }
 

@@ -62,7 +62,7 @@ namespace SudoGu
             this.mI_DEinfuegen = new System.Windows.Forms.MenuItem();
             this.mI_FileItem05 = new System.Windows.Forms.MenuItem();
             this.mI_Dbeenden = new System.Windows.Forms.MenuItem();
-            this.mI_SolverMenu = new System.Windows.Forms.MenuItem();
+            this.mI_LevelMenu = new System.Windows.Forms.MenuItem();
             this.mI_LOESG = new System.Windows.Forms.MenuItem();
             this.mI_LoesAnz = new System.Windows.Forms.MenuItem();
             this.mI_SolveItem01 = new System.Windows.Forms.MenuItem();
@@ -322,7 +322,7 @@ namespace SudoGu
             this.gBRahmen.TabStop = false;
             this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                 this.mI_Datei,
-                this.mI_SolverMenu,
+                this.mI_LevelMenu,
                 this.mI_LOESG,
                 this.mI_Opt,
                 this.mI_HelpRoot});
@@ -398,8 +398,8 @@ namespace SudoGu
             this.mI_Dbeenden.Index = (17);
             this.mI_Dbeenden.Text = "Beenden";
             this.mI_Dbeenden.Click += new System.EventHandler(this.mI_Dbeenden_Click);
-            this.mI_SolverMenu.Index = (1);
-            this.mI_SolverMenu.Text = "Schwierigkeit";
+            this.mI_LevelMenu.Index = (1);
+            this.mI_LevelMenu.Text = "Schwierigkeit";
             this.mI_LOESG.Index = (2);
             this.mI_LOESG.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                 this.mI_LoesAnz,

@@ -127,7 +127,7 @@ namespace SudoGu {
         private MenuItem mI_LoesZei;
         private MenuItem mI_SolveItem01;
         private MenuItem mI_SolveItem02;
-        private MenuItem mI_SolverMenu;
+        private MenuItem mI_LevelMenu;
         private MenuItem mI_LOESG;
         private MenuItem mI_Opt;
         private MenuItem mI_HelpRoot;
@@ -173,11 +173,11 @@ namespace SudoGu {
             foreach (MenuItem M in mI_LOESG.MenuItems)
                 M.Text = M.Text.Replace("$", mI_LOESG.Text);
             for(i=0; i<8; i++)
-                mI_SolverMenu.MenuItems.Add(SudokuConstants.DifficultyNames[i], new EventHandler(Menu_W_Click));
-            mI_SolverMenu.MenuItems[4].Enabled = false;
-            mI_SolverMenu.MenuItems[5].Enabled = false;
-            mI_SolverMenu.MenuItems[6].Enabled = false;
-            mI_SolverMenu.MenuItems[7].Visible = false;
+                mI_LevelMenu.MenuItems.Add(SudokuConstants.DifficultyNames[i], new EventHandler(Menu_W_Click));
+            mI_LevelMenu.MenuItems[4].Enabled = false;
+            mI_LevelMenu.MenuItems[5].Enabled = false;
+            mI_LevelMenu.MenuItems[6].Enabled = false;
+            mI_LevelMenu.MenuItems[7].Visible = false;
 
             ContMenu = new ContextMenu();
 

@@ -56,7 +56,7 @@ namespace SudoGu.Tests
     [Fact]
     public void LevelMenuMakesASymmetricPuzzleWithOneSolution()
     {
-      var harmlos = ((MenuItem)Wert("mI_SolverMenu")).MenuItems[0];
+      var harmlos = ((MenuItem)Wert("mI_LevelMenu")).MenuItems[0];
       Assert.False(harmlos.Checked);
       Rufe("Menu_W_Click", harmlos);
       Assert.Equal("Sudoku erstellt...", Status);
@@ -150,7 +150,7 @@ namespace SudoGu.Tests
       Application.DoEvents();
       Assert.Equal("-Einfach-", Level);
       Assert.Same(Thread.CurrentThread, zuletzt);
-      Assert.True(((MenuItem)Wert("mI_SolverMenu")).MenuItems[1].Checked);
+      Assert.True(((MenuItem)Wert("mI_LevelMenu")).MenuItems[1].Checked);
     }
 
     /// <summary>A second run on the grid the first left has nothing more to empty: each group of
