@@ -42,13 +42,13 @@ namespace SudoGu
 /// </summary>
 private void NR_BTN_DEF()
 {
-    // Clearing removes every button, so the template and btn1d are added back first and keep their
+    // Clearing removes every button, so the template and pairsButton are added back first and keep their
     // place ahead of the digit buttons; the old digit buttons are disposed.
     for (int i = gBNrButton.Controls.Count - 1; i >= 0; i--)
-        if (gBNrButton.Controls[i] != TemplateButton && gBNrButton.Controls[i] != btn1d) gBNrButton.Controls[i].Dispose();
+        if (gBNrButton.Controls[i] != TemplateButton && gBNrButton.Controls[i] != pairsButton) gBNrButton.Controls[i].Dispose();
     gBNrButton.Controls.Clear();
     gBNrButton.Controls.Add(TemplateButton);
-    gBNrButton.Controls.Add(btn1d);
+    gBNrButton.Controls.Add(pairsButton);
     Button     neuBt   = new Button();
     for (int i = 1; i <= DigitCount; i++)
     {

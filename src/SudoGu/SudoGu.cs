@@ -80,7 +80,7 @@ namespace SudoGu {
         private Button btnSchrittVor;
         private Button btnSchrittNull;
         private Button TemplateButton;
-        private Button btn1d;
+        private Button pairsButton;
         private Button btnOkmehr;
         private PictureBox logoBox;
         private PictureBox pBFortSchritt;
@@ -209,7 +209,7 @@ namespace SudoGu {
             toolTip.SetToolTip(this.lblinfo, "Anzahl Lösungsschritte");
             toolTip.SetToolTip(this.lblRest, "Gelöst + Ungelöst = Gesamt");
             toolTip.SetToolTip(this.TemplateButton, "löscht FarbMarkierungen");
-            toolTip.SetToolTip(this.btn1d, "zeigt alle Kandidatenpaare");
+            toolTip.SetToolTip(this.pairsButton, "zeigt alle Kandidatenpaare");
             sProgrPfad = System.Windows.Forms.Application.StartupPath;
             if (sProgrPfad[sProgrPfad.Length - 1] != System.IO.Path.DirectorySeparatorChar) 
               sProgrPfad += System.IO.Path.DirectorySeparatorChar;
