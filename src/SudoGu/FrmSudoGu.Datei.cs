@@ -850,16 +850,16 @@ namespace SudoGu
               if (iKix == -1)
               {
                 _sout.WriteByte(62); // '>'
-                fSCHREIB_Byte(iWert, ref _sout);
+                fSCHREIB_BUCHSTABE(iWert, ref _sout);
               }
               else
               {
                 _sout.WriteByte(60); // '<'
-                fSCHREIB_Byte(iKix, ref _sout);
+                fSCHREIB_BUCHSTABE(iKix, ref _sout);
               }
-              fSCHREIB_Byte(board.TabsZeile[IX2], ref _sout);
-              fSCHREIB_Byte(board.TabsSpalt[IX2], ref _sout);
-              fSCHREIB_Byte(stepper.SCHRITT(IX).Technik, ref _sout);
+              fSCHREIB_BUCHSTABE(board.TabsZeile[IX2], ref _sout);
+              fSCHREIB_BUCHSTABE(board.TabsSpalt[IX2], ref _sout);
+              fSCHREIB_BUCHSTABE(stepper.SCHRITT(IX).Technik, ref _sout);
             }
             IX++;
           } while (IX <= stepper.SchrittNr);

@@ -545,7 +545,7 @@ private string Int_ToString_B(int iIntWert)
 /// Writes the value as one character from 'A' upward: 0 becomes 'A' and 3 becomes 'D'. A value that
 /// gives no valid byte is skipped silently.
 /// </summary>
-private void fSCHREIB_Byte(int iIntWert, ref Stream strIO)
+private void fSCHREIB_BUCHSTABE(int iIntWert, ref Stream strIO)
 {
     try
     {
