@@ -66,8 +66,8 @@ private void NR_BTN_DEF()
         neuBt.TabIndex  = i;
         neuBt.Tag       = "Btn1";
         neuBt.Image     = TemplateButton.Image;
-        neuBt.Text      = this.Int_ToString_B(i);
-        toolTip.SetToolTip(neuBt, string.Format("zeigt alle möglichen '{0}'-Kandidaten", this.Int_ToString_B(i)));
+        neuBt.Text      = this.Int_ToString_Anzeige(i);
+        toolTip.SetToolTip(neuBt, string.Format("zeigt alle möglichen '{0}'-Kandidaten", this.Int_ToString_Anzeige(i)));
         neuBt.Click    += new System.EventHandler(this.BtnNr_Click);
         gBNrButton.Controls.Add(neuBt);
     }
@@ -534,7 +534,7 @@ private string Int_ToString(int iIntWert)
 /// The offset is 9 in letter mode, so 1 shows as 'A' and 9 as 'R'; it is 0 otherwise, so 1 shows as
 /// "1".
 /// </summary>
-private string Int_ToString_B(int iIntWert)
+private string Int_ToString_Anzeige(int iIntWert)
 {
     iIntWert = iIntWert + mOptiBuchstabe;
     if(iIntWert > 9) return Convert.ToChar(iIntWert + 55).ToString();
@@ -596,7 +596,7 @@ private void KONTEXT_DEF(int iIndex)
         {
             if (board.Zelle[iIndex].Vorgabe == 0)
             {
-                this.ContMenu.MenuItems.Add(Int_ToString_B(board.Zelle[iIndex].Wert) + ' ' + ' ' + " löschen",
+                this.ContMenu.MenuItems.Add(Int_ToString_Anzeige(board.Zelle[iIndex].Wert) + ' ' + ' ' + " löschen",
                      new System.EventHandler(this.CL_ContMenuItem_Click));
                 this.ContMenu.MenuItems.Add(sMenuSep);
             }
@@ -622,7 +622,7 @@ private void KONTEXT_DEF(int iIndex)
         else
         {
             for (int ii = 0; ii < aA.Length; ii++)
-                this.ContMenu.MenuItems.Add(Int_ToString_B(aA[ii]) + "   setzen");
+                this.ContMenu.MenuItems.Add(Int_ToString_Anzeige(aA[ii]) + "   setzen");
         }
         int iLetztHinweis  = 0;
         // With candidates hidden, only the digit currently highlighted (its button image cleared)
@@ -641,7 +641,7 @@ private void KONTEXT_DEF(int iIndex)
             if (bOpti[0]) this.ContMenu.MenuItems.Add(sMenuSep);
             for (int ii  = 0; ii < aA.Length; ii++)
                 if (bOpti[0] || (!bOpti[0] && iLetztHinweis == aA[ii]))
-                    this.ContMenu.MenuItems.Add(Int_ToString_B(aA[ii]) + ' ' + ' ' + " löschen");
+                    this.ContMenu.MenuItems.Add(Int_ToString_Anzeige(aA[ii]) + ' ' + ' ' + " löschen");
             if (bOpti[0] && aA.Length > 2) this.ContMenu.MenuItems.Add("Mehrere Kandidaten löschen");
         }
         foreach (MenuItem item in this.ContMenu.MenuItems)

@@ -494,7 +494,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
           int[] MarkIndex = fALLE_MARKIERTEN_ZELLEN(iLetzInd);
           foreach (int i in MarkIndex) {
             foreach (int Kandi in board.Zelle[i].fAlleKandidatenAusZelle()) {
-              if (moreCandidatesTextBox.Text.IndexOf(Int_ToString_B(Kandi)) > -1) {
+              if (moreCandidatesTextBox.Text.IndexOf(Int_ToString_Anzeige(Kandi)) > -1) {
                 // A blocked input stops the whole loop; candidates already deleted stay deleted.
                 if (EINGABE_BLOCKIERT(Kandi, i, false)) return;
                 // Each deletion is recorded before the candidate is removed from the cell.
@@ -539,7 +539,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
       // KandidatNr is 1-based; digits are joined with commas, for example "1,4,7".
       for (int i = 1; i <= ZreK.KandidatAnzahl; i++) {
         if (i > 1) S += ',';
-        S += Int_ToString_B(ZreK.KandidatNr(i));
+        S += Int_ToString_Anzeige(ZreK.KandidatNr(i));
       }
       ZreK = null;
       return S;

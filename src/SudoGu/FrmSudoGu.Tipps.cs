@@ -81,8 +81,8 @@ namespace SudoGu
 					// the per-technique colouring below are skipped.
 					if (board.ZM_INDEX.Length<2) return; //Achtung 2 einzeilige Anzeige in ZellenMarkierungsmeldung
 				//********************************************
-					string sMK = Int_ToString_B(iMK);
-					string sMW = Int_ToString_B(iMW);
+					string sMK = Int_ToString_Anzeige(iMK);
+					string sMW = Int_ToString_Anzeige(iMW);
 					string sI = String.Empty;
 					// sF collects the removed candidates for the status text and ends with "')" in
 					// both branches.

@@ -430,7 +430,7 @@ namespace SudoGu
 
                                         // If the removed candidate is the currently chosen digit
                                         // button, the cell's highlight is reset to white.
-                                        if (conT.Text.Equals(Int_ToString_B(iMeinMenuItemIndex)) && conT.Image == null)
+                                        if (conT.Text.Equals(Int_ToString_Anzeige(iMeinMenuItemIndex)) && conT.Image == null)
                                         {
                                             cellControls[i4].FARBE = (System.Drawing.Color.White);
                                             break;
