@@ -623,7 +623,7 @@ namespace SudoGu
             return bFehler;
         }
 
-        private void SCREEN__SHOT(bool bMitSpeichern)
+        private void SCREENSHOT_DRUCKTASTE(bool bMitSpeichern)
         {
 
             this.Refresh();
