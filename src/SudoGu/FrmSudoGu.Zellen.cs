@@ -726,8 +726,8 @@ namespace SudoGu
             {
                 PictureBox bmp2 = new PictureBox();
                 Application.DoEvents();
-                bmp2.Image = ScreenShotSave();
-                // ScreenShotSave yields a screen image, so the client area's screen position, less the
+                bmp2.Image = CaptureScreen();
+                // CaptureScreen yields a screen image, so the client area's screen position, less the
                 // frame counted above, is added to reach screen coordinates.
                 destinationRectangle.Y = destinationRectangle.Y + this.PointToScreen(Point.Empty).Y - (this.Size.Height - this.ClientSize.Height - Rx);
                 destinationRectangle.X = destinationRectangle.X + this.PointToScreen(Point.Empty).X - Rx;

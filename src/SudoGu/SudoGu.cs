@@ -32,7 +32,7 @@ namespace SudoGu {
 
         Form FrmMomento;
 
-        Bitmap ScreenShotSave() {
+        Bitmap CaptureScreen() {
             int iScreenWidth = Screen.PrimaryScreen.Bounds.Width;
             int iScreenHeight = Screen.PrimaryScreen.Bounds.Height;
             const int SRCCOPY = 0x00CC0020;
