@@ -613,14 +613,14 @@ namespace SudoGu
 				}
 			}
 
-			private void mI_Tipp_Click(object sender, System.EventArgs e)
+			private void mI_LoesTipp_Click(object sender, System.EventArgs e)
 			{
-				// The two flags select hint or step mode: (false,true) here, (false,false) for
-				// solution hint, (true,false) for a single step.
+				// The two flags select hint or step mode: (false,true) here, (false,false) to
+				// show the step, (true,false) to carry it out.
 				if (this.Cursor==Cursors.Default) this.fLOESUNG_TIPP_SCHRITT(false,true); 
 			}
 
-			private void mI_LoesTipp_Click(object sender, System.EventArgs e)
+			private void mI_LoesSchrittZeigen_Click(object sender, System.EventArgs e)
 			{
 				if (this.Cursor==Cursors.Default) this.fLOESUNG_TIPP_SCHRITT(false,false); 
 			}

@@ -567,7 +567,7 @@ namespace SudoGu
                     {
                         this.Cursor = Cursors.Default;
                         lblStatus.Text = "Tipp: ";
-                        mI_LoesTipp_Click(mI_LoesTipp, null);
+                        mI_LoesSchrittZeigen_Click(mI_LoesTipp, null);
                         return;
                     }
                     bMitFehler = stepper.SchrittVorwaerts(ref board);

@@ -419,11 +419,11 @@ namespace SudoGu
             this.mI_LoesTipp.Index = (2);
             this.mI_LoesTipp.Shortcut = System.Windows.Forms.Shortcut.F3;
             this.mI_LoesTipp.Text = "$stipp zeigen";
-            this.mI_LoesTipp.Click += new System.EventHandler(this.mI_Tipp_Click);
+            this.mI_LoesTipp.Click += new System.EventHandler(this.mI_LoesTipp_Click);
             this.mI_LoesSchrittZeigen.Index = (3);
             this.mI_LoesSchrittZeigen.Shortcut = System.Windows.Forms.Shortcut.F4;
             this.mI_LoesSchrittZeigen.Text = "$sschritt zeigen";
-            this.mI_LoesSchrittZeigen.Click += new System.EventHandler(this.mI_LoesTipp_Click);
+            this.mI_LoesSchrittZeigen.Click += new System.EventHandler(this.mI_LoesSchrittZeigen_Click);
             this.mI_LoesSchritt.Index = (4);
             this.mI_LoesSchritt.Shortcut = System.Windows.Forms.Shortcut.F5;
             this.mI_LoesSchritt.Text = "$sschritt ausführen";

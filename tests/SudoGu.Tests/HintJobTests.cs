@@ -46,7 +46,7 @@ namespace SudoGu.Tests
     public void TipNamesColoursShowsAndDoesTheStepWhileTheButtonWalks()
     {
       Starten(Eindeutig);
-      Klick("mI_Tipp_Click");
+      Klick("mI_LoesTipp_Click");
       Assert.Equal("Lösungstipp: <Versteckter Einzelgänger>", Text("lblStatus"));
       Assert.Equal(Enumerable.Range(72, 9), Gefaerbt(Color.Moccasin));
       Assert.Equal("??", Feld<Button>("btnLoesungsTipp").Tag);
@@ -72,7 +72,7 @@ namespace SudoGu.Tests
       for (int n = 0; n < 40 && !Text("lblStatus").EndsWith("<Nackter 2er> entfernt Kandidat: 2,5"); n++)
       {
         Klick("mI_LoesSchritt_Click");
-        Klick("mI_LoesTipp_Click");
+        Klick("mI_LoesSchrittZeigen_Click");
       }
       UcSudoku[] Zellen = Feld<UcSudoku[]>("cellControls");
       Assert.Equal(new[] { 24, 75 }, Gefaerbt(Color.Khaki));
