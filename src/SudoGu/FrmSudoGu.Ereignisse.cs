@@ -383,7 +383,7 @@ private void C_INIT()
     CheckBoard     = new MitaRex.SudokuBoard("Crek",rowCount, columnCount, puzzleType);
     // Only board "C" is wired to ClsGeAEndert here; the CheckBoard copy ("Crek") gets no handler.
     for (int ii = 0; ii < cellCount; ii++)
-    board.Zelle[ii].GeAEndert += new ZendaRix.Eventer(ClsGeAEndert);
+    board.Zelle[ii].GeAEndert += new EventHandler(ClsGeAEndert);
     board.Titel    = string.Empty;
     if (bylev      > 0) board.Level = bylev;
 }
@@ -751,7 +751,7 @@ private void Berech_Sud_Tech()
     this.ARRAY_SPEICHERN(board, RatingBoard);
     CsStartThread        = new SudoGuCls3.SudoGuSchrittweise(RatingBoard);
     for (int ii = 0; ii < cellCount; ii++)
-      RatingBoard.Zelle[ii].GeAEndert += new ZendaRix.Eventer(ClsGeAEndert);
+      RatingBoard.Zelle[ii].GeAEndert += new EventHandler(ClsGeAEndert);
     lblinfo.Tag          = string.Empty;
     RatingBoard.Level    = 8;
     RatingBoard.MitLoesung = board.MitLoesung;

@@ -241,9 +241,9 @@ namespace SudoGu {
                     cellControls[i] = new UcSudoku();
                     cellControls[i].TabIndex = i;
                     cellControls[i].ContextMenu = ContMenu;
-                    cellControls[i].GeDOUBLECLICKED += new ZendaRix.Eventer(this.Frm_GeDOUBLECLICKED);
-                    cellControls[i].GeMOUSEDOWN += new MouseEventer(this.Frm_GeMOUSEDOWN);
-                    cellControls[i].GeMOUSEUP += new MouseEventer(this.Frm_GeMOUSEUP);
+                    cellControls[i].GeDOUBLECLICKED += new EventHandler(this.Frm_GeDOUBLECLICKED);
+                    cellControls[i].GeMOUSEDOWN += new MouseEventHandler(this.Frm_GeMOUSEDOWN);
+                    cellControls[i].GeMOUSEUP += new MouseEventHandler(this.Frm_GeMOUSEUP);
                     gBRahmen.Controls.Add(cellControls[i]);
                 }
                 if (iZeiSpaMultiOld != DigitCount)

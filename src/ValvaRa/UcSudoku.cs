@@ -14,9 +14,9 @@ namespace ValvaRa
 	public class UcSudoku : System.Windows.Forms.UserControl
 	{
 		//Events
-		public event MouseEventer GeMOUSEDOWN; 
-		public event MouseEventer GeMOUSEUP;	
-		public event Eventer GeDOUBLECLICKED;
+		public event MouseEventHandler GeMOUSEDOWN; 
+		public event MouseEventHandler GeMOUSEUP;	
+		public event EventHandler GeDOUBLECLICKED;
 		//Boolsche Variablen und Hilfs-Variablen
 		bool b_Bleistift;          //zeigt an,ob Zelle einziger bestimmter Kandidat ist
 		bool b_MitAnzeige;         //zeigt an,ob die Kandidaten angezeigt werden sollen
@@ -495,9 +495,4 @@ namespace ValvaRa
 		}
 		#endregion
 	}
-	/// <summary>
-	/// Signature used by GeMOUSEDOWN and GeMOUSEUP to pass the label's mouse events on to the
-	/// board.
-	/// </summary>
-	public delegate void MouseEventer(object sender, MouseEventArgs e);
 }

@@ -24,7 +24,7 @@ namespace ZendaRix
         /// <summary>
         /// Ereignis, wenn Wert oder Kandidaten geändert werden
         /// </summary>
-        public event Eventer GeAEndert;
+        public event EventHandler GeAEndert;
 
         /// <summary>
         /// Konstruktor der Zelle
