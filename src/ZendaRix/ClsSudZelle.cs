@@ -10,10 +10,10 @@ namespace ZendaRix
         private string mName;
         private string mUCfarbe;
         private byte mFCfarbe;
-        private byte cZ;
-        private byte cS;
-        private byte cZS;
-        private int cMK;
+        private byte mZeilenFaktor;
+        private byte mSpaltenFaktor;
+        private byte mMaxKandidaten;
+        private int mAlleKandidaten;
         private int mKandidaten;
         private int mIndex;
         private byte mErgebnis;
@@ -31,19 +31,19 @@ namespace ZendaRix
         /// </summary>
         public ClsSudZelle()
         {
-            // Row and column factors of a 3x3 block grid; cZS is their product and bounds every
+            // Row and column factors of a 3x3 block grid; mMaxKandidaten is their product and bounds every
             // candidate loop, so digits run 1..9 and use bits 0..8.
-            cZ = 3; // ZeilenFaktor;
-            cS = 3; // SpaltenFaktor;
-            cZS = 9; // cZ * cS;
+            mZeilenFaktor = 3;
+            mSpaltenFaktor = 3;
+            mMaxKandidaten = 9; // mZeilenFaktor * mSpaltenFaktor;
 
             mWert = 0;
             mErgebnis = 0;
             mVorgabe = 0;
             // 1 + 2 + 4 + 8 + 16 + 32 + 64 + 128 + 256
-            cMK = 511;
+            mAlleKandidaten = 511;
             // A fresh cell starts empty with all nine candidates set (511 = bits 0..8).
-            mKandidaten = cMK;
+            mKandidaten = mAlleKandidaten;
 
             mAutoLoeschen = false;
             mUCfarbe = string.Empty;
@@ -90,7 +90,7 @@ namespace ZendaRix
         {
             get
             {
-                return cZ;
+                return mZeilenFaktor;
             }
         }
 
@@ -101,7 +101,7 @@ namespace ZendaRix
         {
             get
             {
-                return cS;
+                return mSpaltenFaktor;
             }
         }
 
@@ -181,7 +181,7 @@ namespace ZendaRix
 
             set
             {
-                // The mask is stored as given, with no check against cZS, so bits above 8 survive
+                // The mask is stored as given, with no check against mMaxKandidaten, so bits above 8 survive
                 // here but are ignored by the counting loops.
                 mKandidaten = value;
 
@@ -220,7 +220,7 @@ namespace ZendaRix
                 // else clears them. Unlike Kandidaten, this always raises the event.
                 if (value == 0)
                 {
-                    mKandidaten = cMK;
+                    mKandidaten = mAlleKandidaten;
                 }
                 else
                 {
@@ -241,7 +241,7 @@ namespace ZendaRix
             short i = 0;
 
             short s;
-            for (s = 1; s <= this.cZS; s++)
+            for (s = 1; s <= this.mMaxKandidaten; s++)
             {
                 if (this.fIstKandidatInZelle(s))
                 {
@@ -268,7 +268,7 @@ namespace ZendaRix
 
                 short s;
                 // Counts set bits 0..8 only. A filled cell has mask 0 and so counts 0.
-                for (s = 0; s < cZS; s++)
+                for (s = 0; s < mMaxKandidaten; s++)
                 {
                     if ((mKandidaten & (1 << s)) != 0)
                     {
@@ -298,7 +298,7 @@ namespace ZendaRix
             {
                 i = 0;
                 nErgebnis = new int[KandidatAnzahl];
-                for (s = 0; s < cZS; s++)
+                for (s = 0; s < mMaxKandidaten; s++)
                 {
                     if ((mKandidaten & (1 << s)) != 0)
                     {
@@ -386,9 +386,9 @@ namespace ZendaRix
             short s;
             if (mWert == 0)
             {
-                // The loop runs to s == cZS (bit 9). That bit is never set by this class, so only
+                // The loop runs to s == mMaxKandidaten (bit 9). That bit is never set by this class, so only
                 // bits 0..8 give a result.
-                for (s = 0; s <= this.cZS; s++)
+                for (s = 0; s <= this.mMaxKandidaten; s++)
                 {
                     if ((mKandidaten & (1 << s)) != 0)
                     {
@@ -408,7 +408,7 @@ namespace ZendaRix
             short s;
             if (mWert == 0)
             {
-                for (s = (short)(cZS - 1); s >= 0; s--)
+                for (s = (short)(mMaxKandidaten - 1); s >= 0; s--)
                 {
                     if ((mKandidaten & (1 << s)) != 0)
                     {
@@ -432,7 +432,7 @@ namespace ZendaRix
             // ohne Vorgabe sind wieder alle Kandidaten möglich
             if (mVorgabe == 0)
             {
-                mKandidaten = cMK;
+                mKandidaten = mAlleKandidaten;
             }
         }
 
