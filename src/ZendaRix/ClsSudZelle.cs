@@ -245,7 +245,7 @@ namespace ZendaRix
             {
                 if (this.fIstKandidatInZelle(s))
                 {
-                    i = (short)(i + 1);
+                    i++;
 
                     if (iIndex == i)
                     {
@@ -272,7 +272,7 @@ namespace ZendaRix
                 {
                     if ((mKandidaten & (1 << s)) != 0)
                     {
-                        i = (short)(i + 1);
+                        i++;
                     }
                 }
 
@@ -289,10 +289,8 @@ namespace ZendaRix
 
             short s;
             short i;
-            int[] n_;
 
-            n_ = new int[0] { };
-            nErgebnis = n_;
+            nErgebnis = new int[0];
             // A filled cell returns an empty array even if its mask has been set by hand.
             if (mWert == 0)
             {
