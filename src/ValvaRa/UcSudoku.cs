@@ -153,13 +153,8 @@ namespace ValvaRa
 						e_lbl0.FillRectangle(new SolidBrush(Color.LightGreen),0,0,lbl0.Width ,lbl0.Height);
 						e_lbl0.FillPolygon(new SolidBrush(Color.Salmon), points); 
 					}
-					var Outp = new
-					{
-					Spalten = icSpa,
-					Zeilen = icZei
-					};
-					Spalten = Outp.Spalten;
-					Zeilen = Outp.Zeilen;
+					Spalten = icSpa;
+					Zeilen = icZei;
 
 					if(icKandiArt==3)
 					{
