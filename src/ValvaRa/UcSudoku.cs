@@ -178,20 +178,20 @@ namespace ValvaRa
 						i = (int)(iGroesse/ZeileAkt/1.48);
 						float iBreit = (float)(iGroesse/SpalteAkt*1.29);
 						if(iBreit < i) i = iBreit;
-						Breite = (float)(i * 1.48);
-						Hoehe = Breite/2f;
+						Hoehe = (float)(i * 1.48);
+						Breite = Hoehe/2f;
 						// Letters are wider than digits, so hex mode gets a smaller font and wider
 						// spacing.
 						if (icKandiArt==3 && mBuchstabe!=0)
 						{
-							Hoehe += 2f;
+							Breite += 2f;
 							i -= 2f;
 						}
 						AdrawFont = new Font(lbl0.Font.Name ,i,FontStyle.Regular);
-						y = (iGroesse-(int)(Breite*ZeileAkt))/2;
+						y = (iGroesse-(int)(Hoehe*ZeileAkt))/2;
 						// Centres the candidate block horizontally; the trailing -6 shifts it
 						// left.
-						xStart = (iGroesse-(int)Hoehe*SpalteAkt + SudZelle.KandidatAnzahl)/2 - 6;
+						xStart = (iGroesse-(int)Breite*SpalteAkt + SudZelle.KandidatAnzahl)/2 - 6;
 						x = xStart;
 					}
 					else
@@ -241,13 +241,13 @@ namespace ValvaRa
 							{
 								if(KandiFarbe[sout]==Color.Black) drawBrush.Color = Color.Gray;
 								e_lbl0.DrawString(Int_ToString(sout+1+mBuchstabe), AdrawFont,drawBrush,(int)x,(int)y,drawFormat);
-								x = x + (int)Hoehe;
+								x = x + (int)Breite;
 								// Wraps to a new line after tmpKZ drawn candidates, but not after
 								// the last one, so no empty line is added.
 								if(SudSpalte_als_Zeile % tmpKZ == 0 && SudSpalte_als_Zeile != SudZelle.KandidatAnzahl)
 								{
 									x = xStart;
-									y = y + (int)Breite;
+									y = y + (int)Hoehe;
 								}
 								SudSpalte_als_Zeile++;
 							}
