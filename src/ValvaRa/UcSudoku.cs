@@ -221,43 +221,43 @@ namespace ValvaRa
 						KY = -Y;
 					}
 					
-					int SudSpalte_als_Zeile=1;
-					// Candidates are numbered from 1, so index sout stands for candidate sout+1.
-					for(int sout = 0; sout < icZS; sout++) //einmal für jeden Kandidaten
+					int iGezeichnet=1;
+					// Candidates are numbered from 1, so index iKandi stands for candidate iKandi+1.
+					for(int iKandi = 0; iKandi < icZS; iKandi++) //einmal für jeden Kandidaten
 					{
 						if(icKandiArt!=3)
 						{
-						KZ = (sout%Spalten)*X;
-						if(sout%Spalten==0)
+						KZ = (iKandi%Spalten)*X;
+						if(iKandi%Spalten==0)
 						{
 							KZ=0;
 							KY+=Y;
 						}
 						}
-						if(b_MitAnzeige == true && SudZelle.fIstKandidatInZelle(sout+1)) 
+						if(b_MitAnzeige == true && SudZelle.fIstKandidatInZelle(iKandi+1)) 
 						{
-							drawBrush = new SolidBrush(KandiFarbe[sout]);
+							drawBrush = new SolidBrush(KandiFarbe[iKandi]);
 							if(icKandiArt == 3)
 							{
-								if(KandiFarbe[sout]==Color.Black) drawBrush.Color = Color.Gray;
-								e_lbl0.DrawString(Int_ToString(sout+1+mBuchstabe), AdrawFont,drawBrush,(int)x,(int)y,drawFormat);
+								if(KandiFarbe[iKandi]==Color.Black) drawBrush.Color = Color.Gray;
+								e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), AdrawFont,drawBrush,(int)x,(int)y,drawFormat);
 								x = x + (int)Breite;
 								// Wraps to a new line after tmpKZ drawn candidates, but not after
 								// the last one, so no empty line is added.
-								if(SudSpalte_als_Zeile % tmpKZ == 0 && SudSpalte_als_Zeile != SudZelle.KandidatAnzahl)
+								if(iGezeichnet % tmpKZ == 0 && iGezeichnet != SudZelle.KandidatAnzahl)
 								{
 									x = xStart;
 									y = y + (int)Hoehe;
 								}
-								SudSpalte_als_Zeile++;
+								iGezeichnet++;
 							}
 							else
 							{
 								drawFont = new Font(lbl0.Font.Name,i,FontStyle.Regular);
-								if(KandiFarbe[sout]!=Color.Black) { drawFont.Dispose(); drawFont = new Font(lbl0.Font.Name,i,FontStyle.Bold); }
+								if(KandiFarbe[iKandi]!=Color.Black) { drawFont.Dispose(); drawFont = new Font(lbl0.Font.Name,i,FontStyle.Bold); }
 								else if(b_Bleistift && !b_MitAnzeige) drawBrush.Color = Color.DarkViolet;
 								if(icKandiArt == 1)e_lbl0.FillEllipse(drawBrush,KZ+i/2f,KY+i/2f,(float)(mGroesse/9),(float)(mGroesse/9));
-				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(sout+1+mBuchstabe), drawFont,drawBrush,(int)KZ,(int)KY,drawFormat);
+				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), drawFont,drawBrush,(int)KZ,(int)KY,drawFormat);
 								drawFont.Dispose();
 							}
 							drawBrush.Dispose();
@@ -289,7 +289,7 @@ namespace ValvaRa
 			if(KandiFarbe == null || KandiFarbe.Length != icZS)
 			{
 				KandiFarbe = new Color[icZS];
-				for(int trans=0;trans<icZS;trans++) KandiFarbe[trans]=Color.Black;
+				for(int iKandi=0;iKandi<icZS;iKandi++) KandiFarbe[iKandi]=Color.Black;
 			}
 			mBuchstabe = bBuchstabe ? 9 : 0;
 			mMitHoverEffekt = bMitHover;
@@ -309,8 +309,8 @@ namespace ValvaRa
 			if(bMitKandiFarbe)
 			{
 				// Resets all candidate colours to black unless the cell is a WhiteSmoke cell.
-				for(int trans=0;trans<icZS;trans++)
-					if(lbl0.BackColor!=Color.WhiteSmoke) KandiFarbe[trans]=Color.Black;
+				for(int iKandi=0;iKandi<icZS;iKandi++)
+					if(lbl0.BackColor!=Color.WhiteSmoke) KandiFarbe[iKandi]=Color.Black;
 			}
 			// A WhiteSmoke label is kept and the frame turns yellow; any other cell takes its box
 			// colour from Farben by cell index.
