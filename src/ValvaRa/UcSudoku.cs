@@ -240,7 +240,7 @@ namespace ValvaRa
 							if(icKandiArt == 3)
 							{
 								if(KandiFarbe[iKandi]==Color.Black) drawBrush.Color = Color.Gray;
-								e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), AdrawFont,drawBrush,(int)x,(int)y,drawFormat);
+								e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), AdrawFont,drawBrush,x,y,drawFormat);
 								x = x + (int)Breite;
 								// Wraps to a new line after tmpKZ drawn candidates, but not after
 								// the last one, so no empty line is added.
@@ -257,7 +257,7 @@ namespace ValvaRa
 								if(KandiFarbe[iKandi]!=Color.Black) { drawFont.Dispose(); drawFont = new Font(lbl0.Font.Name,i,FontStyle.Bold); }
 								else if(b_Bleistift && !b_MitAnzeige) drawBrush.Color = Color.DarkViolet;
 								if(icKandiArt == 1)e_lbl0.FillEllipse(drawBrush,KZ+i/2f,KY+i/2f,(float)(mGroesse/9),(float)(mGroesse/9));
-				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), drawFont,drawBrush,(int)KZ,(int)KY,drawFormat);
+				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), drawFont,drawBrush,KZ,KY,drawFormat);
 								drawFont.Dispose();
 							}
 							drawBrush.Dispose();
