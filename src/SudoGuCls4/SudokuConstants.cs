@@ -31,10 +31,6 @@ namespace SudoGuCls4
     public const string cTXT17 = "Nr: #";
     public const string cTXT6 = "FadoGu.chm";
     public const string cTXT8 = "FadoGu.jpg";
-    /// <summary>
-    /// The verbatim string keeps its braces as a composite-format placeholder. For example,
-    /// string.Format(cTXT34, 5) gives "Error 5...".
-    /// </summary>
     public const string cTXT18 = "FadoGu.dat";
     public const string cTXT20 = "FadoGu.suG";
     public const string cTXT25 = "moomento.....Suche:  ";
@@ -43,15 +39,7 @@ namespace SudoGuCls4
     public const string cTXT28 = " web.de";
     public const string cTXT29 = "\n";
     public const string cTXT30 = "...Anzahl Lösungen: ";
-    /// <summary>
-    /// This is a .NET custom numeric format and not literal text. "0#" pads to at least one digit;
-    /// for example, 7.ToString("0#") gives "07".
-    /// </summary>
     public const string cTXT31 = "suG-Dateien (*.suG)|*.suG";
-    /// <summary>
-    /// Like cTXT42, this is a .NET custom numeric format. For example, 7.ToString("00#") gives
-    /// "007" and 123 gives "123".
-    /// </summary>
     public const string cTXT32 = @"|Sudoku-Dateien (*.";
     public const string cTXT320 = @"Text-Dateien (*.txt)|*.txt";
     /// <summary>
@@ -61,15 +49,27 @@ namespace SudoGuCls4
     /// also changes it.
     /// </summary>
     public const string cTXT33 = @"Text-Dateien (*.txt)|*.txt" + cTXT32 + @"Alle Dateien (*.*)|*.*";
+    /// <summary>
+    /// The verbatim string keeps its braces as a composite-format placeholder. For example,
+    /// string.Format(cTXT34, 5) gives "Error 5...".
+    /// </summary>
     public const string cTXT34 = @"Error {0}...";
     public const string cTXT37 = "(auch '{0}')\n\n";
     public const string cTXT38 = @"   ";
     public const string cTXT39 = @" ...Sudoku UNGÜLTIG!";
+    /// <summary>
+    /// This is a .NET custom numeric format and not literal text. "0#" pads to at least two digits;
+    /// for example, 7.ToString("0#") gives "07".
+    /// </summary>
     public const string cTXT42 = @"0#";
     public const string cTXT43 = @" u. a.";
     public const string cTXT44 = @"ZwischenAblage";
     public const string cTXT45 = "entspricht:";
     public const string cTXT46 = @"   Eingabe UNGÜLTIG...";
+    /// <summary>
+    /// Like cTXT42, this is a .NET custom numeric format. For example, 7.ToString("00#") gives
+    /// "007" and 123 gives "123".
+    /// </summary>
     public const string cTXT47 = @"00#";
     public const string cTXT48 = @"entfernt '";
     public const string cTXT49 = @"-Datei:";
@@ -212,11 +212,11 @@ namespace SudoGuCls4
     public static string[] FileExtensions = { "", ".ss", ".sdx", ".sdk", ".txt", ".suG" };
 
     /*** FARBTÖNE:  ********************************************/
-    public const byte cfWEISS = 0;
     /// <summary>
     /// Colour codes are contiguous byte values from 0 to 17. Code that indexes a table by them
     /// relies on there being no gaps, so a new colour should take 18.
     /// </summary>
+    public const byte cfWEISS = 0;
     public const byte cfPALETURQUOISE = 1;
     public const byte cfMOCCASSIN = 2;
     public const byte cfSILVER = 3;
@@ -236,11 +236,11 @@ namespace SudoGuCls4
     public const byte cfYELLOW = 17;
 
     /*** OPTIONEN:  ********************************************/
-    public const int optKandiAnzeige = 0;
     /// <summary>
     /// These are option slot indexes and not flags. Indexes 5 to 7 are unused here, so new options
     /// can take them without moving existing ones.
     /// </summary>
+    public const int optKandiAnzeige = 0;
     public const int optFalschEingab = 1;
     public const int optMausHoverEff = 2;
     public const int optSpeichBeende = 3;
