@@ -226,7 +226,7 @@ namespace MitaRex
 			int z;
 			
 			// localy used tiles
-			ZendaRix.ClsSudZelle zELL = new ZendaRix.ClsSudZelle() ;
+			ZendaRix.ClsSudZelle zRestKandi = new ZendaRix.ClsSudZelle() ;
 			ZendaRix.ClsSudZelle a = new ZendaRix.ClsSudZelle() ;
 			ZendaRix.ClsSudZelle b = new ZendaRix.ClsSudZelle() ;
 
@@ -267,22 +267,22 @@ namespace MitaRex
 								for(short y = 0; y<alsCells[i].Length; y++) a.Kandidaten = a.Kandidaten | Zelle[alsCells[i][y]].Kandidaten;
 								b.Kandidaten = 0;
 								for(short y = 0; y<alsCells[x].Length; y++) b.Kandidaten = b.Kandidaten | Zelle[alsCells[x][y]].Kandidaten;
-								zELL.Kandidaten = a.Kandidaten | b.Kandidaten;
+								zRestKandi.Kandidaten = a.Kandidaten | b.Kandidaten;
 								
 								//removing the Candidates of the middle als
 								for(short y = 0; y<alsCells[j].Length; y++) {
 									// Removes every candidate of the middle set from the union of
 									// the outer sets. A candidate that is in j cannot be
 									// eliminated through this chain.
-									for(short l = 1; l <= Zelle[alsCells[j][y]].KandidatAnzahl; l++) zELL.fLoeschKandidatInZelle(Zelle[alsCells[j][y]].KandidatNr(l), true, false);
+									for(short l = 1; l <= Zelle[alsCells[j][y]].KandidatAnzahl; l++) zRestKandi.fLoeschKandidatInZelle(Zelle[alsCells[j][y]].KandidatNr(l), true, false);
 								}
 								// there is only one candidate left
-								if(zELL.KandidatAnzahl == 1) zELL.Wert = zELL.KandidatNr(1);
+								if(zRestKandi.KandidatAnzahl == 1) zRestKandi.Wert = zRestKandi.KandidatNr(1);
 
 								ret = 0;
 								// for all remaining candidates:
-								for(short y = 1; y <= zELL.KandidatAnzahl; y++) {
-									int iKandi = zELL.KandidatNr(y);
+								for(short y = 1; y <= zRestKandi.KandidatAnzahl; y++) {
+									int iKandi = zRestKandi.KandidatNr(y);
 									
 									// the candidate has to be in both outer als
 									if(a.fIstKandidatInZelle(iKandi) && b.fIstKandidatInZelle(iKandi))
@@ -334,7 +334,7 @@ namespace MitaRex
 				//**********
 				alsCells = null;
 				iZellenIndexListe = null;
-				zELL = null;	
+				zRestKandi = null;	
 				a = null;	
 				b = null;	
 			}
@@ -355,7 +355,7 @@ namespace MitaRex
 
 			
 			// localy used tiles 
-			ZendaRix.ClsSudZelle zELL = new ZendaRix.ClsSudZelle();
+			ZendaRix.ClsSudZelle zRestKandi = new ZendaRix.ClsSudZelle();
 			ZendaRix.ClsSudZelle bivALSKandidates = new ZendaRix.ClsSudZelle() ;
 			ZendaRix.ClsSudZelle ALS1KandidatenInChain = new ZendaRix.ClsSudZelle() ;
 			ZendaRix.ClsSudZelle aufeinanderFolgendeALSInChain1 = new ZendaRix.ClsSudZelle() ;
@@ -478,7 +478,7 @@ namespace MitaRex
 				iZellenIndexListe = null;
 				indizes = null;
 
-				zELL = null;
+				zRestKandi = null;
 				bivALSKandidates = null;
 				ALS1KandidatenInChain = null;
 				aufeinanderFolgendeALSInChain1 = null;
@@ -624,7 +624,7 @@ namespace MitaRex
 				}
 					
 				// foreach cell in Region of this cell, exsept the start cell
-				foreach( int iZi in mGZeLLenIndex[iStartIndex] )
+				foreach( int iZi in mGZellenIndex[iStartIndex] )
 					// if cell not finished and the candidate is loeschbar, so only in two cells
 					if(iZi != iStartIndex && Zelle[iZi].FCfarbe == 0 && Zelle[iZi].fIstKandidatLoeschbar(iNr) && Zelle[iZi].UCfarbe.IndexOf(s) == -1 && ! KEIN_STRONG_LINK(iNr, iStartIndex, iZi) )
 					{
@@ -663,7 +663,7 @@ namespace MitaRex
 						}
 					
 						// 1 Kette andere Seite
-						if(ret == 0) foreach(int e in mGZeLLenIndex[iZi])
+						if(ret == 0) foreach(int e in mGZellenIndex[iZi])
 							if(e != iZi && Zelle[e].UCfarbe.IndexOf(s + sFolgeFarbe) > -1)
 							{
 								Zelle[ ZM_INDEX[0] ].UCfarbe = Zelle[ ZM_INDEX[0] ].UCfarbe + ( "u");
@@ -710,7 +710,7 @@ namespace MitaRex
 							// sFarb cannot hold iNr.
 							for(int z = 0; z < cellCount; z++)
 								if(Zelle[z].KandidatAnzahl > 1 && z != iZi)
-									foreach(int iNachbar in mGZeLLenIndex[z])
+									foreach(int iNachbar in mGZellenIndex[z])
 										if(iNachbar != z && iNachbar != iZi && iNachbar != iStartIndex && Zelle[iNachbar].UCfarbe.IndexOf(s + sFarb) > -1)
 										{
 											ret = 0;
@@ -742,7 +742,7 @@ namespace MitaRex
 							if(Zelle[iZi].UCfarbe.Length == 2 || Zelle[iZi].UCfarbe.Length == 4 && Zelle[iZi].UCfarbe.IndexOf(sFolgeFarbe) > -1 && Zelle[iZi].UCfarbe.IndexOf(sFarb) > -1 )
 							{
 								// cell which can no longer be the solution
-								foreach(int e in mGZeLLenIndex[iZi])
+								foreach(int e in mGZellenIndex[iZi])
 									if(e != iZi && Zelle[e].fIstKandidatLoeschbar(iNr) && Zelle[e].UCfarbe.IndexOf(s) == -1 && Zelle[e].UCfarbe.IndexOf(sFarb) > -1 )
 									{
 										mTechnik = cTechnik2_1_SrYr_L_Ketten_Gruppe;

@@ -500,7 +500,7 @@ namespace MitaRex
         public int X_COLORS(int iNr, int iStartIndex, int[] iPaarIndex, int iMaxSchritt)
         {
             int iRemove = 0;
-            byte carbe = 0;
+            byte farbe = 0;
             for (int xd = 0; xd < iPaarIndex.Length; xd++)
             {
                 if (Zelle[iPaarIndex[xd]].FCfarbe == 8)
@@ -530,15 +530,15 @@ namespace MitaRex
                             if (Zelle[k].FCfarbe == 5)
                             {
                                 b1 = false; b2 = false;
-                                foreach (int xn in mGZeLLenIndex[k])
+                                foreach (int xn in mGZellenIndex[k])
                                 {
                                     if (xn != k)
                                     {
-                                        carbe = Zelle[xn].FCfarbe;
+                                        farbe = Zelle[xn].FCfarbe;
                                         // A color-5 cell that sees both an 8/13 cell and a 9 cell
                                         // cannot hold iNr.
-                                        if (carbe == 8 || carbe == 13) b1 = true;
-                                        else if (carbe == 9) b2 = true;
+                                        if (farbe == 8 || farbe == 13) b1 = true;
+                                        else if (farbe == 9) b2 = true;
                                         if (b1) if (b2)
                                             {
                                                 mTechnik = 86;	// X-Color - Technik 1
@@ -558,15 +558,15 @@ namespace MitaRex
                         {
                             if (Zelle[z].FCfarbe == 8 || Zelle[z].FCfarbe == 13)
                             {
-                                foreach (int j in mGZeLLenIndex[z])
+                                foreach (int j in mGZellenIndex[z])
                                 {
                                     if (j != z)
                                     {
-                                        carbe = Zelle[j].FCfarbe;
+                                        farbe = Zelle[j].FCfarbe;
                                         // Two 8/13 cells seeing each other disprove that color, so
                                         // every 9 cell is set to iNr. Here Wert is assigned
                                         // directly rather than through candidate removal.
-                                        if (carbe == 8 || carbe == 13)
+                                        if (farbe == 8 || farbe == 13)
                                         {
                                             for (int zw = 0; zw < cellCount; zw++)
                                             {
@@ -651,12 +651,12 @@ namespace MitaRex
         private int fX_COLORS_MARKIEREN(int iNr, int iIndex, int iMaxSchritt)
         {
             int iRemove = 0;
-            byte carbe = 0;
+            byte farbe = 0;
             if (Zelle[iIndex].FCfarbe == 8 || Zelle[iIndex].FCfarbe == 13)
             {
                 int[] XIndex = new int[0];
                 ZM_ERGAENZEN(-1, -1, iIndex);
-                foreach (int j in mGZeLLenIndex[iIndex])
+                foreach (int j in mGZellenIndex[iIndex])
                 {
                     if (Zelle[j].FCfarbe == 2 && Zelle[j].fIstKandidatInZelle(iNr))
                     {
@@ -684,8 +684,8 @@ namespace MitaRex
                         {
                             if (Zelle[ji].fIstKandidatInZelle(iNr))
                             {
-                                carbe = Zelle[ji].FCfarbe;
-                                switch (carbe)
+                                farbe = Zelle[ji].FCfarbe;
+                                switch (farbe)
                                 {
                                     case (8):
                                     case (13):
@@ -696,7 +696,7 @@ namespace MitaRex
                                         break;
                                     default:
                                         kA++;
-                                        if (carbe == 5) kAF++;
+                                        if (farbe == 5) kAF++;
                                         else kX = ji;
                                         break;
                                 }
@@ -708,7 +708,7 @@ namespace MitaRex
                         if (kA > 1 && kA == (kAF + 1) && Zelle[kX].FCfarbe == 2)
                         {
                             bool b = true;
-                            foreach (int ii in mGZeLLenIndex[kX])
+                            foreach (int ii in mGZellenIndex[kX])
                             {
                                 if (Zelle[ii].fIstKandidatInZelle(iNr)) if (Zelle[ii].FCfarbe == 8 || Zelle[ii].FCfarbe == 13)
                                     {

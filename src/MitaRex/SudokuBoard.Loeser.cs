@@ -9,12 +9,12 @@ namespace MitaRex
         #region Neuen Loeser Fkt
 
         /// <summary>
-        /// Verschiedene Unique-Rectangle-Methoden
+        /// Verschiedene Avoidable-Rectangle-Methoden
         /// </summary>
-        /// <param name="iAR_III">je nach Typ 3 oder 12 oder größer als 12</param>
-        /// <param name="iMaxSchritt">Anzahl der Setz-Versuche</param>
+        /// <param name="iArTypen">je nach Typ 3 oder 12 oder größer als 12</param>
+        /// <param name="iMaxSchritt">zu sichernde Schritte</param>
         /// <returns>Anzahl der gelöschten Kandidaten</returns>
-        public int FindAndApplyTechnique(int iAR_III, int iMaxSchritt)
+        public int FindAvoidableRectangle(int iArTypen, int iMaxSchritt)
         {
             if (this.MitLoesung == false)
                 return 0;
@@ -104,7 +104,7 @@ namespace MitaRex
                                             // and ZAdrei already hold the same digit. The
                                             // remaining corner with a value then removes its digit
                                             // from the open fourth corner.
-                                            if (iAR_III >= 12)
+                                            if (iArTypen >= 12)
                                             {
                                                 if (this.Zelle[iNo].Wert > 0)
                                                 {
@@ -258,9 +258,9 @@ namespace MitaRex
                                                         {
                                                             this.mTechnik = 36;
                                                             this.ZM_INFO = "II ";
-                                                            foreach (int ElseEr in iKONa)
+                                                            foreach (int iLoeschZelle in iKONa)
                                                             {
-                                                                iAnz_loeschungen += this.fLOESCHE_KANDIDAT(ElseEr, iLoeche_WertErg);
+                                                                iAnz_loeschungen += this.fLOESCHE_KANDIDAT(iLoeschZelle, iLoeche_WertErg);
                                                             }
 
                                                             iAnz_gesamt += iAnz_loeschungen;
@@ -289,7 +289,7 @@ namespace MitaRex
                                             // the same two candidates, and the fourth holds
                                             // exactly one of them. Both shared digits are then
                                             // removed from the fourth corner.
-                                            if (iAR_III == 3 || iAR_III > 12)
+                                            if (iArTypen == 3 || iArTypen > 12)
                                             {
                                                 // Cleared first so that Length == 4 below means only
                                                 // this rectangle was matched.
@@ -727,7 +727,7 @@ namespace MitaRex
             {
                 if (Zelle[i].Wert != 0)
                 {
-                    foreach (int j in mGZeLLenIndex[i])
+                    foreach (int j in mGZellenIndex[i])
                     {
                         if (i != j)
                         {
@@ -744,7 +744,7 @@ namespace MitaRex
                                 {
                                     // Also marks third cells that repeat the neighbour's digit, so
                                     // every cell of the clash is shown.
-                                    foreach (int k in mGZeLLenIndex[j])
+                                    foreach (int k in mGZellenIndex[j])
                                     {
                                         if (i != k && j != k)
                                         {

@@ -29,11 +29,11 @@ namespace MitaRex
         mBlockIndex[mTabsBlock[i]][iB[mTabsBlock[i]]++] = i;
         mFarbBlIndex[mTabsFarbB[i]][iF[mTabsFarbB[i]]++] = i;
       }
-      mGZeLLenIndex = new int[cellCount][];
+      mGZellenIndex = new int[cellCount][];
       for (int i = 0; i < cellCount; i++)
       {
-        mGZeLLenIndex[i] = fALL_IX_FUER_ZELLE(i);
-        Array.Sort(mGZeLLenIndex[i]);
+        mGZellenIndex[i] = fALL_IX_FUER_ZELLE(i);
+        Array.Sort(mGZellenIndex[i]);
       }
     }
   }

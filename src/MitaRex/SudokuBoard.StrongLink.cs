@@ -159,7 +159,7 @@ namespace MitaRex
     {
       foreach (int i in iVon)
         foreach (int j in iZu)
-          if (i == j || Array.BinarySearch(mGZeLLenIndex[i], j) < 0) return false;
+          if (i == j || Array.BinarySearch(mGZellenIndex[i], j) < 0) return false;
       return true;
     }
 

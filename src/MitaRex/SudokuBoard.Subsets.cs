@@ -403,32 +403,32 @@ namespace MitaRex
 			int i;
 			int j;
 			int k;
-			System.Collections.Hashtable tmptmpIndxKandi = new System.Collections.Hashtable();
+			System.Collections.Hashtable htGemeinsam = new System.Collections.Hashtable();
 			System.Collections.IDictionaryEnumerator tmpenum;
-			int[] tmpIn = mGZeLLenIndex[iIndex[0]];
+			int[] tmpIn = mGZellenIndex[iIndex[0]];
 
 			// Each further cell narrows the set to the peers shared with it. For cells 0 and 1 in
 			// one row, this leaves the rest of that row and the rest of their block.
 			for (i = 1; i < iIndex.Length; i++) {
-				tmptmpIndxKandi.Clear();
+				htGemeinsam.Clear();
 				if (iIndex[i] == -1) {
 					break;
 				}
-				int[] tmpva = mGZeLLenIndex[iIndex[i]];
+				int[] tmpva = mGZellenIndex[iIndex[i]];
 				for (j = 0; j < tmpIn.Length; j++) {
 					for (k = 0; k < tmpva.Length; k++) {
 						if (tmpIn[j] == tmpva[k]) {
-							tmptmpIndxKandi[tmpva[k]] = tmpva[k];
+							htGemeinsam[tmpva[k]] = tmpva[k];
 						}
 					}
 				}
 				//Seine selbst löschen
-				tmptmpIndxKandi.Remove(iIndex[0]);
+				htGemeinsam.Remove(iIndex[0]);
 				//Die Zugrunde liegenden löschen
-				tmptmpIndxKandi.Remove(iIndex[i]);
+				htGemeinsam.Remove(iIndex[i]);
 
-				tmpIn = new int[tmptmpIndxKandi.Count];
-				tmpenum = tmptmpIndxKandi.GetEnumerator();
+				tmpIn = new int[htGemeinsam.Count];
+				tmpenum = htGemeinsam.GetEnumerator();
 				k = 0;
 				while (tmpenum.MoveNext()) {
 					tmpIn[k++] = System.Convert.ToInt32(tmpenum.Value);
@@ -539,7 +539,7 @@ namespace MitaRex
 								ZM_INDEX = mFarbBlIndex[mTabsFarbB[tmpIx]];
 							} else {
 								// Einsam explizit Nackt
-								ZM_INDEX = mGZeLLenIndex[tmpIx];
+								ZM_INDEX = mGZellenIndex[tmpIx];
 							}
 							ZM_INFO = tmpiInfo;
 							mTechnik = 3;

@@ -451,7 +451,7 @@ namespace MitaRex
 									var passed = false;
 									for (int i = 0; i < gZI.Length; i++) {
 										if (Zelle[gZI[i]].FCfarbe == 4	) {
-											foreach (int GleichIx in mGZeLLenIndex[gZI[i]]) {
+											foreach (int GleichIx in mGZellenIndex[gZI[i]]) {
 												if (Zelle[GleichIx].FCfarbe == 8)
 													bRck = true;
 												if (Zelle[GleichIx].FCfarbe == 9)
@@ -493,14 +493,14 @@ namespace MitaRex
 									bRck = false;
 									for (int i = 0; i < gZI.Length; i++) {
 										if (Zelle[gZI[i]].FCfarbe == 4) {
-											foreach (int GleichIX in this.mGZeLLenIndex[gZI[i]]) {
+											foreach (int GleichIX in this.mGZellenIndex[gZI[i]]) {
 												if (Zelle[GleichIX].FCfarbe == 8)
 													bRck = true;
 											}
 											if (bRck) {
 												for (int n = 0; n < gZI.Length; n++) {
 													if (Zelle[gZI[n]].FCfarbe == 10) {
-														foreach (int GleichIx in this.mGZeLLenIndex[gZI[n]]) {
+														foreach (int GleichIx in this.mGZellenIndex[gZI[n]]) {
 															if (Zelle[GleichIx].FCfarbe == 9) {
 																ZM_INDEX = gZI; // artificial-Cell
 																mTechnik = 69;
@@ -556,7 +556,7 @@ namespace MitaRex
 		private int fCOLORING_REKURSIV(int iNr, int iStartIndex, int[] iPaarIndex, byte FolgeFarbe, ref int iAnzChain) {
 			int starter = -1;
 			int iKontrolle;
-			int tmpBCMtelIND; // Id der Zelle mit einer Farbe
+			int iLinkZelle; // Id der Zelle mit einer Farbe
 			var indexLst = new ArrayList();
 
 			// iStartIndex is the start's place in iPaarIndex. The start is white or, from the
@@ -565,28 +565,28 @@ namespace MitaRex
 			if (Zelle[iPaarIndex[iStartIndex]].FCfarbe != FolgeFarbe) {
 				iKontrolle = iPaarIndex[iStartIndex];
 				for (int i = 0; i < iPaarIndex.Length; i++) {
-					tmpBCMtelIND = iPaarIndex[i];
+					iLinkZelle = iPaarIndex[i];
 					// Skip the start cell itself and any cell already carrying the colour about to
 					// be given, so no cell is coloured twice in one pass.
-					if (tmpBCMtelIND == iKontrolle || Zelle[tmpBCMtelIND].FCfarbe == FolgeFarbe) {
+					if (iLinkZelle == iKontrolle || Zelle[iLinkZelle].FCfarbe == FolgeFarbe) {
 						continue;
 					}
-					if (!this.KEIN_STRONG_LINK(iNr, iKontrolle, tmpBCMtelIND)) {
-						Zelle[tmpBCMtelIND].FCfarbe = FolgeFarbe;
+					if (!this.KEIN_STRONG_LINK(iNr, iKontrolle, iLinkZelle)) {
+						Zelle[iLinkZelle].FCfarbe = FolgeFarbe;
 						// Anzahl der gleich gefärbten (Type: Verwandter) Zellen in den REG1-3
 						for (int k = 0; k < iPaarIndex.Length; k++) {
-							tmpBCMtelIND = iPaarIndex[k];
-							if (tmpBCMtelIND == iPaarIndex[i]) {
+							iLinkZelle = iPaarIndex[k];
+							if (iLinkZelle == iPaarIndex[i]) {
 								continue;
 							}
 							// Regionen mit FC-Kandidatenzahl überlappen!  -> Konflikt
-							if (mTabsZeile[tmpBCMtelIND] == mTabsZeile[iPaarIndex[i]] ||
-							    mTabsSpalt[tmpBCMtelIND] == mTabsSpalt[iPaarIndex[i]] ||
-							    mTabsBlock[tmpBCMtelIND] == mTabsBlock[iPaarIndex[i]]) {
+							if (mTabsZeile[iLinkZelle] == mTabsZeile[iPaarIndex[i]] ||
+							    mTabsSpalt[iLinkZelle] == mTabsSpalt[iPaarIndex[i]] ||
+							    mTabsBlock[iLinkZelle] == mTabsBlock[iPaarIndex[i]]) {
 								// A second cell of the same colour sharing a row, column or block
 								// with the new one is a colour clash; the start cell index is
 								// returned as the marker of that conflict.
-								if (Zelle[tmpBCMtelIND].FCfarbe == FolgeFarbe) {
+								if (Zelle[iLinkZelle].FCfarbe == FolgeFarbe) {
 									return iKontrolle;
 								}
 							}

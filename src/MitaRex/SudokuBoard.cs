@@ -35,7 +35,7 @@ namespace MitaRex
     private int chainCount;
     private short mAnzLoesg;
     private int mAnzRekursion;
-    private string[] sUltra;
+    private string[] mUltraHints;
     private int[] mTabsZeile;
     private int[] mTabsSpalt;
     private int[] mTabsBlock;
@@ -50,7 +50,7 @@ namespace MitaRex
     private int[][] mSpaltenIndex;
     private int[][] mBlockIndex;
     private int[][] mFarbBlIndex;
-    private int[][] mGZeLLenIndex;
+    private int[][] mGZellenIndex;
     private SortedList SLprior = new SortedList();
     private SudoGuSchrittweise stepRecorder;
     private int[] iCCCmerk;
@@ -172,9 +172,9 @@ namespace MitaRex
         iCCCmerk = new int[cellCount];
       }
     }
-    public void ALLE_TIPPS_NULL(SudokuBoard StartValvaRa)
+    public void ALLE_TIPPS_NULL(SudokuBoard startBoard)
     {
-      stepRecorder = new SudoGuSchrittweise(StartValvaRa);
+      stepRecorder = new SudoGuSchrittweise(startBoard);
     }
     public int ALLE_TIPPS_NR
     {
@@ -289,7 +289,7 @@ namespace MitaRex
     public int Level { get { return mLevel; } set { mLevel = value; } }
     public int MaxVorgabe { get { return mMaxVorgabe; } set { mMaxVorgabe = value; } }
 
-    public string[] UltraHints { get { return sUltra; } set { sUltra = value; } }
+    public string[] UltraHints { get { return mUltraHints; } set { mUltraHints = value; } }
     public SortedList TechZaehler { get { return Sl_TechZaehler; } set { Sl_TechZaehler = value; } }
 
     /// <summary>
@@ -299,7 +299,7 @@ namespace MitaRex
     public bool NAECHSTER_LOESUNGSSCHRITT(bool bMitLoesungAusfuehren, bool bMitDiabolischAbbruch)
     {
       ZM_MEHR_KANDIDATEN = 0;
-      sUltra = new string[0];
+      mUltraHints = new string[0];
       int SolutionStep = 0;
       int[] iMerkZelle = new int[cellCount];
       // Without execution, the board state is recorded here and handled again at the end only when
@@ -354,7 +354,7 @@ namespace MitaRex
         SolutionStep = FindStrongLinkPatterns(0);
       // Techniques guarded by MitLoesung run only when the solution is known to the board.
       if (SolutionStep == 0 && !mAbbruch && MitLoesung)
-        SolutionStep = FindAndApplyTechnique(12, 0);
+        SolutionStep = FindAvoidableRectangle(12, 0);
       if (SolutionStep == 0)
       {
         if (mLevel < 6 && bMitDiabolischAbbruch) return false;
@@ -368,7 +368,7 @@ namespace MitaRex
       if (MitLoesung)
       {
         if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindUniquenessRectangle(45, 0);
-        if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindAndApplyTechnique(3, 0);
+        if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindAvoidableRectangle(3, 0);
         if (SolutionStep == 0 && !mAbbruch) SolutionStep = FindUniquenessRectangle(46, 0);
         if (SolutionStep == 0 && !mAbbruch) SolutionStep = COLORING_CHAIN(2, 0);
       }
@@ -595,12 +595,12 @@ namespace MitaRex
       //ArrayList zu int[]
       return fArrayList_ZU_int(maIX_mZPaar_mKandi);
     }
-    private int[] fArrayList_ZU_int(ArrayList SWindMerker)
+    private int[] fArrayList_ZU_int(ArrayList alWerte)
     {
       int i;
-      int[] SIZ = new int[SWindMerker.Count];
-      for (i = 0; i < SWindMerker.Count; i++) { SIZ[i] = Convert.ToInt32(SWindMerker[i]); }
-      return SIZ;
+      int[] iWerte = new int[alWerte.Count];
+      for (i = 0; i < alWerte.Count; i++) { iWerte[i] = Convert.ToInt32(alWerte[i]); }
+      return iWerte;
     }
     public int[] ALL_IX_MIT_GELOEST()
     {
@@ -867,7 +867,7 @@ namespace MitaRex
       {
         if (stepRecorder.SchrittNr < iMaxSchritt && ZM_INDEX.Length > 0)
         {
-          bool bUnterScheidung = false;
+          bool bWiederholung = false;
           // Compares with the last MaxVorgabe recorded steps; an identical candidate, last index,
           // index count and info text counts as a repeat and is not stored.
           for (int j = iMaxSchritt - MaxVorgabe; j <= stepRecorder.SchrittNr; j++)
@@ -877,11 +877,11 @@ namespace MitaRex
                 ZM_INDEX.Length == stepRecorder.SCHRITT(j).ZM_INDEX.Length &&
                 ZM_INFO == stepRecorder.SCHRITT(j).ZM_INFO)
             {
-              bUnterScheidung = true;
+              bWiederholung = true;
               break;
             }
           }
-          if (!bUnterScheidung) stepRecorder.SchrittHinzufuegen(this);
+          if (!bWiederholung) stepRecorder.SchrittHinzufuegen(this);
         }
         for (i = 0; i < cellCount; i++)
         {

@@ -176,7 +176,7 @@ namespace SudoGu {
                         iZgl = CTEND.FindUniquenessRectangle(55, 0);
                         break;
                     case 36:    // Aligned Reduction
-                        iZgl = CTEND.FindAndApplyTechnique(123, 0);
+                        iZgl = CTEND.FindAvoidableRectangle(123, 0);
                         break;
                     case 98:    // Sue de Coq
                         iZgl = CTEND.SolveSueDeCoq(0);
