@@ -63,7 +63,7 @@ public partial class SudokuBoard
 							for (iJ = 1; iJ <= 3; iJ++) {
 								iW = Zelle[iZ[0]].KandidatNr(iJ);
 								if (fBUG_ZUSATZ_KANDI_DA(iZ[0], iW)) {
-									mTechnik = 40;
+									mTechnik = (byte)LoesTechn.BUG_I;
 									ZM_INDEX = ALL_IX_MIT_UNGELOEST();
 									ZM_INFO = ZM_INFO + "010";
 									ZM_INFO = ZM_INFO + iW.ToString("00#") + iZ[0].ToString("00#");
@@ -103,7 +103,7 @@ public partial class SudokuBoard
 							for (iJ = 1; iJ <= clsZ.KandidatAnzahl; iJ++) {
 								iW = clsZ.KandidatNr(iJ);
 								if (fBUG_ZUSATZ_KANDI_DA(iZ[0], iW) && fBUG_ZUSATZ_KANDI_DA(iZ[1], iW)) {
-									mTechnik = 41;
+									mTechnik = (byte)LoesTechn.BUG_II;
 									ZM_INDEX = ALL_IX_MIT_UNGELOEST();
 									ZM_INFO = ZM_INFO + "022";
 									ZM_INFO = ZM_INFO + iW.ToString("00#") + iZ[0].ToString("00#");
@@ -160,7 +160,7 @@ public partial class SudokuBoard
 										iZ[2] = iSchnitt;
 										if (iZ[2] > -1) {
 											iAnz = 0;
-											mTechnik = 41;
+											mTechnik = (byte)LoesTechn.BUG_II;
 											ZM_INDEX = ALL_IX_MIT_UNGELOEST();
 											ZM_INFO = ZM_INFO + "023";
 											ZM_INFO = ZM_INFO + clsZZ[0].KandidatNr(1).ToString("00#") + iZ[0].ToString("00#");
@@ -233,7 +233,7 @@ public partial class SudokuBoard
 								if ((clsZZ[0].KandidatAnzahl + clsZZ[1].KandidatAnzahl == 2) 
 									&& (clsZZ[0].KandidatNr(1) != clsZZ[1].KandidatNr(1))) {
 									iAnz = 0;
-									mTechnik = 41;
+									mTechnik = (byte)LoesTechn.BUG_II;
 									ZM_INDEX = ALL_IX_MIT_UNGELOEST();
 									ZM_INFO = ZM_INFO + "024";
 									// The text records the crossed assignment: cell 0 with
@@ -292,7 +292,7 @@ public partial class SudokuBoard
 										continue;
 									}
 								}
-								mTechnik = 42;
+								mTechnik = (byte)LoesTechn.BUG_III;
 								ZM_INDEX = ALL_IX_MIT_UNGELOEST();
 								ZM_INFO = ZM_INFO + "030";
 								ZM_INFO = ZM_INFO + clsZ.KandidatNr(iJ).ToString("00#") + iZ[0].ToString("00#");
@@ -478,7 +478,7 @@ public partial class SudokuBoard
 			}
 		}
 		if (iZelle != - 1) {
-			mTechnik = 64;
+			mTechnik = (byte)LoesTechn.BUG_LITE_I;
 			ZM_INDEX = iInd;
 			foreach (int iKandi in Clös.fAlleKandidatenAusZelle()) {
 				iAnz += fLOESCHE_KANDIDAT(iZelle, iKandi);
@@ -532,7 +532,7 @@ public partial class SudokuBoard
 			// their common peers.
 			clsZZZ.Kandidaten = clsZZZ.Kandidaten & ~(Clös.Kandidaten);
 			if (clsZZZ.KandidatAnzahl == 1) {
-				mTechnik = 65;
+				mTechnik = (byte)LoesTechn.BUG_LITE_II;
 				ZM_INDEX = iInd;
 				foreach (int iZiel in fINTERSECTION_ZELLEN_VON(new int[]{iZelle1, iZelle2})) {
 					iAnz += fLOESCHE_KANDIDAT(iZiel, clsZZZ.KandidatNr(1));
@@ -617,7 +617,7 @@ public partial class SudokuBoard
 									iIndex[3] = iPaarIndex[1];
 									iIndex[4] = iPaarIndex[2];
 									ZM_INDEX = iIndex;
-									mTechnik = 98;
+									mTechnik = (byte)LoesTechn.TwoSetDisjoint;
 									iAnz = 0;
 									// The full union is saved because the block removal and the
 									// line removal each take out a different pair's candidates.

@@ -155,7 +155,7 @@ namespace MitaRex
                                                 // Variant "1": a pure bivalue chain sees a cell
                                                 // holding both pair candidates and more. Both pair
                                                 // candidates are removed from that cell.
-                                                mTechnik = 47;
+                                                mTechnik = (byte)LoesTechn.UniqueLoop;
                                                 // keine Colors
                                                 ZM_INDEX = new int[iAnzChain + 2];
                                                 // ZM_INFO is the variant digit followed by the
@@ -190,7 +190,7 @@ namespace MitaRex
                                                 // candidates, identical to the zM cell. The third
                                                 // candidate is removed from cells seeing the
                                                 // crossing cell, zM and zS.
-                                                mTechnik = 47;
+                                                mTechnik = (byte)LoesTechn.UniqueLoop;
                                                 // keine Colors
                                                 ZM_INDEX = new int[iAnzChain + 2];
                                                 ZM_INFO = ("2" + (ZM_INDEX.Length).ToString("0#"));
@@ -239,7 +239,7 @@ namespace MitaRex
                                                     {
                                                         if (mTabsBlock[i] == mTabsBlock[zM.Index])
                                                         {
-                                                            mTechnik = 47;
+                                                            mTechnik = (byte)LoesTechn.UniqueLoop;
                                                             // keine Colors
                                                             ZM_INDEX = new int[iAnzChain + 2];
                                                             ZM_INFO = ("3" + (ZM_INDEX.Length).ToString("0#"));
@@ -329,16 +329,16 @@ namespace MitaRex
                                 switch (iAnzChain)
                                 {
                                     case 3:
-                                        mTechnik = 33; //Wings badly
+                                        mTechnik = (byte)LoesTechn.SingleChain4;
                                         break;
                                     case 5:
-                                        mTechnik = 62; //X-Wings Branch Line
+                                        mTechnik = (byte)LoesTechn.SingleChain6;
                                         break;
                                     case 7:
-                                        mTechnik = 84; //Multi-Coloring deep
+                                        mTechnik = (byte)LoesTechn.SingleChain8;
                                         break;
                                     default:
-                                        mTechnik = 85; //Multi-Coloring very deep
+                                        mTechnik = (byte)LoesTechn.SingleChainx;
                                         break;
                                 }
                                 // From here on the cells are recolored for display. Start and end
@@ -358,7 +358,7 @@ namespace MitaRex
                                     // result into technique 61.
                                     if (Zelle[iForcAInd[i]].Kandidaten != Kan24) Kan24 = 0;
                                 }
-                                if (Kan24 > 0) mTechnik = 61;
+                                if (Kan24 > 0) mTechnik = (byte)LoesTechn.RemotePair;
                                 Zelle[iForcAInd[0]].FCfarbe = 11;               // Anfang des Chains
                                 Zelle[iForcAInd[iAnzChain]].FCfarbe = 12;       // Ende des Chains
                                 iRemove = 0;
@@ -366,7 +366,7 @@ namespace MitaRex
                                 iRZ1IxNr1[0] = iForcAInd[0];
                                 iRZ1IxNr1[1] = iForcAInd[iAnzChain];
                                 int[] arr = fINTERSECTION_ZELLEN_VON(iRZ1IxNr1);
-                                if (mTechnik == 61)
+                                if (mTechnik == (byte)LoesTechn.RemotePair)
                                 {
                                     // lösche beide Kandidaten an den KP
                                     int Kan1 = Zelle[iForcAInd[0]].KandidatNr(1);

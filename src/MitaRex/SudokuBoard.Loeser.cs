@@ -431,7 +431,7 @@ namespace MitaRex
                             // guessed cell changes.
                             fSUD_MERKER(ref iKANs, false);
 
-                            mTechnik = 150;
+                            mTechnik = (byte)LoesTechn.TrialError;
                             ZM_INDEX = new[] { iZa };
                             ZM_ERGAENZEN(-1, iST[i], iZa);
                             Name = sNameVor;

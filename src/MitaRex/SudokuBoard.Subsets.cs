@@ -51,7 +51,7 @@ namespace MitaRex
 				// cell that sees all three.
 				for (i = 0; i < iAnz; i++) {
 					if (Zelle[tmpIX[i]].KandidatAnzahl == 2 && Zelle[tmpIX[i]].fIstKandidatInZelle(iDreierKandi1) && Zelle[tmpIX[i]].fIstKandidatInZelle(iDreierKandi2)) {
-						mTechnik = 51;
+						mTechnik = (byte)LoesTechn.Unique_III;
 						ZM_INDEX = iInd4er;
 						ZM_INFO = sKandi;
 						// The counter is reset so the return value only counts this one pattern,
@@ -89,7 +89,7 @@ namespace MitaRex
 					for (int b = a + 1; b < iAnz; b++) {
 						ClsSudZelle1.Kandidaten = Zelle[tmpIX[a]].Kandidaten | Zelle[tmpIX[b]].Kandidaten;
 						if (ClsSudZelle1.KandidatAnzahl == 3 && ClsSudZelle1.fIstKandidatInZelle(iDreierKandi1) && ClsSudZelle1.fIstKandidatInZelle(iDreierKandi2)) {
-							mTechnik = 51;
+							mTechnik = (byte)LoesTechn.Unique_III;
 							ZM_INDEX = iInd4er;
 							ZM_INFO = sKandi;
 							fUR_III_ELIMINIEREN = 0;
@@ -182,7 +182,7 @@ namespace MitaRex
 				// The count of exactly 2 means the digit sits only in the two roof cells of that
 				// row. A count > 2 for the other digit means it also sits elsewhere in the row.
 				if (fKANDI_ANZ_AUS_ZEILE(iIndex1, iEinzelKandi1) == 2 && fKANDI_ANZ_AUS_ZEILE(iIndex1, iEinzelKandi2) > 2) {
-					mTechnik = 52;
+					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
 					fUR_IV_ELIMINIEREN = 0;
@@ -199,7 +199,7 @@ namespace MitaRex
 					}
 				}
 				if (fKANDI_ANZ_AUS_ZEILE(iIndex1,iEinzelKandi2) == 2 && fKANDI_ANZ_AUS_ZEILE(iIndex1,iEinzelKandi1) > 2) {
-					mTechnik = 52;
+					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
 					fUR_IV_ELIMINIEREN = 0;
@@ -218,7 +218,7 @@ namespace MitaRex
 			}
 			if (mTabsSpalt[iIndex1] == mTabsSpalt[iIndex2]) {
 				if (fKANDI_ANZ_AUS_SPALTE(iIndex1, iEinzelKandi1) == 2 && fKANDI_ANZ_AUS_SPALTE(iIndex1, iEinzelKandi2) > 2) {
-					mTechnik = 52;
+					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
 					fUR_IV_ELIMINIEREN = 0;
@@ -235,7 +235,7 @@ namespace MitaRex
 					}
 				}
 				if (fKANDI_ANZ_AUS_SPALTE(iIndex1, iEinzelKandi2) == 2 && fKANDI_ANZ_AUS_SPALTE(iIndex1, iEinzelKandi1) > 2) {
-					mTechnik = 52;
+					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
 					fUR_IV_ELIMINIEREN = 0;
@@ -358,7 +358,7 @@ namespace MitaRex
 							}
 							// The digit is only placed if it is still a candidate of iInd.
 							if (bIstIn && Zelle[iInd].fIstKandidatInZelle(iKandi)) {
-								mTechnik = 1;
+								mTechnik = (byte)LoesTechn.HiddenSingle;
 								ZM_INDEX = tmpIX;
 								//Anzahl Rest Indexe und Info Text
 								switch (j) {
@@ -542,7 +542,7 @@ namespace MitaRex
 								ZM_INDEX = mGZellenIndex[tmpIx];
 							}
 							ZM_INFO = tmpiInfo;
-							mTechnik = 3;
+							mTechnik = (byte)LoesTechn.NakedSingle;
 							tmpIxX = 0;
 							// Counts how many other digits are visibly placed around the cell. If
 							// gridSize - 1 are found, the info gets the suffix "IC". "FH" is added
@@ -707,28 +707,28 @@ namespace MitaRex
 			if (iAnzNackte == ClsSudZelle1.KandidatAnzahl && iAnzNackte == iSollAnz && iAnzNackte > 1) {
 				switch (iAnzNackte) {
 					case 2:
-						mTechnik = 22;
+						mTechnik = (byte)LoesTechn.NakedPair;
 						break;
 					case 3:
-						mTechnik = 29;
+						mTechnik = (byte)LoesTechn.NakedTriple;
 						break;
 					case 4:
-						mTechnik = 43;
+						mTechnik = (byte)LoesTechn.NakedQuad;
 						break;
 					case 5:
-						mTechnik = 60;
+						mTechnik = (byte)LoesTechn.NakedQuint;
 						break;
 					case 6:
-						mTechnik = 77;
+						mTechnik = (byte)LoesTechn.NakedSext;
 						break;
 					case 7:
-						mTechnik = 79;
+						mTechnik = (byte)LoesTechn.NakedSept;
 						break;
 					case 8:
-						mTechnik = 81;
+						mTechnik = (byte)LoesTechn.NakedVers;
 						break;
 					case 9:
-						mTechnik = 82;
+						mTechnik = (byte)LoesTechn.NakedNeun;
 						break;
 				}
 				ZM_INFO = tmpiInfo + iAnzNackte.ToString("0#");
@@ -901,8 +901,8 @@ namespace MitaRex
 							iSchritte = 0;
 							//Kandidat nur in die aktuelle Zelle stellen und Ziffer ergänzen
 							if (Zelle[z].fIstKandidatInZelle(ix[0]) && Zelle[z].KandidatAnzahl > 1) {
-								mTechnik = 1;
-								if (bNur1erGrößerKleiner && mTechnik != 1 || bNur1erGrößerKleiner == false && mTechnik == 1 && Zelle[z].KandidatAnzahl > 1) {
+								mTechnik = (byte)LoesTechn.HiddenSingle;
+								if (bNur1erGrößerKleiner && mTechnik != (byte)LoesTechn.HiddenSingle || bNur1erGrößerKleiner == false && mTechnik == (byte)LoesTechn.HiddenSingle && Zelle[z].KandidatAnzahl > 1) {
 									if (gelb[z] == 0) {
 										ZM_INDEX = iStartZelle;
 										ZM_INFO = tmpiInfo;
@@ -959,19 +959,19 @@ namespace MitaRex
 						switch (iAnzahl) {
 							case 2:
 
-								mTechnik = 31;
+								mTechnik = (byte)LoesTechn.HiddenPair;
 								break;
 							case 3:
-								mTechnik = 44;
+								mTechnik = (byte)LoesTechn.HiddenTriple;
 								break;
 							case 4:
-								mTechnik = 76;
+								mTechnik = (byte)LoesTechn.HiddenQuad;
 								break;
 							case 5:
-								mTechnik = 78;
+								mTechnik = (byte)LoesTechn.HiddenQuint;
 								break;
 							case 6:
-								mTechnik = 80;
+								mTechnik = (byte)LoesTechn.HiddenSext;
 								break;
 						}
 
@@ -1074,7 +1074,7 @@ namespace MitaRex
 				Zelle[iIndXY].FCfarbe = 3;
 				Zelle[iIndXZ].FCfarbe = 5;
 				Zelle[iIndYZ].FCfarbe = 5;
-				mTechnik = 48;
+				mTechnik = (byte)LoesTechn.XYWing;
 				int[] tmpIx = {
 					iIndXY,
 					iIndXZ,

@@ -130,7 +130,7 @@ namespace MitaRex {
                                                         break;
                                                 }
                                             if(iTemp == 3) {
-                                                mTechnik = 45;
+                                                mTechnik = (byte)LoesTechn.Unique_I;
                                                 ZM_INDEX = aCoord;
                                                 ZM_INFO = "3" + sCUR;
                                                 iCol = 0;
@@ -228,7 +228,7 @@ namespace MitaRex {
                                                     aDelCells[0] = aixTyUR2b[0];
                                                     aDelCells[1] = aixTyUR2b[1];
                                                     aTemp1 = fINTERSECTION_ZELLEN_VON(aDelCells);
-                                                    mTechnik = 46;
+                                                    mTechnik = (byte)LoesTechn.Unique_II;
                                                     ZM_INDEX = aCoord;
                                                     ZM_INFO = "2" + sCUR;
                                                     iCol = 0;
@@ -267,7 +267,7 @@ namespace MitaRex {
                                                 // sharing neither row nor column.
                                                 if(mTabsZeile[aixTyUR2a[0]] != mTabsZeile[aixTyUR2a[1]] &&
                                                     mTabsSpalt[aixTyUR2a[0]] != mTabsSpalt[aixTyUR2a[1]]) {
-                                                    mTechnik = 53;
+                                                    mTechnik = (byte)LoesTechn.Unique_VI;
                                                     ZM_INDEX = aCoord;
                                                     ZM_INFO = "2" + sCUR;
                                                     iCol = 0;
@@ -327,7 +327,7 @@ namespace MitaRex {
                                                     // An empty intersection means there is no cell to
                                                     // remove from, so no step is recorded.
                                                     if(aTemp1.Length > 0) {
-                                                        mTechnik = 50;
+                                                        mTechnik = (byte)LoesTechn.Unique_Q;
                                                         ZM_INDEX = aCoord;
                                                         ZM_INFO = "1" + sCUR;
                                                         iCol = 0;
@@ -448,7 +448,7 @@ namespace MitaRex {
                                                                     && Zelle[iCoord3].fIstKandidatInZelle(iCoord2)
                                                                     && NumDigits[Zelle[iTemp3].Kandidaten] > 2
                                                                     && Zelle[iTemp3].fIstKandidatInZelle(iCoord1)) {
-                                                                    mTechnik = 55;
+                                                                    mTechnik = (byte)LoesTechn.Unique_VII;
                                                                     ZM_INDEX = aCoord;
                                                                     ZM_INFO = "2" + sCUR;
                                                                     ZM_INFO += "5D";
@@ -468,7 +468,7 @@ namespace MitaRex {
                                                                 fKANDI_ANZ_AUS_SPALTE(iCoord3, iCoord1) > 2 &&
                                                                 NumDigits[Zelle[iCoord3].Kandidaten] > 2 &&
                                                                 Zelle[iCoord3].fIstKandidatLoeschbar(iCoord2)) {
-                                                                mTechnik = 55;
+                                                                mTechnik = (byte)LoesTechn.Unique_VII;
                                                                 ZM_INDEX = aCoord;
                                                                 ZM_INFO = "2" + sCUR;
                                                                 ZM_INFO += "5";
@@ -496,7 +496,7 @@ namespace MitaRex {
                                                                     fKANDI_ANZ_AUS_SPALTE(iCoord3, iKan1) == 2 &&
                                                                     (fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iKan1) != 2 ||
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iKan1) != 2))) {
-                                                                    mTechnik = 55;
+                                                                    mTechnik = (byte)LoesTechn.Unique_VII;
                                                                     ZM_INDEX = aCoord;
                                                                     ZM_INFO = "2" + sCUR;
                                                                     ZM_INFO += "6D";
@@ -521,7 +521,7 @@ namespace MitaRex {
                                                                     fKANDI_ANZ_AUS_SPALTE(iCoord3, iKan2) == 2 &&
                                                                     (fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iKan2) != 2 ||
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iKan2) != 2))) {
-                                                                    mTechnik = 55;
+                                                                    mTechnik = (byte)LoesTechn.Unique_VII;
                                                                     ZM_INDEX = aCoord;
                                                                     ZM_INFO = "2" + sCUR;
                                                                     ZM_INFO += "6D";
@@ -544,7 +544,7 @@ namespace MitaRex {
                                                                 if(fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iCoord1) == 2 &&
                                                                     fKANDI_ANZ_AUS_ZEILE(iCoord3, iCoord1) > 2 &&
                                                                     fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iCoord1) > 2) {
-                                                                    mTechnik = 55;
+                                                                    mTechnik = (byte)LoesTechn.Unique_VII;
                                                                     ZM_INDEX = aCoord;
                                                                     ZM_INFO = "2" + sCUR;
                                                                     ZM_INFO += "6";
@@ -565,7 +565,7 @@ namespace MitaRex {
                                                                 if(fKANDI_ANZ_AUS_SPALTE(aCoord[iTemp1], iCoord1) == 2 &&
                                                                     fKANDI_ANZ_AUS_SPALTE(iCoord3, iCoord1) > 2 &&
                                                                     fKANDI_ANZ_AUS_ZEILE(aCoord[iTemp1], iCoord1) > 2) {
-                                                                    mTechnik = 55;
+                                                                    mTechnik = (byte)LoesTechn.Unique_VII;
                                                                     ZM_INDEX = aCoord;
                                                                     ZM_INFO = "2" + sCUR;
                                                                     ZM_INFO += "6";
@@ -618,7 +618,7 @@ namespace MitaRex {
                                                     // edges sets bNachKanten, which ends the loop and
                                                     // also skips the Type-3-like rounds further down.
                                                     for(iRunde = 0; iRunde < 2; iRunde++) {
-                                                        mTechnik = 55;
+                                                        mTechnik = (byte)LoesTechn.Unique_VII;
                                                         ZM_INDEX = aCoord;
                                                         ZM_INFO = "1" + sCUR;
                                                         ZM_INFO += "3D";
@@ -653,7 +653,7 @@ namespace MitaRex {
                                                         if(bNachKanten == true)
                                                             break;
                                                     }
-                                                    mTechnik = 55;
+                                                    mTechnik = (byte)LoesTechn.Unique_VII;
                                                     ZM_INDEX = aCoord;
                                                     ZM_INFO = "1" + sCUR;
                                                     ZM_INFO += "1";
@@ -681,7 +681,7 @@ namespace MitaRex {
                                                         fKANDI_ANZ_AUS_ZEILE(iCoord3, iKan2) == 2) ||
                                                         (fKANDI_ANZ_AUS_SPALTE(iCoord3, iKan2) == 2 &&
                                                         fKANDI_ANZ_AUS_ZEILE(iCoord3, iKan1) == 2)) {
-                                                        mTechnik = 55;
+                                                        mTechnik = (byte)LoesTechn.Unique_VII;
                                                         ZM_INDEX = aCoord;
                                                         ZM_INFO = "1" + sCUR;
                                                         ZM_INFO += "2";
@@ -700,7 +700,7 @@ namespace MitaRex {
                                                     }
                                                     if(bNachKanten == false) {
                                                         for(iRunde = 0; iRunde < 2; iRunde++) {
-                                                            mTechnik = 55;
+                                                            mTechnik = (byte)LoesTechn.Unique_VII;
                                                             ZM_INDEX = aCoord;
                                                             ZM_INFO = "1" + sCUR;
                                                             ZM_INFO += "3";
@@ -754,7 +754,7 @@ namespace MitaRex {
                                                                 } else
                                                                     return iCol;
                                                             }
-                                                            mTechnik = 55;
+                                                            mTechnik = (byte)LoesTechn.Unique_VII;
                                                             ZM_INDEX = aCoord;
                                                             ZM_INFO = "1" + sCUR;
                                                             ZM_INFO += "4";
@@ -802,7 +802,7 @@ namespace MitaRex {
                                                     // other line at the diagonal, the other digit is
                                                     // removed from the diagonal.
                                                     for(iRunde = 0; iRunde < 2; iRunde++) {
-                                                        mTechnik = 55;
+                                                        mTechnik = (byte)LoesTechn.Unique_VII;
                                                         ZM_INDEX = aCoord;
                                                         ZM_INFO = "1" + sCUR;
                                                         ZM_INFO += "7";
