@@ -119,18 +119,18 @@ namespace MitaRex
 				// At least two shared candidates are needed: one acts as the restricted link and
 				// another is the one removed.
 				if(aZL.KandidatAnzahl > 1){
-					ZendaRix.ClsSudZelle KandiZum90igsten = new ZendaRix.ClsSudZelle();
-					ZendaRix.ClsSudZelle Teilmarkierung = new ZendaRix.ClsSudZelle();
-					ZendaRix.ClsSudZelle KandiInVerschiedenRegion = new ZendaRix.ClsSudZelle();
+					ZendaRix.ClsSudZelle zZeilen = new ZendaRix.ClsSudZelle();
+					ZendaRix.ClsSudZelle zSpalten = new ZendaRix.ClsSudZelle();
+					ZendaRix.ClsSudZelle zBloecke = new ZendaRix.ClsSudZelle();
 
 				
 					// Each shared candidate is tried in turn as the candidate that restricts the
 					// two sets.
 					for(i = 1; i <= aZL.KandidatAnzahl; i++){
 						int iKandi = aZL.KandidatNr(i);
-						KandiZum90igsten.Kandidaten = 0;
-						Teilmarkierung.Kandidaten = 0;
-						KandiInVerschiedenRegion.Kandidaten = 0;
+						zZeilen.Kandidaten = 0;
+						zSpalten.Kandidaten = 0;
+						zBloecke.Kandidaten = 0;
 						
 						// this candidate we try to delete; have to be in all regions marked
 						for(j = ALS_A.Length - 1; j>=0 ; j--) {
@@ -138,21 +138,21 @@ namespace MitaRex
 							if(Zelle[ ALS_A[j]].fIstKandidatInZelle(iKandi))  {
 								// Row, column and block numbers are stored shifted by one, because
 								// a candidate mask cannot hold position 0.
-								KandiZum90igsten.fSetzKandidatInZelle(mTabsZeile[ ALS_A[j]] + 1); 
-								Teilmarkierung.fSetzKandidatInZelle(mTabsSpalt[ ALS_A[j]] + 1); 
-								KandiInVerschiedenRegion.fSetzKandidatInZelle(mTabsBlock[ ALS_A[j]] + 1); 
+								zZeilen.fSetzKandidatInZelle(mTabsZeile[ ALS_A[j]] + 1); 
+								zSpalten.fSetzKandidatInZelle(mTabsSpalt[ ALS_A[j]] + 1); 
+								zBloecke.fSetzKandidatInZelle(mTabsBlock[ ALS_A[j]] + 1); 
 							}
 						}
 						for(j = ALS_B.Length - 1; j>=0 ; j--) {
 							//++ merkt Zeile, Spalte und Block der Zellen mit dem Kandidaten
 							if(Zelle[ ALS_B[j]].fIstKandidatInZelle(iKandi))  {
-										KandiZum90igsten.fSetzKandidatInZelle(mTabsZeile[ ALS_B[j]] + 1); 
-										Teilmarkierung.fSetzKandidatInZelle(mTabsSpalt[ ALS_B[j]] + 1); 
-										KandiInVerschiedenRegion.fSetzKandidatInZelle(mTabsBlock[ ALS_B[j]] + 1); 
+										zZeilen.fSetzKandidatInZelle(mTabsZeile[ ALS_B[j]] + 1); 
+										zSpalten.fSetzKandidatInZelle(mTabsSpalt[ ALS_B[j]] + 1); 
+										zBloecke.fSetzKandidatInZelle(mTabsBlock[ ALS_B[j]] + 1); 
 							}
 						}
 						// the candidate lies in only one row, column or block of both als
-						if(KandiZum90igsten.KandidatAnzahl == 1 || Teilmarkierung.KandidatAnzahl == 1 || KandiInVerschiedenRegion.KandidatAnzahl == 1) {
+						if(zZeilen.KandidatAnzahl == 1 || zSpalten.KandidatAnzahl == 1 || zBloecke.KandidatAnzahl == 1) {
 							// the cells colored in blue in this (ALS) region
 							iZellenIndexListe = new int[ALS_A.Length + ALS_B.Length];
 							//The cells colored in red in this (ALS) region

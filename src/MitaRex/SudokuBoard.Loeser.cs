@@ -389,7 +389,7 @@ namespace MitaRex
                 return iIntWert.ToString();
         }
 
-        /// <summary>TRiAL_U_ERROR</summary>
+        /// <summary>TRIAL_U_ERROR</summary>
         public int TRIAL_U_ERROR()
         {
             int[] iST;
@@ -818,7 +818,7 @@ namespace MitaRex
                 }
 
                 //  Suche Zelle mit minimaler Kandidatenzahl 
-                short iMindest_9 = gridSize;
+                short iMinAnzahl = gridSize;
 
                 for (i = 0; i < cellCount; i++)
                 {
@@ -861,12 +861,12 @@ namespace MitaRex
 
                                 // After a count of 2 is found no better cell is possible, so the
                                 // search stops looking.
-                                if (iMindest_9 > 1)
+                                if (iMinAnzahl > 1)
                                 {
                                     int iAnzKandi = Zelle[i].KandidatAnzahl;
-                                    if (iMindest_9 > iAnzKandi)
+                                    if (iMinAnzahl > iAnzKandi)
                                     {
-                                        iMindest_9 = (short)iAnzKandi;
+                                        iMinAnzahl = (short)iAnzKandi;
                                         iMinZelle = i;
                                     }
                                 }
@@ -876,7 +876,7 @@ namespace MitaRex
                     else
                     {
                         // Wert merken
-                        iLoPu[i] = (int)(iWert << gridSize);
+                        iLoPu[i] = iWert << gridSize;
                         j++;
                     }
                 }
@@ -931,10 +931,9 @@ namespace MitaRex
                     mAnzLoesg++;
                     for (int x = 0; x < cellCount; x++)
                     {
-                        var Wert = Zelle[x].Wert;
                         // Each solution found overwrites Ergebnis, so with several solutions the
                         // last one is kept.
-                        Zelle[x].Ergebnis = Wert;
+                        Zelle[x].Ergebnis = Zelle[x].Wert;
                     }
                 }
             }
@@ -957,10 +956,10 @@ namespace MitaRex
             }
         }
 
-        /// <summary>fSUD_MERKER speichere (bLaden TRUE) oder lade (bLaden FALSE) alle Werte und Kandidaten</summary>
-        public void fSUD_MERKER(ref int[] iZwiSpei, bool bLaden)
+        /// <summary>fSUD_MERKER speichere (bSichern TRUE) oder lade (bSichern FALSE) alle Werte und Kandidaten</summary>
+        public void fSUD_MERKER(ref int[] iZwiSpei, bool bSichern)
         {
-            if (bLaden)
+            if (bSichern)
             {
                 for (int i = 0; i < cellCount; i++)
                 {
