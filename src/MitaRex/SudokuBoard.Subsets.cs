@@ -15,14 +15,14 @@ namespace MitaRex
 		/// </summary>
 		private int fUR_III_ELIMINIEREN(int iIndex1, int iIndex2, int iDreierKandi1, int iDreierKandi2, int iEinzelKandi1, int iEinzelKandi2, int[] iInd4er, int iMaxSchritt)
 		{
-			int fUR_III_ELIMINIEREN = 0;
+			int iErgebnis = 0;
 			// Info text is "2" followed by both rectangle digits, each padded to two places. For
 			// digits 3 and 7 this gives "20307".
 			string sKandi = "2" + (iEinzelKandi1.ToString("0#")) + (iEinzelKandi2.ToString("0#"));
 			// The roof cells must carry two different extra digits. If they carry the same one,
 			// that is not this type and nothing is done.
 			if (iDreierKandi1 != iDreierKandi2) {
-				ZendaRix.ClsSudZelle ClsSudZelle1 = new ZendaRix.ClsSudZelle();
+				ZendaRix.ClsSudZelle zTripel = new ZendaRix.ClsSudZelle();
 				// This buffer holds the cells that see both roof cells. It has room for 2 *
 				// gridSize entries.
 				int[] tmpIX = new int[gridSize + gridSize];
@@ -56,7 +56,7 @@ namespace MitaRex
 						ZM_INFO = sKandi;
 						// The counter is reset so the return value only counts this one pattern,
 						// not earlier tries that were not stored.
-						fUR_III_ELIMINIEREN = 0;
+						iErgebnis = 0;
 						ZM_ERGAENZEN(-1,-1, tmpIX[i]);
 						Zelle[tmpIX[i]].FCfarbe = 5;
 						int[] tmpIx = {
@@ -67,17 +67,17 @@ namespace MitaRex
 						tmpInd = fINTERSECTION_ZELLEN_VON(tmpIx);
 						foreach (int ix in tmpInd) {
 							if (ix != iIndex1 & ix != iIndex2 & ix != tmpIX[i]) {
-								fUR_III_ELIMINIEREN = fUR_III_ELIMINIEREN + fLOESCHE_KANDIDAT(ix, iDreierKandi1);
-								fUR_III_ELIMINIEREN = fUR_III_ELIMINIEREN + fLOESCHE_KANDIDAT(ix, iDreierKandi2);
+								iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(ix, iDreierKandi1);
+								iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(ix, iDreierKandi2);
 							}
 						}
-						if (fUR_III_ELIMINIEREN > 0) {
+						if (iErgebnis > 0) {
 							if (iMaxSchritt > 0) {
 								if (CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) {
-									return fUR_III_ELIMINIEREN;
+									return iErgebnis;
 								}
 							} else {
-								return fUR_III_ELIMINIEREN;
+								return iErgebnis;
 							}
 						}
 					}
@@ -87,52 +87,52 @@ namespace MitaRex
 				// the pair.
 				for (int a = 0; a < iAnz - 1; a++) {
 					for (int b = a + 1; b < iAnz; b++) {
-						ClsSudZelle1.Kandidaten = Zelle[tmpIX[a]].Kandidaten | Zelle[tmpIX[b]].Kandidaten;
-						if (ClsSudZelle1.KandidatAnzahl == 3 && ClsSudZelle1.fIstKandidatInZelle(iDreierKandi1) && ClsSudZelle1.fIstKandidatInZelle(iDreierKandi2)) {
+						zTripel.Kandidaten = Zelle[tmpIX[a]].Kandidaten | Zelle[tmpIX[b]].Kandidaten;
+						if (zTripel.KandidatAnzahl == 3 && zTripel.fIstKandidatInZelle(iDreierKandi1) && zTripel.fIstKandidatInZelle(iDreierKandi2)) {
 							mTechnik = (byte)LoesTechn.Unique_III;
 							ZM_INDEX = iInd4er;
 							ZM_INFO = sKandi;
-							fUR_III_ELIMINIEREN = 0;
+							iErgebnis = 0;
 							ZM_ERGAENZEN(-1,-1, tmpIX[a]);
 							Zelle[tmpIX[a]].FCfarbe = 5;
 							ZM_ERGAENZEN(-1,-1, tmpIX[b]);
 							Zelle[tmpIX[b]].FCfarbe = 5;
-							ZendaRix.ClsSudZelle ClsSudZelle2 = new ZendaRix.ClsSudZelle();
-							ZendaRix.ClsSudZelle ClsSudZelle3 = new ZendaRix.ClsSudZelle();
-							ZendaRix.ClsSudZelle ClsSudZelle4 = new ZendaRix.ClsSudZelle();
-							ClsSudZelle2.Kandidaten = 0;
-							ClsSudZelle3.Kandidaten = 0;
-							ClsSudZelle4.Kandidaten = 0;
+							ZendaRix.ClsSudZelle zZeilen = new ZendaRix.ClsSudZelle();
+							ZendaRix.ClsSudZelle zSpalten = new ZendaRix.ClsSudZelle();
+							ZendaRix.ClsSudZelle zBloecke = new ZendaRix.ClsSudZelle();
+							zZeilen.Kandidaten = 0;
+							zSpalten.Kandidaten = 0;
+							zBloecke.Kandidaten = 0;
 							// Unit numbers are stored shifted by one as "candidates". A count of 1
 							// then means all four cells lie in the same row, column or block.
-							ClsSudZelle2.fSetzKandidatInZelle(mTabsZeile[iIndex1] + 1);
-							ClsSudZelle2.fSetzKandidatInZelle(mTabsZeile[iIndex2] + 1);
-							ClsSudZelle2.fSetzKandidatInZelle(mTabsZeile[tmpIX[a]] + 1);
-							ClsSudZelle2.fSetzKandidatInZelle(mTabsZeile[tmpIX[b]] + 1);
-							ClsSudZelle3.fSetzKandidatInZelle(mTabsSpalt[iIndex1] + 1);
-							ClsSudZelle3.fSetzKandidatInZelle(mTabsSpalt[iIndex2] + 1);
-							ClsSudZelle3.fSetzKandidatInZelle(mTabsSpalt[tmpIX[a]] + 1);
-							ClsSudZelle3.fSetzKandidatInZelle(mTabsSpalt[tmpIX[b]] + 1);
-							ClsSudZelle4.fSetzKandidatInZelle(mTabsBlock[iIndex1] + 1);
-							ClsSudZelle4.fSetzKandidatInZelle(mTabsBlock[iIndex2] + 1);
-							ClsSudZelle4.fSetzKandidatInZelle(mTabsBlock[tmpIX[a]] + 1);
-							ClsSudZelle4.fSetzKandidatInZelle(mTabsBlock[tmpIX[b]] + 1);
+							zZeilen.fSetzKandidatInZelle(mTabsZeile[iIndex1] + 1);
+							zZeilen.fSetzKandidatInZelle(mTabsZeile[iIndex2] + 1);
+							zZeilen.fSetzKandidatInZelle(mTabsZeile[tmpIX[a]] + 1);
+							zZeilen.fSetzKandidatInZelle(mTabsZeile[tmpIX[b]] + 1);
+							zSpalten.fSetzKandidatInZelle(mTabsSpalt[iIndex1] + 1);
+							zSpalten.fSetzKandidatInZelle(mTabsSpalt[iIndex2] + 1);
+							zSpalten.fSetzKandidatInZelle(mTabsSpalt[tmpIX[a]] + 1);
+							zSpalten.fSetzKandidatInZelle(mTabsSpalt[tmpIX[b]] + 1);
+							zBloecke.fSetzKandidatInZelle(mTabsBlock[iIndex1] + 1);
+							zBloecke.fSetzKandidatInZelle(mTabsBlock[iIndex2] + 1);
+							zBloecke.fSetzKandidatInZelle(mTabsBlock[tmpIX[a]] + 1);
+							zBloecke.fSetzKandidatInZelle(mTabsBlock[tmpIX[b]] + 1);
 							// Eliminations are made in the unit shared by all four cells. A shared
 							// row or column overrides the block alone. When a line and the block
 							// are both shared, the cells of both are used.
 							tmpInd = new int[0];
-							if (ClsSudZelle4.KandidatAnzahl == 1) {
+							if (zBloecke.KandidatAnzahl == 1) {
 								tmpInd = mBlockIndex[mTabsBlock[iIndex1]];
 							}
-							if (ClsSudZelle2.KandidatAnzahl == 1) {
-								if (ClsSudZelle4.KandidatAnzahl == 1) {
+							if (zZeilen.KandidatAnzahl == 1) {
+								if (zBloecke.KandidatAnzahl == 1) {
 									tmpInd = ALL_IX_AUS_ZEILE_BLOCK(iIndex1);
 								} else {
 									tmpInd = mZeilenIndex[mTabsZeile[iIndex1]];
 								}
 							}
-							if (ClsSudZelle3.KandidatAnzahl == 1) {
-								if (ClsSudZelle4.KandidatAnzahl == 1) {
+							if (zSpalten.KandidatAnzahl == 1) {
+								if (zBloecke.KandidatAnzahl == 1) {
 									tmpInd = ALL_IX_AUS_SPALTE_BLOCK(iIndex1);
 								} else {
 									tmpInd = mSpaltenIndex[mTabsSpalt[iIndex1]];
@@ -142,18 +142,18 @@ namespace MitaRex
 								if (ix != iIndex1 & ix != iIndex2 && ix != tmpIX[a] && ix != tmpIX[b]) {
 									// All three digits of the triple are removed from the other
 									// cells of that unit.
-									for (i = 1; i <= ClsSudZelle1.KandidatAnzahl; i++) {
-										fUR_III_ELIMINIEREN = fUR_III_ELIMINIEREN + fLOESCHE_KANDIDAT(ix, ClsSudZelle1.KandidatNr(i));
+									for (i = 1; i <= zTripel.KandidatAnzahl; i++) {
+										iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(ix, zTripel.KandidatNr(i));
 									}
 								}
 							}
-							if (fUR_III_ELIMINIEREN > 0) {
+							if (iErgebnis > 0) {
 								if (iMaxSchritt > 0) {
 									if (CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) {
-										return fUR_III_ELIMINIEREN;
+										return iErgebnis;
 									}
 								} else {
-									return fUR_III_ELIMINIEREN;
+									return iErgebnis;
 								}
 							}
 						}
@@ -163,7 +163,7 @@ namespace MitaRex
 					}
 				}
 			}
-			return fUR_III_ELIMINIEREN;
+			return iErgebnis;
 		}
 
 
@@ -174,7 +174,7 @@ namespace MitaRex
 		/// </summary>
 		private int fUR_IV_ELIMINIEREN(int iIndex1, int iIndex2, int iEinzelKandi1, int iEinzelKandi2, int[] iInd4er, int iMaxSchritt)
 		{
-			int fUR_IV_ELIMINIEREN = 0;
+			int iErgebnis = 0;
 			string sKandi = "2" + (iEinzelKandi1.ToString("0#")) + (iEinzelKandi2.ToString("0#"));
 			// The row and the column case are checked separately. In each case, either digit may
 			// be the locked one.
@@ -185,16 +185,16 @@ namespace MitaRex
 					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
-					fUR_IV_ELIMINIEREN = 0;
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi2);
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi2);
-					if (fUR_IV_ELIMINIEREN > 0) {
+					iErgebnis = 0;
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi2);
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi2);
+					if (iErgebnis > 0) {
 						if (iMaxSchritt > 0) {
 							if (CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) {
-								return fUR_IV_ELIMINIEREN;
+								return iErgebnis;
 							}
 						} else {
-							return fUR_IV_ELIMINIEREN;
+							return iErgebnis;
 						}
 					}
 				}
@@ -202,16 +202,16 @@ namespace MitaRex
 					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
-					fUR_IV_ELIMINIEREN = 0;
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi1);
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi1);
-					if (fUR_IV_ELIMINIEREN > 0) {
+					iErgebnis = 0;
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi1);
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi1);
+					if (iErgebnis > 0) {
 						if (iMaxSchritt > 0) {
 							if (CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) {
-								return fUR_IV_ELIMINIEREN;
+								return iErgebnis;
 							}
 						} else {
-							return fUR_IV_ELIMINIEREN;
+							return iErgebnis;
 						}
 					}
 				}
@@ -221,16 +221,16 @@ namespace MitaRex
 					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
-					fUR_IV_ELIMINIEREN = 0;
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi2);
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi2);
-					if (fUR_IV_ELIMINIEREN > 0) {
+					iErgebnis = 0;
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi2);
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi2);
+					if (iErgebnis > 0) {
 						if (iMaxSchritt > 0) {
 							if (CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) {
-								return fUR_IV_ELIMINIEREN;
+								return iErgebnis;
 							}
 						} else {
-							return fUR_IV_ELIMINIEREN;
+							return iErgebnis;
 						}
 					}
 				}
@@ -238,22 +238,22 @@ namespace MitaRex
 					mTechnik = (byte)LoesTechn.Unique_IV;
 					ZM_INDEX = iInd4er;
 					ZM_INFO = sKandi;
-					fUR_IV_ELIMINIEREN = 0;
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi1);
-					fUR_IV_ELIMINIEREN = fUR_IV_ELIMINIEREN + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi1);
-					if (fUR_IV_ELIMINIEREN > 0) {
+					iErgebnis = 0;
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex1, iEinzelKandi1);
+					iErgebnis = iErgebnis + fLOESCHE_KANDIDAT(iIndex2, iEinzelKandi1);
+					if (iErgebnis > 0) {
 						if (iMaxSchritt > 0) {
 							if (CCCs_SCHRITT_SPEICHERN(iMaxSchritt)) {
-								return fUR_IV_ELIMINIEREN;
+								return iErgebnis;
 							}
 						} else {
-							return fUR_IV_ELIMINIEREN;
+							return iErgebnis;
 						}
 					}
 				}
 			}
 
-			return fUR_IV_ELIMINIEREN;
+			return iErgebnis;
 		}
 
 		#endregion
@@ -268,11 +268,11 @@ namespace MitaRex
 		{
 			//Line intersection and reduction
 
-			ZendaRix.ClsSudZelle ClsSudZelle1 = new ZendaRix.ClsSudZelle();
+			ZendaRix.ClsSudZelle zFehlend = new ZendaRix.ClsSudZelle();
 			ZendaRix.ClsSudZelle tClsSudZelle1 = new ZendaRix.ClsSudZelle();
-			ZendaRix.ClsSudZelle tClsSudZelle2 = new ZendaRix.ClsSudZelle();
-			ZendaRix.ClsSudZelle tClsSudZelle3 = new ZendaRix.ClsSudZelle();
-			ZendaRix.ClsSudZelle tClsSudZelle4 = new ZendaRix.ClsSudZelle();
+			ZendaRix.ClsSudZelle zZeilen = new ZendaRix.ClsSudZelle();
+			ZendaRix.ClsSudZelle zSpalten = new ZendaRix.ClsSudZelle();
+			ZendaRix.ClsSudZelle zBloecke = new ZendaRix.ClsSudZelle();
 			int[] tmpIX = new int[0];
 			int i;
 			int iKandi;
@@ -302,24 +302,24 @@ namespace MitaRex
 						}
 						// Start from all digits and strike those already placed in the region.
 						// What is left are the digits still missing there.
-						ClsSudZelle1.Kandidaten = allCandidates;
+						zFehlend.Kandidaten = allCandidates;
 						//Alle vorhandenen Ziffern auslöschen und nur wenn noch einer kam wird weitergesucht
 						foreach (int ix in tmpIX) {
 							if (Zelle[ix].Wert != 0) {
-								ClsSudZelle1.fLoeschKandidatInZelle(Zelle[ix].Wert, false, false);
+								zFehlend.fLoeschKandidatInZelle(Zelle[ix].Wert, false, false);
 							}
 						}
 						// With only one digit missing, the method returns 0 at once. The remaining
 						// region types are then not tried either.
-						if (ClsSudZelle1.KandidatAnzahl == 1) {
+						if (zFehlend.KandidatAnzahl == 1) {
 							return 0;
 						}
-						for (i = 1; i <= ClsSudZelle1.KandidatAnzahl; i++) {
-							iKandi = ClsSudZelle1.KandidatNr(i);
+						for (i = 1; i <= zFehlend.KandidatAnzahl; i++) {
+							iKandi = zFehlend.KandidatNr(i);
 							tClsSudZelle1.Kandidaten = 0;
-							tClsSudZelle2.Kandidaten = 0;
-							tClsSudZelle3.Kandidaten = 0;
-							tClsSudZelle4.Kandidaten = 0;
+							zZeilen.Kandidaten = 0;
+							zSpalten.Kandidaten = 0;
+							zBloecke.Kandidaten = 0;
 							bIstIn = true;
 							foreach (int ix in tmpIX) {
 								//Zelle selbst nicht auswerten
@@ -349,11 +349,11 @@ namespace MitaRex
 									break;
 								}
 								if (bIstBlockIn) {
-									tClsSudZelle4.fSetzKandidatInZelle(mTabsBlock[ix] + 1);
+									zBloecke.fSetzKandidatInZelle(mTabsBlock[ix] + 1);
 								} else if (bIstZeileIn) {
-									tClsSudZelle2.fSetzKandidatInZelle(mTabsZeile[ix] + 1);
+									zZeilen.fSetzKandidatInZelle(mTabsZeile[ix] + 1);
 								} else if (bIstSpalteIn) {
-									tClsSudZelle3.fSetzKandidatInZelle(mTabsSpalt[ix] + 1);
+									zSpalten.fSetzKandidatInZelle(mTabsSpalt[ix] + 1);
 								}
 							}
 							// The digit is only placed if it is still a candidate of iInd.
@@ -383,10 +383,10 @@ namespace MitaRex
 				}
 				return iSchritte;
 			} finally {
-				ClsSudZelle1 = null;
-				tClsSudZelle4 = null;
-				tClsSudZelle2 = null;
-				tClsSudZelle3 = null;
+				zFehlend = null;
+				zBloecke = null;
+				zZeilen = null;
+				zSpalten = null;
 				tClsSudZelle1 = null;
 				tmpIX = null;
 			}
@@ -672,7 +672,7 @@ namespace MitaRex
 			int iLoesch = 0;
 			int iSollGleich;
 			int iSollAnz;
-			ZendaRix.ClsSudZelle ClsSudZelle1 = new ZendaRix.ClsSudZelle();
+			ZendaRix.ClsSudZelle zVereint = new ZendaRix.ClsSudZelle();
 
 			//Normal alle ( also nackte Setgröße und max auszugebende gleich)
 			if (iSollAnzahl == 0) {
@@ -685,7 +685,7 @@ namespace MitaRex
 			foreach (int iZ in iSuchZellen) {
 				Zelle[iZ].FCfarbe = 0;
 			}
-			ClsSudZelle1.Kandidaten = 0;
+			zVereint.Kandidaten = 0;
 			string tmpiInfo = ZM_INFO;
 			ZM_INDEX = new int[0];
 			ZM_INFO = tmpiInfo;
@@ -696,7 +696,7 @@ namespace MitaRex
 					//Nur Unechte als Teilmenge soll es erst mal geben
 					return 0;
 				}
-				ClsSudZelle1.Kandidaten = ClsSudZelle1.Kandidaten | Zelle[iInd[i]].Kandidaten;
+				zVereint.Kandidaten = zVereint.Kandidaten | Zelle[iInd[i]].Kandidaten;
 				Zelle[iInd[i]].FCfarbe = 5;
 				ZM_ERGAENZEN(-1,-1, iInd[i]);
 			}
@@ -704,7 +704,7 @@ namespace MitaRex
 			// A naked set holds n cells whose union has exactly n candidates. Its digits are then
 			// removed from all other empty cells of the region. Each size maps to its own
 			// technique number.
-			if (iAnzNackte == ClsSudZelle1.KandidatAnzahl && iAnzNackte == iSollAnz && iAnzNackte > 1) {
+			if (iAnzNackte == zVereint.KandidatAnzahl && iAnzNackte == iSollAnz && iAnzNackte > 1) {
 				switch (iAnzNackte) {
 					case 2:
 						mTechnik = (byte)LoesTechn.NakedPair;
@@ -741,8 +741,8 @@ namespace MitaRex
 						}
 					}
 					if (iSollGleich == 1 && Zelle[tIx].Wert == 0) {
-						for (i = 1; i <= ClsSudZelle1.KandidatAnzahl; i++) {
-							iLoesch = iLoesch + fLOESCHE_KANDIDAT(tIx, ClsSudZelle1.KandidatNr(i));
+						for (i = 1; i <= zVereint.KandidatAnzahl; i++) {
+							iLoesch = iLoesch + fLOESCHE_KANDIDAT(tIx, zVereint.KandidatNr(i));
 						}
 					}
 				}
