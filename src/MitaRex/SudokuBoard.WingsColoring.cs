@@ -47,7 +47,7 @@ namespace MitaRex
 											Zelle[s].FCfarbe = 3;
 											Zelle[iZD_ind].FCfarbe = 5;
 											Zelle[iZW_ind].FCfarbe = 5;
-											mTechnik = 49;
+											mTechnik = (byte)LoesTechn.XYZWing;
 											X_anz = 0;
 											// Only cells lying in a region of the pivot and both
 											// pair cells lose Z; the count of removed candidates
@@ -195,7 +195,7 @@ namespace MitaRex
 					Zelle[iIndWZ].FCfarbe = 5;
 					Zelle[iIndXZ].FCfarbe = 5;
 					Zelle[iIndYZ].FCfarbe = 5;
-					mTechnik = 58;
+					mTechnik = (byte)LoesTechn.WXYZWing;
 					
 					# region	gebe alle XZ (YZ) - Zellen aus, die den Z-Wert enthalten -> in Zeile/Spalte| Block schauen
 
@@ -229,7 +229,7 @@ namespace MitaRex
 		public int W_WING(int iMaxSchritt) {
 
 			int ind, anz = 0;
-			int[] PairIND;	// enthält alle Indizies mit 2 Kandidatenzahl
+			int[] PairIND;	// enthält alle Indizes, deren Kandidat in Zeile, Spalte oder Block genau zweimal vorkommt
 			string tmpString = String.Empty;
 
 			for (int iZS = 1; iZS <= this.gridSize; ++iZS) {
@@ -284,7 +284,7 @@ namespace MitaRex
 												Zelle[PairIND[k]].FCfarbe = 3;
 												Zelle[W_ind].FCfarbe = 5;
 												Zelle[Z_ind].FCfarbe = 5;
-												mTechnik = 54;
+												mTechnik = (byte)LoesTechn.W_Wing;
 												anz = 0;
 												anz = this.fLOESCHE_KANDIDAT_IN_REGION(ind, fINTERSECTION_ZELLEN_VON(new[] { W_ind, Z_ind }));
 
@@ -342,7 +342,7 @@ namespace MitaRex
 													// it and the first pair cell lose that value.
 													if (CellIND > -1) {
 														anz = 0;
-														mTechnik = 70;
+														mTechnik = (byte)LoesTechn.MWing;
 														ZM_INDEX = new[] { iwZZ, irZZ, azOB_ind, CellIND };
 														Zelle[iwZZ].FCfarbe = 5;
 														Zelle[irZZ].FCfarbe = 5;
@@ -412,7 +412,7 @@ namespace MitaRex
 							if (Zelle[gZI[i]].FCfarbe == tmpFarbe && Zelle[gZI[i]].FCfarbe != 0) {
 
 								// der Typ geht diesen schnittmenge durch...
-								mTechnik = 67;
+								mTechnik = (byte)LoesTechn.Coloring;
 									
 								// Nr: Kandidatenwert
 								// in jeder der Reg2(reg1->SP, reg3 -> BD) (je einschl aller Zellen) eliminieren, ausgenommen der Zelle
@@ -469,7 +469,7 @@ namespace MitaRex
 													anz = -1;
 													for (int n = 0; n < gZI.Length; n++) {
 														if (Zelle[gZI[n]].FCfarbe == 4) {
-															mTechnik = 68;
+															mTechnik = (byte)LoesTechn.MultiColoring;
 															// Nr: Kandidatenwert, alle 2 REG außer Zelle löschen
 															loeschAnz += this.fLOESCHE_KANDIDAT(gZI[n], iZS);															
 														}
@@ -503,7 +503,7 @@ namespace MitaRex
 														foreach (int GleichIx in this.mGZellenIndex[gZI[n]]) {
 															if (Zelle[GleichIx].FCfarbe == 9) {
 																ZM_INDEX = gZI; // artificial-Cell
-																mTechnik = 69;
+																mTechnik = (byte)LoesTechn.Coloring2;
 																loeschAnz = this.fLOESCHE_KANDIDAT_IN_REGION(
 																	iZS, fINTERSECTION_ZELLEN_VON(
 																		new [] { gZI[n], GleichIx }));
