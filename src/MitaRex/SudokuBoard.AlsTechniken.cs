@@ -5,8 +5,8 @@ namespace MitaRex
 {
 	public partial class SudokuBoard
 	{
-		const byte cTechnik6 = 91;
-		const byte cTechnik7 = 92;
+		const byte cTechnik2erALS = 91;
+		const byte cTechnik3erALS = 92;
 		const byte cTechnik1_1_SrYr_Prä_Ketten_Gruppe = 99;
 		const byte cTechnik2_1_SrYr_L_Ketten_Gruppe = 102;
 		const byte cCOLORS_VOR_MARKIERUNG = 0;
@@ -184,7 +184,7 @@ namespace MitaRex
 									Array.Copy(Zellenindex, ZIL, k); // Dieser Array wird tatsächlich die zu bearbeitenden Zellen enthalten
 									ZM_INDEX = iZellenIndexListe; // dieser wird nur zur Anzeige auf dem Spielfeld benutzt!
 									
-									mTechnik = cTechnik6;
+									mTechnik = cTechnik2erALS;
 									// fINTERSECTION_ZELLEN_VON gives the cells that see every
 									// listed cell. Removing aktKandi there is valid because one of
 									// the two sets must hold it.
@@ -313,7 +313,7 @@ namespace MitaRex
 										// gets a full-length list that still ends with -1 entries.
 										for(; iPos1 < iZellenIndexListe.Length; iPos1++) iZellenIndexListe[iPos1] = -1; // the rest of the Array we leave empty
 										//**********************
-										mTechnik = cTechnik7;
+										mTechnik = cTechnik3erALS;
 										ret = fLOESCHE_KANDIDAT_IN_REGION(iKandi, fINTERSECTION_ZELLEN_VON(iZellenIndexListe)); // Loeschen der in dieser Technik betroffenen Zellen, die nicht außerhalb stehen
 										// The step is recorded per candidate. A true result from
 										// CCCs_SCHRITT_SPEICHERN stops the whole search.
