@@ -126,7 +126,7 @@ namespace ValvaRa
 			int Zeilen;
 			int SpalteAkt;
 			int ZeileAkt;
-			int KZ=0;
+			int KX=0;
 			int tmpKZ=0;
 			int iGroesse;
 			if(SudZelle.Wert!=0)  //ist die Zelle gesetzt,schreibe den Inhalt
@@ -215,7 +215,7 @@ namespace ValvaRa
 						// Keeps the font size above zero on very small cells, because Font rejects
 						// a size of 0.
 						if(i<=0) i=1;
-						KZ=0;
+						KX=0;
 						// Starts one row above the top, because the first pass of the loop adds Y
 						// before the first row is drawn.
 						KY = -Y;
@@ -227,10 +227,10 @@ namespace ValvaRa
 					{
 						if(icKandiArt!=3)
 						{
-						KZ = (iKandi%Spalten)*X;
+						KX = (iKandi%Spalten)*X;
 						if(iKandi%Spalten==0)
 						{
-							KZ=0;
+							KX=0;
 							KY+=Y;
 						}
 						}
@@ -256,8 +256,8 @@ namespace ValvaRa
 								drawFont = new Font(lbl0.Font.Name,i,FontStyle.Regular);
 								if(KandiFarbe[iKandi]!=Color.Black) { drawFont.Dispose(); drawFont = new Font(lbl0.Font.Name,i,FontStyle.Bold); }
 								else if(b_Bleistift && !b_MitAnzeige) drawBrush.Color = Color.DarkViolet;
-								if(icKandiArt == 1)e_lbl0.FillEllipse(drawBrush,KZ+i/2f,KY+i/2f,(float)(mGroesse/9),(float)(mGroesse/9));
-				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), drawFont,drawBrush,KZ,KY,drawFormat);
+								if(icKandiArt == 1)e_lbl0.FillEllipse(drawBrush,KX+i/2f,KY+i/2f,(float)(mGroesse/9),(float)(mGroesse/9));
+				                if(icKandiArt == 2)e_lbl0.DrawString(Int_ToString(iKandi+1+mBuchstabe), drawFont,drawBrush,KX,KY,drawFormat);
 								drawFont.Dispose();
 							}
 							drawBrush.Dispose();
