@@ -55,7 +55,7 @@ public partial class SudokuBoard
 				{
 					// Each variant runs when bTechnik names it (40, 41 or 42), and every variant
 					// runs when bTechnik is above 80.
-					if (bTechnik == 40 || bTechnik > 80) {
+					if (bTechnik == (int)LoesTechn.BUG_I || bTechnik > 80) {
 						if (iZaehler == 1) {
 							// With one 3-candidate cell, the cell takes the first of its three
 							// candidates for which fBUG_ZUSATZ_KANDI_DA holds, and the loop then
@@ -92,7 +92,7 @@ public partial class SudokuBoard
 						}
 					}
 					ZendaRix.ClsSudZelle[] clsZZ;
-					if (bTechnik == 41 || bTechnik > 80) {
+					if (bTechnik == (int)LoesTechn.BUG_II || bTechnik > 80) {
 						clsZZ = new ZendaRix.ClsSudZelle[2];
 						clsZZ[0] = new ZendaRix.ClsSudZelle();
 						clsZZ[1] = new ZendaRix.ClsSudZelle();
@@ -273,7 +273,7 @@ public partial class SudokuBoard
 						}
 					}
 					// ---    drei Dreierzellen ---
-					if (bTechnik == 42 || bTechnik > 80) {
+					if (bTechnik == (int)LoesTechn.BUG_III || bTechnik > 80) {
 						if (iZaehler == 3) {
 							// Only candidates shared by all three 3-candidate cells are tried.
 							clsZ.Kandidaten = Zelle[iZ[0]].Kandidaten & Zelle[iZ[1]].Kandidaten & Zelle[iZ[2]].Kandidaten;

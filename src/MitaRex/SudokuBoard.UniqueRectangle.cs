@@ -86,7 +86,7 @@ namespace MitaRex {
                                         aCoord[3] = iSpalt_IX2;
                                         // Type 1: exactly three corners hold only the pair, so the
                                         // pair digits can be removed from the fourth corner.
-                                        if(iTechnik == 45 || iTechnik > 80) { //TYP-1
+                                        if(iTechnik == (int)LoesTechn.Unique_I || iTechnik > 80) { //TYP-1
                                             iTemp = 0;
                                             // Bit mask of the corners holding only the pair: x =
                                             // 1, Spalt = 2, iSpalt_IX1 = 4, iSpalt_IX2 = 8. With
@@ -223,7 +223,7 @@ namespace MitaRex {
                                                 // Type 2: both extra cells share the same extra
                                                 // digit, and one of them must hold it. So it is
                                                 // removed from every cell that sees both of them.
-                                                if(iTechnik == 46 || iTechnik > 80) { //TYP-2a
+                                                if(iTechnik == (int)LoesTechn.Unique_II || iTechnik > 80) { //TYP-2a
                                                     int[] aDelCells = new int[2];
                                                     aDelCells[0] = aixTyUR2b[0];
                                                     aDelCells[1] = aixTyUR2b[1];
@@ -241,7 +241,7 @@ namespace MitaRex {
                                                             return iCol;
                                                     }
                                                 }
-                                            } else if(iTechnik == 51 || iTechnik > 80) { //TYP-2b
+                                            } else if(iTechnik == (int)LoesTechn.Unique_III || iTechnik > 80) { //TYP-2b
                                                 iCol = fUR_III_ELIMINIEREN(aixTyUR2b[0], aixTyUR2b[1],
                                                         ZL_Temp.Wert, ZL_Temp2.Wert, iKan1, iKan2, aCoord, iMaxSchritt);
                                                 if(iCol > 0) {
@@ -252,7 +252,7 @@ namespace MitaRex {
                                                         return iCol;
                                                 }
                                             }
-                                            if(iTechnik == 52 || iTechnik > 80) { //TYP-2c
+                                            if(iTechnik == (int)LoesTechn.Unique_IV || iTechnik > 80) { //TYP-2c
                                                 iCol = fUR_IV_ELIMINIEREN(aixTyUR2b[0], aixTyUR2b[1],
                                                         iKan1, iKan2, aCoord, iMaxSchritt);
                                                 if(iCol > 0) {
@@ -262,7 +262,7 @@ namespace MitaRex {
                                             }
                                         }
                                         if(iTemp == 2) { //TYP-2d
-                                            if(iTechnik == 53 || iTechnik > 80) {
+                                            if(iTechnik == (int)LoesTechn.Unique_VI || iTechnik > 80) {
                                                 // The two pair-only corners must be diagonal,
                                                 // sharing neither row nor column.
                                                 if(mTabsZeile[aixTyUR2a[0]] != mTabsZeile[aixTyUR2a[1]] &&
@@ -309,7 +309,7 @@ namespace MitaRex {
                                         // candidates. The extra digit common to all three can be
                                         // removed from every cell that sees all three.
                                         if(iTemp == 1 && iTemp1 == 3) { //TYP-2e
-                                            if(iTechnik == 50 || iTechnik > 80) {
+                                            if(iTechnik == (int)LoesTechn.Unique_Q || iTechnik > 80) {
                                                 ZL_Temp.Kandidaten = Zelle[aixTyUR2b[0]].Kandidaten & Zelle[aixTyUR2b[1]].Kandidaten
                                                     & Zelle[aixTyUR2b[2]].Kandidaten;
                                                 ZL_Temp.Kandidaten ^= iKandi;
@@ -347,7 +347,7 @@ namespace MitaRex {
                                         // one three-candidate corner and one corner with more
                                         // candidates.
                                         if(iTemp == 2 && iTemp1 == 1 && iTemp2 == 1) {
-                                            if(iTechnik == 52 || iTechnik > 80) { //TYP-2c
+                                            if(iTechnik == (int)LoesTechn.Unique_IV || iTechnik > 80) { //TYP-2c
                                                 iCol = fUR_IV_ELIMINIEREN(aixTyUR2b[0], aixTyUR2c[0],
                                                     iKan1, iKan2, aCoord, iMaxSchritt);
                                                 if(iCol > 0) {
@@ -355,7 +355,7 @@ namespace MitaRex {
                                                         return iCol;
                                                 }
                                             }
-                                            if(iTechnik == 51 || iTechnik > 80) { //TYP-2b
+                                            if(iTechnik == (int)LoesTechn.Unique_III || iTechnik > 80) { //TYP-2b
                                                 ZL_Temp3.Kandidaten = Zelle[aixTyUR2b[0]].Kandidaten |
                                                     Zelle[aixTyUR2c[0]].Kandidaten;
                                                 ZL_Temp3.Kandidaten ^= iKandi;
@@ -374,7 +374,7 @@ namespace MitaRex {
                                         }
                                         // Both non-pair corners have more than three candidates.
                                         if(iTemp == 2 && iTemp2 == 2) {
-                                            if(iTechnik == 52 || iTechnik > 80) { //TYP-2c
+                                            if(iTechnik == (int)LoesTechn.Unique_IV || iTechnik > 80) { //TYP-2c
                                                 iCol = fUR_IV_ELIMINIEREN(aixTyUR2c[0], aixTyUR2c[1],
                                                     iKan1, iKan2, aCoord, iMaxSchritt);
                                                 if(iCol > 0) {
@@ -382,7 +382,7 @@ namespace MitaRex {
                                                         return iCol;
                                                 }
                                             }
-                                            if(iTechnik == 51 || iTechnik > 80) { //TYP-2b
+                                            if(iTechnik == (int)LoesTechn.Unique_III || iTechnik > 80) { //TYP-2b
                                                 ZL_Temp3.Kandidaten = Zelle[aixTyUR2c[0]].Kandidaten |
                                                     Zelle[aixTyUR2c[1]].Kandidaten;
                                                 ZL_Temp3.Kandidaten ^= iKandi;
@@ -400,7 +400,7 @@ namespace MitaRex {
                                         // For each pair-only corner, iCoord3 is the diagonal
                                         // corner; iTemp3 is the first other corner with more than
                                         // two candidates that is not iCoord3.
-                                        if(iTechnik == 55 || iTechnik > 80) {
+                                        if(iTechnik == (int)LoesTechn.Unique_VII || iTechnik > 80) {
                                             if(iTemp == 2) {
                                                 iCoord3 = -1;
                                                 iCoord1 = 0;
