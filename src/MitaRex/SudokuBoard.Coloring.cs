@@ -362,10 +362,10 @@ namespace MitaRex
                                 Zelle[iForcAInd[0]].FCfarbe = 11;               // Anfang des Chains
                                 Zelle[iForcAInd[iAnzChain]].FCfarbe = 12;       // Ende des Chains
                                 iRemove = 0;
-                                int[] iRZ1IxNr1 = new int[2];
-                                iRZ1IxNr1[0] = iForcAInd[0];
-                                iRZ1IxNr1[1] = iForcAInd[iAnzChain];
-                                int[] arr = fINTERSECTION_ZELLEN_VON(iRZ1IxNr1);
+                                int[] iKettenEnden = new int[2];
+                                iKettenEnden[0] = iForcAInd[0];
+                                iKettenEnden[1] = iForcAInd[iAnzChain];
+                                int[] arr = fINTERSECTION_ZELLEN_VON(iKettenEnden);
                                 if (mTechnik == (byte)LoesTechn.RemotePair)
                                 {
                                     // lösche beide Kandidaten an den KP

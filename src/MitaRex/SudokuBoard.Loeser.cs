@@ -30,7 +30,7 @@ namespace MitaRex
                 int[] iKONa;
                 int iNo;
 
-                int ZAelf;
+                int ZAzeile;
                 int ZAdrei;
 
                 int iZa;
@@ -45,9 +45,9 @@ namespace MitaRex
                     {
                         // Only rows below iZa's row are visited, so each rectangle is built once
                         // with iZa in the top row.
-                        for (ZAelf = this.mTabsZeile[iZa] + 1; ZAelf < this.gridSize; ZAelf++)
+                        for (ZAzeile = this.mTabsZeile[iZa] + 1; ZAzeile < this.gridSize; ZAzeile++)
                         {
-                            foreach (int ZAzwei in this.mZeilenIndex[ZAelf])
+                            foreach (int ZAzwei in this.mZeilenIndex[ZAzeile])
                             {
                                 if (this.Zelle[ZAzwei].Vorgabe == 0)
                                 {
