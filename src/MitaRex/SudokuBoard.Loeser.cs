@@ -606,7 +606,7 @@ namespace MitaRex
         public int ZM_WERT { get => chainValue; set => chainValue = value; }
 
         /// <summary>Anzahl der Einträge in ZM</summary>
-        public int TechniqueCount { get => chainCount; set => chainCount = value; }
+        public int ZM_ANZAHL { get => chainCount; set => chainCount = value; }
 
         /// <summary>ZM_MEHR_KANDIDATEN</summary>
         public int ZM_MEHR_KANDIDATEN { get => mZMmehrKandi.Kandidaten; set => mZMmehrKandi.Kandidaten = value; }

@@ -1072,7 +1072,7 @@ namespace SudoGu
       ZielArray.ZM_INDEX = QuelleArray.ZM_INDEX;
       ZielArray.ZM_WERT = QuelleArray.ZM_WERT;
       ZielArray.ZM_KANDIDAT = QuelleArray.ZM_KANDIDAT;
-      ZielArray.TechniqueCount = QuelleArray.TechniqueCount;
+      ZielArray.ZM_ANZAHL = QuelleArray.ZM_ANZAHL;
       ZielArray.ZM_MEHR_KANDIDATEN = QuelleArray.ZM_MEHR_KANDIDATEN;
       ZielArray.TechZaehler = QuelleArray.TechZaehler;
       ZielArray.KandiArt = QuelleArray.KandiArt;

@@ -806,9 +806,9 @@ namespace SudoGu
         {
             int iIndex = -1;
 
-            // Only the first TechniqueCount entries of ZM_INDEX are coloured; -1 marks an unused
+            // Only the first ZM_ANZAHL entries of ZM_INDEX are coloured; -1 marks an unused
             // entry. Cells with colour 0 or 1 get Moccasin instead of their own colour.
-            for (int i7 = 0; i7 < board.TechniqueCount && i7 < board.ZM_INDEX.Length; i7++)
+            for (int i7 = 0; i7 < board.ZM_ANZAHL && i7 < board.ZM_INDEX.Length; i7++)
             {
                 iIndex = board.ZM_INDEX[i7];
                 if (iIndex > -1)

@@ -108,7 +108,7 @@ namespace SudoGuCls3
       Ziel.ZM_INDEX = (int[])Quelle.ZM_INDEX?.Clone();
       Ziel.ZM_WERT = Quelle.ZM_WERT;
       Ziel.ZM_KANDIDAT = Quelle.ZM_KANDIDAT;
-      Ziel.TechniqueCount = Quelle.TechniqueCount;
+      Ziel.ZM_ANZAHL = Quelle.ZM_ANZAHL;
       Ziel.ZM_MEHR_KANDIDATEN = Quelle.ZM_MEHR_KANDIDATEN;
       Ziel.ZM_INFO = Quelle.ZM_INFO;
     }
