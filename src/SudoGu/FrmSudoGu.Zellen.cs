@@ -223,45 +223,44 @@ namespace SudoGu
             if (iStartIndex != iEndeIndex && iStartIndex > -1 && iEndeIndex < cellCount)
             {
 
-                Int32 iFinal;
-                Int32 iStart;
+                Int32 iErster;
+                Int32 iLetzter;
 
-                // Despite their names, iFinal ends up holding the smaller index and iStart the
-                // larger one.
+                // iErster takes the smaller index and iLetzter the larger one.
                 if (iStartIndex > iEndeIndex)
                 {
-                    iFinal = iEndeIndex;
-                    iStart = iStartIndex;
+                    iErster = iEndeIndex;
+                    iLetzter = iStartIndex;
                 }
                 else
                 {
-                    iFinal = iStartIndex;
-                    iStart = iEndeIndex;
+                    iErster = iStartIndex;
+                    iLetzter = iEndeIndex;
                 }
 
                 Int32 iZu;
-                Int32 iSp1 = board.TabsSpalt[iFinal];
-                Int32 iSp2 = board.TabsSpalt[iStart];
+                Int32 iSp1 = board.TabsSpalt[iErster];
+                Int32 iSp2 = board.TabsSpalt[iLetzter];
 
                 // When the later cell lies in a lower row but further left, the two indices are
                 // corners of the wrong diagonal; shifting both by the column gap turns them into
                 // top-left and bottom-right. Example on a 9-wide board: cells 7 (row 0, col 7) and
                 // 19 (row 2, col 1) give a gap of 6, so the corners become 1 and 25.
-                if (board.TabsZeile[iFinal] < board.TabsZeile[iStart] && iSp1 > iSp2)
+                if (board.TabsZeile[iErster] < board.TabsZeile[iLetzter] && iSp1 > iSp2)
                 {
                     iZu = iSp1 - iSp2;
-                    iFinal -= iZu;
-                    iStart += iZu;
+                    iErster -= iZu;
+                    iLetzter += iZu;
                 }
 
                 // Indices are walked in row order between the corners, and only cells inside the
                 // row and column bounds of the rectangle are marked; cells outside the rectangle
                 // but between the indices are skipped.
-                for (Int32 i = iFinal; i <= iStart; i++)
+                for (Int32 i = iErster; i <= iLetzter; i++)
                 {
 
-                    if (board.TabsZeile[i] >= board.TabsZeile[iFinal] && board.TabsSpalt[i] >= board.TabsSpalt[iFinal] &&
-                        board.TabsZeile[i] <= board.TabsZeile[iStart] && board.TabsSpalt[i] <= board.TabsSpalt[iStart])
+                    if (board.TabsZeile[i] >= board.TabsZeile[iErster] && board.TabsSpalt[i] >= board.TabsSpalt[iErster] &&
+                        board.TabsZeile[i] <= board.TabsZeile[iLetzter] && board.TabsSpalt[i] <= board.TabsSpalt[iLetzter])
                     {
 
                         HtStrgTaste[i] = (object)i;
@@ -322,7 +321,7 @@ namespace SudoGu
                 Int32 iMeinMenuItemIndex;
 
                 MenuItem frmM = sender as MenuItem;
-                int[] sfsd = fALLE_MARKIERTEN_ZELLEN(ContMenu.SourceControl.TabIndex);
+                int[] iMarkiert = fALLE_MARKIERTEN_ZELLEN(ContMenu.SourceControl.TabIndex);
 
                 //   Wert löschen, oder eine Sonderfunktion
                 string iVorZeichen = frmM.Text.Substring(0, 3);
@@ -376,16 +375,16 @@ namespace SudoGu
                     if (frmM.Text.IndexOf("setzen") > 0)
                     {
 
-                        if (EINGABE_BLOCKIERT(iMeinMenuItemIndex, sfsd[0], true))
+                        if (EINGABE_BLOCKIERT(iMeinMenuItemIndex, iMarkiert[0], true))
                             return;
                         //  Speichern vor der Änderung
-                        board.ZM_SPEICHERN(-1, iMeinMenuItemIndex, sfsd[0]);
-                        board.Zelle[sfsd[0]].Wert = iMeinMenuItemIndex;
+                        board.ZM_SPEICHERN(-1, iMeinMenuItemIndex, iMarkiert[0]);
+                        board.Zelle[iMarkiert[0]].Wert = iMeinMenuItemIndex;
 
                         LADE_IN_UCS();
-                        cellControls[sfsd[0]].FOKUS(bOpti[0]);
+                        cellControls[iMarkiert[0]].FOKUS(bOpti[0]);
 
-                        iLetzInd = sfsd[0];
+                        iLetzInd = iMarkiert[0];
 
                     }
                     else
@@ -400,9 +399,9 @@ namespace SudoGu
                             {
                                 // nur ein Menüeintrag ist der "Löschen"
 
-                                board.ZM_SPEICHERN(iMeinMenuItemIndex, -1, sfsd[0]);
+                                board.ZM_SPEICHERN(iMeinMenuItemIndex, -1, iMarkiert[0]);
 
-                                fWERT_LOESCHEN(sfsd[0], 0);
+                                fWERT_LOESCHEN(iMarkiert[0], 0);
 
                                 LADE_IN_UCS();
 
@@ -412,7 +411,7 @@ namespace SudoGu
                             {
 
                                 // Kandidat löschen
-                                foreach (Int32 i4 in sfsd)
+                                foreach (Int32 i4 in iMarkiert)
                                 {
 
                                     // A blocked cell stops the loop; cells before it keep their
@@ -443,7 +442,7 @@ namespace SudoGu
 
                                 }
 
-                                foreach (Int32 i4 in sfsd)
+                                foreach (Int32 i4 in iMarkiert)
                                     if (board.Zelle[i4].KandidatAnzahl > 0)
                                         cellControls[i4].FOKUS(bOpti[0]);
                             }
