@@ -250,11 +250,11 @@ namespace SudoGu {
     private void mI_DKopieren_Click(object sender, EventArgs e) {
       Clipboard.SetDataObject("", false);
       lblStatus.Text = "";
-      string Temp3 = String.Empty;
-      for (int i = 0; i < cellCount; i++) Temp3 += Int_ToString(board.Zelle[i].Wert);
+      string sSudoku = String.Empty;
+      for (int i = 0; i < cellCount; i++) sSudoku += Int_ToString(board.Zelle[i].Wert);
       // Empty cells are written as '.', giving one char per cell in board order.
-      Temp3 = Temp3.Replace("0", ".");
-      Clipboard.SetDataObject(Temp3, true);
+      sSudoku = sSudoku.Replace("0", ".");
+      Clipboard.SetDataObject(sSudoku, true);
       lblStatus.Text = "Sudoku in ZwischenAblage kopiert";
     }
 
@@ -267,25 +267,25 @@ namespace SudoGu {
       String sPfad = sProgrPfad + "FadoGuZA", sStatus = "Fehler bei Import aus ZwischenAblage!   Eingabe UNGÜLTIG...";
       IDataObject iData = Clipboard.GetDataObject();
       if (iData.GetDataPresent(DataFormats.Text)) {// wenn die Daten auf der Zwischenablage im Textformat vorliegen
-        string Sird = (string)iData.GetData(DataFormats.Text);
+        string sText = (string)iData.GetData(DataFormats.Text);
         // Text of five chars or fewer counts as no data.
-        if (Sird.Length > 5) {
+        if (sText.Length > 5) {
           // Drops the "Fehler bei" prefix but keeps "UNGÜLTIG"; if the import never overwrites the
           // status, the check below still restores the old board.
           lblStatus.Text = sStatus.Substring(10);
           // The file extension is picked from markers in the text so DATEI_IMPORT_3x3 reads the
           // matching format; text without a marker gets no extension.
-          if (Sird.IndexOf("{") > -1|| Sird.IndexOf("u") > -1) sPfad += ".sdx";
-          else if (Sird.IndexOf("-+-") > -1) sPfad += ".ss";
-          else if (Sird.IndexOf("-----------") > -1) sPfad += ".ss";
-          else if (Sird[0] == '#') sPfad += ".sdk";
+          if (sText.IndexOf("{") > -1|| sText.IndexOf("u") > -1) sPfad += ".sdx";
+          else if (sText.IndexOf("-+-") > -1) sPfad += ".ss";
+          else if (sText.IndexOf("-----------") > -1) sPfad += ".ss";
+          else if (sText[0] == '#') sPfad += ".sdk";
           FileInfo fil = new FileInfo(sPfad);
           try {
             fil.Delete();
             fil.Refresh();
             Stream sWriteStreem = fil.OpenWrite();
             // Each char is cast to one byte, so chars above 255 lose their high bits.
-            for (int i = 0; i < Sird.Length; i++) sWriteStreem.WriteByte((byte)Sird[i]);
+            for (int i = 0; i < sText.Length; i++) sWriteStreem.WriteByte((byte)sText[i]);
             sWriteStreem.Close();
             DATEI_IMPORT_3x3(sPfad);
             if (lblStatus.Text.IndexOf("Error") > -1) lblStatus.Text = sStatus;// Fehler
