@@ -328,7 +328,7 @@ private void Frm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
     float xyw  = gBRahmen.Top + gBRahmen.Height+1;
     System.Drawing.Font Schrift1    = new Font(lblinfo.Font.Name, 12);
     System.Drawing.SolidBrush Pinsel= new SolidBrush(lblinfo.ForeColor); 
-    Graphics       garten           = this.CreateGraphics();
+    Graphics       Leinwand         = this.CreateGraphics();
     string sss      = string.Empty;
     int    add      = 0;
     for (int ifo = 1; ifo <= DigitCount; ifo++)
@@ -339,13 +339,13 @@ private void Frm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         if (ifo == 9) add = 4;
             // Row labels are letters: Int_ToString(1 + 9) gives 'A' because 10 + 55 is the
             // character code of 'A'. The ninth label is nudged 4 pixels right.
-            garten.DrawString(Int_ToString(ifo + 9), Schrift1, Pinsel, 100 + add, xx + iiret);
-		    garten.DrawString(sss,                   Schrift1, Pinsel, 115+gBRahmen.Width, xx + iiret);
-		    garten.DrawString(ifo.ToString(),        Schrift1, Pinsel, yy  + iiret, 1);
+            Leinwand.DrawString(Int_ToString(ifo + 9), Schrift1, Pinsel, 100 + add, xx + iiret);
+		    Leinwand.DrawString(sss,                   Schrift1, Pinsel, 115+gBRahmen.Width, xx + iiret);
+		    Leinwand.DrawString(ifo.ToString(),        Schrift1, Pinsel, yy  + iiret, 1);
     }
     Schrift1.Dispose();
     Pinsel.Dispose();
-    garten.Dispose();
+    Leinwand.Dispose();
 }
 
 private void Frm_SizeChanged(object sender, System.EventArgs e)
