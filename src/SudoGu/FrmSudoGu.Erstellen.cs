@@ -358,9 +358,9 @@ namespace SudoGu {
         /// CS_NEU. Erstellt das Sudoku !
 		/// </summary>
 		private void GenerateNewPuzzle(bool bNeuStart) {
-            bool iOpti0 = bOpti[0];
+            bool bOpti0 = bOpti[0];
             Random r = new Random((int)System.DateTime.Now.Ticks);
-            SudoGuSchrittweise FbackClear1, FbackClear2; 
+            SudoGuSchrittweise stepperAlt, CsStartAlt; 
 			try {
 				Cursor = Cursors.WaitCursor;
                 TECH_THREAD_ENDE();
@@ -370,7 +370,7 @@ namespace SudoGu {
 				ARRAY_SPEICHERN(board, BackupBoard);
 				// The old stepper and start history are kept so that a cancelled build can put
 				// them back.
-				FbackClear1 = stepper;  FbackClear2 = CsStart;
+				stepperAlt = stepper;  CsStartAlt = CsStart;
 				stepper = new SudoGuSchrittweise(board);
 				CsStart = null;
 				C_INIT();
@@ -437,9 +437,9 @@ namespace SudoGu {
                 // step history; otherwise the board is emptied and marked as having no solution.
                 if (bAbbruch) {
                     lblStatus.Text = "Abbruch...";
-                    if (bNeuStart && FbackClear1 != null) {
+                    if (bNeuStart && stepperAlt != null) {
                         ARRAY_SPEICHERN(BackupBoard, board);
-                        stepper = FbackClear1; CsStart = FbackClear2;
+                        stepper = stepperAlt; CsStart = CsStartAlt;
                         board.Level = stepper.SCHRITT(0).Level;
                         ZEIG_TITEL_LEVEL(true);
                     }
@@ -463,7 +463,7 @@ namespace SudoGu {
                 logoBox.Image.Dispose();
                 logoBox.Image = Icon.ToBitmap();
 				board.Technik = 0;
-				bOpti[0] = iOpti0;
+				bOpti[0] = bOpti0;
 				bSchrittBetrieb = true;
                 ZEIG_MOOMENTO_FORM(false);
 				Cursor = Cursors.Default;
