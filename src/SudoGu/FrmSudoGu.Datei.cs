@@ -900,7 +900,7 @@ namespace SudoGu
     {
       // Step mode is turned off while the controls are refreshed so the refresh is not recorded as
       // steps, and its state is restored afterwards.
-      bool bOpti_Speich = bSchrittBetrieb;
+      bool bSchritt_Speich = bSchrittBetrieb;
       bSchrittBetrieb = false;
 
       if (gBmehr.Visible)
@@ -916,7 +916,7 @@ namespace SudoGu
       }
       fSCHRITT_U_STAND_ZEIGEN();
 
-      bSchrittBetrieb = bOpti_Speich;
+      bSchrittBetrieb = bSchritt_Speich;
     }//f
 
     private void fSCHRITT_U_STAND_ZEIGEN()
