@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using MitaRex;
 using SudoGuCls3;
+using SudoGuCls4;
 namespace SudoGu {
 	/// <summary>
 	/// Das FadoGu
@@ -293,7 +294,7 @@ namespace SudoGu {
 					ANW_runter = 2;
 				cellControls[n].Location = new Point(n % DigitCount * iAbst + iX - ANW_links, 
 					System.Math.Abs(n / DigitCount) * iAbst + iBreit - ANW_hoch);
-                cellControls[n].INIT(ref board.Zelle[n], puzzleType, iAbst + ANW_rechts + ANW_links, iAbst + ANW_hoch + ANW_runter, iAbst, bOpti[0], bOpti[2], bBleistiftModus, bOptiBuchstabe, icKandiArt);
+                cellControls[n].INIT(ref board.Zelle[n], puzzleType, iAbst + ANW_rechts + ANW_links, iAbst + ANW_hoch + ANW_runter, iAbst, bOpti[0], bOpti[SudokuConstants.optMausHoverEff], bBleistiftModus, bOptiBuchstabe, icKandiArt);
 				if(n == cellCount - 1)
 					gBRahmen.Size = new Size(cellControls[n].Location.X + iAbst + 4, cellControls[n].Location.Y + iAbst + 4);
 			}
@@ -503,7 +504,7 @@ namespace SudoGu {
                         // Option 11 selects two-fold removal with a fixed target of 30 unsolved
                         // cells, followed by single-cell removal; otherwise four-fold removal runs
                         // first and two-fold removal then tops it up.
-                        if (bOpti[11]) {
+                        if (bOpti[SudokuConstants.optOhneSymmetri]) {
                             RemoveTwoFoldSymmetric(30);
                             if (iMaxUngelöst > board.ANZAHL_UNGELOEST())
                                 RemoveSelfSymmetric(iMaxUngelöst); 

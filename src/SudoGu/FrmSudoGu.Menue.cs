@@ -35,7 +35,7 @@ namespace SudoGu {
             lblStatus.Text = "Lösungstipp:" + T_NAME(board.Technik,false);
           } else ZELLEN_HERVORHEBEN();
           // With option 2, the last changed cell index is kept in HtStrgTaste.
-          if (bOpti[2]) HtStrgTaste[board.ZM_INDEX_LETZTER] = board.ZM_INDEX_LETZTER;
+          if (bOpti[SudokuConstants.optMausHoverEff]) HtStrgTaste[board.ZM_INDEX_LETZTER] = board.ZM_INDEX_LETZTER;
         }
         else {
           // No hint found: the final result is shown if there is one, else a no-hint message.
@@ -350,11 +350,11 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
 
     private void mI_Option_Click(object sender, EventArgs e) {
       FrmOptionen.cBx1Check = bOpti[0];
-      FrmOptionen.cBx2Check = bOpti[1];
-      FrmOptionen.cBx3Check = bOpti[2];
-      FrmOptionen.cBx9Check = bOpti[8];
-      FrmOptionen.cBx11Check = bOpti[10];
-      FrmOptionen.cBx12Check = bOpti[11];
+      FrmOptionen.cBx2Check = bOpti[SudokuConstants.optFalschEingab];
+      FrmOptionen.cBx3Check = bOpti[SudokuConstants.optMausHoverEff];
+      FrmOptionen.cBx9Check = bOpti[SudokuConstants.optSudoLaufZeit];
+      FrmOptionen.cBx11Check = bOpti[SudokuConstants.optBlockEingabe];
+      FrmOptionen.cBx12Check = bOpti[SudokuConstants.optOhneSymmetri];
       FrmOptionen.rBtn1Check = icKandiArt == 1;
       FrmOptionen.rBtn2Check = icKandiArt == 2;
       FrmOptionen.rBtn3Check = icKandiArt == 3;
@@ -364,21 +364,21 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
       // with option 0 on.
       if (FrmOptionen.Tag.Equals("Ok")) {
         // The hover effect is pushed to all cells only when option 2 actually changed.
-        if (bOpti[2] != FrmOptionen.cBx3Check) {
-          bOpti[2] = FrmOptionen.cBx3Check;
-          for (int x = 0; x < cellCount; x++) cellControls[x].MitHoverEffekt = bOpti[2];
+        if (bOpti[SudokuConstants.optMausHoverEff] != FrmOptionen.cBx3Check) {
+          bOpti[SudokuConstants.optMausHoverEff] = FrmOptionen.cBx3Check;
+          for (int x = 0; x < cellCount; x++) cellControls[x].MitHoverEffekt = bOpti[SudokuConstants.optMausHoverEff];
         }
         bOpti[0] = FrmOptionen.cBx1Check;
-        bOpti[1] = FrmOptionen.cBx2Check;
-        bOpti[8] = FrmOptionen.cBx9Check;
-        bOpti[10] = FrmOptionen.cBx11Check;
-        bOpti[11] = FrmOptionen.cBx12Check;
+        bOpti[SudokuConstants.optFalschEingab] = FrmOptionen.cBx2Check;
+        bOpti[SudokuConstants.optSudoLaufZeit] = FrmOptionen.cBx9Check;
+        bOpti[SudokuConstants.optBlockEingabe] = FrmOptionen.cBx11Check;
+        bOpti[SudokuConstants.optOhneSymmetri] = FrmOptionen.cBx12Check;
         if (FrmOptionen.cBx1Check) {
           if (FrmOptionen.rBtn1Check) icKandiArt = 1;
           else if (FrmOptionen.rBtn2Check) icKandiArt = 2;
           else if (FrmOptionen.rBtn3Check) icKandiArt = 3;
         }
-        if (bOpti[1]) fFEHLER_HINWEIS(); //PLausibilität überprüfen
+        if (bOpti[SudokuConstants.optFalschEingab]) fFEHLER_HINWEIS(); //PLausibilität überprüfen
       }
       LADE_IN_UCS();
     }//Option
@@ -387,7 +387,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
     private void Frm_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
       try {
         //Datei-SaveDialog öffnen; Abbrechen lässt alles, wie es ist
-        if (bOpti[3] && stepper.SchrittMax > 0) {
+        if (bOpti[SudokuConstants.optSpeichBeende] && stepper.SchrittMax > 0) {
           DialogResult DRes = fMESSAGEBOX("das aktuelle Sudoku speichern");
           if (DRes == DialogResult.Yes) mI_Dspeichern_Click(sender, e);
           if (DRes == DialogResult.Cancel) { e.Cancel = true; return; }
@@ -551,7 +551,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
     }//90 Grad quadrat-Drehung
     private void clockTimer_Tick(object sender, EventArgs e) {//moomento Animation
       if (!lblRest.Text.Equals(String.Empty)) {
-        if (bOpti[8]) {
+        if (bOpti[SudokuConstants.optSudoLaufZeit]) {
           if (clockLabel.Tag.ToString().Length > 0) { //Laufuhr
             // clockLabel.Tag holds the start time as text; an empty tag clears the clock.
             TimeSpan Ts = DateTime.Now.Subtract(DateTime.Parse(clockLabel.Tag.ToString()));

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using MitaRex;
 using SudoGuCls3;
+using SudoGuCls4;
 
 namespace SudoGu
 {
@@ -274,7 +275,7 @@ namespace SudoGu
         private bool EINGABE_BLOCKIERT(int iNr, int iIndex, bool bWertSetzen)
         {
 
-            if (bOpti[10])
+            if (bOpti[SudokuConstants.optBlockEingabe])
             {
 
                 // The solution is computed once, on the copy CheckBoard, and is only stored when exactly
@@ -473,7 +474,7 @@ namespace SudoGu
 
                 // Errors are only reported when option 1 is on; the return value still says
                 // whether the board is solved.
-                if (bOpti[1])
+                if (bOpti[SudokuConstants.optFalschEingab])
                     if (iAnz == 5000)
                     {
                         for (int i5 = 0; i5 < cellCount; i5++)
