@@ -184,9 +184,9 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
     if (e.KeyCode == Keys.Delete && e.Modifiers == Keys.None && iLetzInd > -1 &&
         cellControls[iLetzInd].bFokus && board.Zelle[iLetzInd].Wert > 0)
     {
-        // Technik 151 marks a manual edit; cells are redrawn with the Technik < 150 flag false
-        // after this.
-        board.Technik = 151;
+        // Tasteneingabe (151) marks a manual edit; cells are redrawn with the Technik < 150 flag
+        // false after this.
+        board.Technik = (byte)MitaRex.LoesTechn.Tasteneingabe;
         // The old value is recorded before it is cleared, so the step can be undone.
         board.ZM_SPEICHERN(board.Zelle[iLetzInd].Wert, -1, iLetzInd);
         this.fWERT_LOESCHEN(iLetzInd, 0);
@@ -220,7 +220,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
             }
             if (iTastNr != 0)
             {
-                board.Technik       = 151;
+                board.Technik       = (byte)MitaRex.LoesTechn.Tasteneingabe;
                 int[] iOK       = this.fALLE_MARKIERTEN_ZELLEN(iLetzInd);
                 // Ctrl plus a digit toggles a pencil candidate. It removes the candidate from each
                 // selected cell that has it, and adds it back only when exactly one cell is

@@ -490,7 +490,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
         if (gBmehr.Visible) gBmehr.Visible = false;
         // The box caption identifies the delete-candidates mode; any other caption skips deletion.
         if (gBmehr.Text.Equals("  Zu löschende Kandidaten eingeben: ")) {
-          board.Technik = 152;
+          board.Technik = (byte)LoesTechn.Mouseclick;
           int[] MarkIndex = fALLE_MARKIERTEN_ZELLEN(iLetzInd);
           foreach (int i in MarkIndex) {
             foreach (int Kandi in board.Zelle[i].fAlleKandidatenAusZelle()) {

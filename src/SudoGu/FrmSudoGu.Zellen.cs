@@ -56,7 +56,7 @@ namespace SudoGu
                 // step to undo.
                 if (EINGABE_BLOCKIERT(iFarbigeDoppelzelleWert, frmL.TabIndex, true))
                     return;
-                board.Technik = 152;
+                board.Technik = (byte)LoesTechn.Mouseclick;
 
                 //  Speichern vor der Änderung
                 board.ZM_SPEICHERN(-1, iFarbigeDoppelzelleWert, frmL.TabIndex);
@@ -86,7 +86,7 @@ namespace SudoGu
             if (!cellControls[frmL.TabIndex].bMarkiert && !cellControls[frmL.TabIndex].bFokus && !bStrgTaste)
             {
                 lblStatus.Text = string.Empty;
-                board.Technik = 152;
+                board.Technik = (byte)LoesTechn.Mouseclick;
                 fUCS_ZURUECKSETZEN();
             }
 
@@ -370,7 +370,7 @@ namespace SudoGu
                             break;
                     }
 
-                    board.Technik = 152;
+                    board.Technik = (byte)LoesTechn.Mouseclick;
 
                     //   Wert setzen
                     if (frmM.Text.IndexOf("setzen") > 0)
