@@ -673,7 +673,7 @@ namespace SudoGu
                   byte b;
                   iZ = board.Zelle[IX].Vorgabe;
                   if (iZ == 0)
-                    b = (byte)46;
+                    b = 46;
                   else
                     b = Convert.ToByte(Convert.ToChar(Int_ToString(iZ)));
 

@@ -49,7 +49,7 @@ private void NR_BTN_DEF()
     gBNrButton.Controls.Clear();
     gBNrButton.Controls.Add(TemplateButton);
     gBNrButton.Controls.Add(pairsButton);
-    Button     neuBt   = new Button();
+    Button     neuBt;
     for (int i = 1; i <= DigitCount; i++)
     {
         neuBt           = new Button();
@@ -144,7 +144,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         (e.KeyCode == Keys.Back && !gBmehr.Visible))       ZEIG_SCHRITT_VZ(false);
     if (e.KeyCode  == Keys.F8)                           ZEIG_SCHRITT_VZ(true);
     if (e.KeyCode  == Keys.F12) { bOpti[0] = !bOpti[0];  LADE_IN_UCS(); }
-    if (e.KeyCode  == Keys.B && (int)e.Modifiers == (int)Keys.Control) 
+    if (e.KeyCode  == Keys.B && e.Modifiers == Keys.Control) 
     {
         bOptiBuchstabe = !bOptiBuchstabe;
         if(bOptiBuchstabe) mOptiBuchstabe = 9;
@@ -156,25 +156,25 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         NR_BTN_DEF();
         lblStatus.Text = string.Empty;
     }
-    if (e.KeyCode == Keys.E && (int)e.Modifiers == (int)Keys.Control)            mI_DerstellenAusVorg_Click(sender, null);
-    if (e.KeyCode == Keys.Insert && ((int)e.Modifiers == (int)Keys.Shift || 
+    if (e.KeyCode == Keys.E && e.Modifiers == Keys.Control)                      mI_DerstellenAusVorg_Click(sender, null);
+    if (e.KeyCode == Keys.Insert && (e.Modifiers == Keys.Shift || 
         e.Modifiers == Keys.ShiftKey))                                           mI_DEinfuegen_Click(sender, null);
-    if (e.KeyCode == Keys.Insert && ((int)e.Modifiers == (int)Keys.Control ||
+    if (e.KeyCode == Keys.Insert && (e.Modifiers == Keys.Control ||
        e.Modifiers == Keys.ControlKey))                                          mI_DKopieren_Click(sender, null);
     // Tab is handled here only while a cell is marked as focused but no longer holds the real
     // control focus, so the form does the stepping.
-    if (e.KeyCode == Keys.Tab && (int)e.Modifiers != (int)Keys.Alt &&
+    if (e.KeyCode == Keys.Tab && e.Modifiers != Keys.Alt &&
         iLetzInd > -1 && !cellControls[iLetzInd].Focused &&
         cellControls[iLetzInd].bFokus)
     {
         cellControls[iLetzInd].NORMAL(bOpti[0], board.Technik < 150);
         // Confirming at the last cell sets the index to -1, so the increment below lands on cell
         // 0; Shift+Tab there steps back without asking, and a declined Tab keeps the cell.
-        if (iLetzInd == cellCount - 1 && (int)e.Modifiers != (int)Keys.Shift &&
+        if (iLetzInd == cellCount - 1 && e.Modifiers != Keys.Shift &&
             this.fMESSAGEBOX("zurück zur ERSTEN Sudoku-Zelle") == DialogResult.Yes) iLetzInd = -1;
-        if (iLetzInd < cellCount - 1 || (int)e.Modifiers == (int)Keys.Shift)
+        if (iLetzInd < cellCount - 1 || e.Modifiers == Keys.Shift)
         {
-            if ((int)e.Modifiers == (int)Keys.Shift &&
+            if (e.Modifiers == Keys.Shift &&
                 iLetzInd > 0)                       iLetzInd--;
             else                                    iLetzInd++;
         }
@@ -225,7 +225,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                 // Ctrl plus a digit toggles a pencil candidate. It removes the candidate from each
                 // selected cell that has it, and adds it back only when exactly one cell is
                 // selected and that cell still has candidates.
-                if ((int)e.Modifiers == (int)Keys.Control)
+                if (e.Modifiers == Keys.Control)
                 {
                     foreach (int iii2 in iOK)
                     {
@@ -325,7 +325,6 @@ private void Frm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
     int iiret = ii / 2;
     float yy   = 112  - iiret;
     float xx   = 14   - iiret;
-    float xyw  = gBRahmen.Top + gBRahmen.Height+1;
     System.Drawing.Font Schrift1    = new Font(lblinfo.Font.Name, 12);
     System.Drawing.SolidBrush Pinsel= new SolidBrush(lblinfo.ForeColor); 
     Graphics       Leinwand         = this.CreateGraphics();
@@ -465,7 +464,7 @@ private void ZEIG_MOOMENTO_FORM(bool bSichtbar)
             PictureBox pxBMom          = new PictureBox();
             pxBMom.Location            = new Point(5, 20);
             pxBMom.Size                = logoBox.Size;
-            pxBMom.Image               = (Image )this.Icon.ToBitmap();
+            pxBMom.Image               = this.Icon.ToBitmap();
             FrmMomento.Controls.Add(pxBMom);
             FrmMomento.BringToFront();
             FrmMomento.Show();
@@ -483,7 +482,7 @@ private void ZEIG_MOOMENTO_FORM(bool bSichtbar)
              FrmMomento = null;
         }
         logoBox.Image.Dispose();
-        logoBox.Image      = (Image)this.Icon.ToBitmap();
+        logoBox.Image      = this.Icon.ToBitmap();
     }
 }
 
@@ -632,7 +631,7 @@ private void KONTEXT_DEF(int iIndex)
             foreach (Button bt in gBNrButton.Controls)
             if (bt.Image == null)
             {
-                iLetztHinweis = Convert.ToInt32(bt.TabIndex);
+                iLetztHinweis = bt.TabIndex;
                 break;
             }
         }

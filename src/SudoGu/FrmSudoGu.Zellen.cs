@@ -32,7 +32,7 @@ namespace SudoGu
                 {
                     if (btnL.Image == null)
                     {
-                        iNrMemory = Convert.ToInt32(btnL.TabIndex);
+                        iNrMemory = btnL.TabIndex;
 
                         break;
                     }
@@ -264,7 +264,7 @@ namespace SudoGu
                         board.TabsZeile[i] <= board.TabsZeile[iLetzter] && board.TabsSpalt[i] <= board.TabsSpalt[iLetzter])
                     {
 
-                        HtStrgTaste[i] = (object)i;
+                        HtStrgTaste[i] = i;
                         //  Zelleninhalt ist sowie so sichtbar
                         cellControls[i].FOKUS(bOpti[0]);
                     }
@@ -363,7 +363,7 @@ namespace SudoGu
                         case 'J':
                             // Letters stand for numbers above 9: 'A' minus 55 is 10, then
                             // mOptiBuchstabe is subtracted. Unknown leading characters give 0.
-                            iMeinMenuItemIndex = Convert.ToInt32(Convert.ToChar(iVorZeichen) - 55) - mOptiBuchstabe;
+                            iMeinMenuItemIndex = Convert.ToChar(iVorZeichen) - 55 - mOptiBuchstabe;
                             break;
                         default:
                             iMeinMenuItemIndex = 0;
@@ -676,7 +676,7 @@ namespace SudoGu
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, ex.Message.ToString() + "\n(Zugriff verweigert)",
+                MessageBox.Show(this, ex.Message + "\n(Zugriff verweigert)",
                                 "FadoGu V1.4 [C#-2010/13]", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // After a failure, both image menu items are switched off for the rest of the
                 // session.
@@ -686,7 +686,7 @@ namespace SudoGu
             }
             finally
             {
-                pBL = (PictureBox)null;
+                pBL = null;
                 g1.Dispose();
             }
         }
@@ -745,7 +745,7 @@ namespace SudoGu
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, ex.Message.ToString() + "\n(Zugriff verweigert)",
+                MessageBox.Show(this, ex.Message + "\n(Zugriff verweigert)",
                                 "FadoGu V1.4 [C#-2010/13]", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 mI_Dbildkopie.Enabled = false;
                 mI_Dbildspeichern.Enabled = false;
@@ -753,7 +753,7 @@ namespace SudoGu
             }
             finally
             {
-                pBL = (PictureBox)null;
+                pBL = null;
                 g1.Dispose();
             }
         }

@@ -234,7 +234,6 @@ namespace SudoGu {
                 gBNrButton.Tag = 0;
                 C_INIT();
                 BackupBoard = new SudokuBoard("Crek", rowCount, columnCount, puzzleType);
-                cellControls = null;
                 cellControls = new UcSudoku[cellCount];
                 int i;
                 for (i = 0; i < cellControls.Length; i++) {
