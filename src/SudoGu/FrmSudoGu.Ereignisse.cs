@@ -13,8 +13,6 @@ namespace SudoGu
 {
     public partial class FrmSudoGu:Form
     {
-#region **************** MEINE OBJEKTVARIABLE ****************
-
 #region **************** MEINE METODEN ****************
 
 #region **************** FrmSudoGu - METHODEN *********
@@ -824,6 +822,5 @@ private void TECH_THREAD_ENDE()
 #endregion
 
 #endregion
-#endregion ******* Objektvariabel *****
     }
 }

@@ -207,7 +207,8 @@ namespace SudoGu {
     }
     private void mI_Dbildspeichern_Click(object sender, EventArgs e) {
       MenuItem thisMenu = sender as MenuItem;
-      // Menu text without "op" selects one screenshot variant; sender must be a MenuItem.
+      // "Als Bild kopieren" holds "op" and copies the picture; the other item saves it.
+      // sender must be a MenuItem.
       SCREENSHOT(thisMenu.Text.IndexOf("op") == -1);
     }
     private void mI_Dimport_Click(object sender, EventArgs e) {
@@ -334,7 +335,7 @@ namespace SudoGu {
     }
 
     #endregion
-    #region Optionen und Encoding
+    #region Optionen
     private void pBxLogo_Click(object sender, EventArgs e) => mI_Über_Click(sender, e);
     private void mI_Über_Click(object sender, EventArgs e) => MessageBox.Show(this,
 $@"Dieses Programm ist Freeware und aus diesem Grund wird
