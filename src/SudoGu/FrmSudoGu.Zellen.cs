@@ -479,7 +479,7 @@ namespace SudoGu
                     {
                         for (int i5 = 0; i5 < cellCount; i5++)
                         {
-                            if (board.Zelle[i5].FCfarbe == 17)
+                            if (board.Zelle[i5].FCfarbe == SudokuConstants.cfYELLOW)
                                 cellControls[i5].FARBE = System.Drawing.Color.Yellow;
                         }
                         lblStatus.Text = " DoppelFehler! ...So nicht lösbar...";
@@ -764,41 +764,41 @@ namespace SudoGu
             {
                 // Colour codes 0 to 17 map to fixed colours; other codes leave the cell colour
                 // unchanged.
-                case 0: cellControls[iIndex].FARBE = System.Drawing.Color.White;
+                case SudokuConstants.cfWEISS: cellControls[iIndex].FARBE = System.Drawing.Color.White;
                     break;
-                case 1: cellControls[iIndex].FARBE = System.Drawing.Color.PaleTurquoise;
+                case SudokuConstants.cfPALETURQUOISE: cellControls[iIndex].FARBE = System.Drawing.Color.PaleTurquoise;
                     break;
-                case 2: cellControls[iIndex].FARBE = System.Drawing.Color.Moccasin;
+                case SudokuConstants.cfMOCCASSIN: cellControls[iIndex].FARBE = System.Drawing.Color.Moccasin;
                     break;
-                case 3: cellControls[iIndex].FARBE = System.Drawing.Color.Silver;
+                case SudokuConstants.cfSILVER: cellControls[iIndex].FARBE = System.Drawing.Color.Silver;
                     break;
-                case 4: cellControls[iIndex].FARBE = System.Drawing.Color.Gold;
+                case SudokuConstants.cfGOLD: cellControls[iIndex].FARBE = System.Drawing.Color.Gold;
                     break;
-                case 5: cellControls[iIndex].FARBE = System.Drawing.Color.Khaki;
+                case SudokuConstants.ColorKhaki: cellControls[iIndex].FARBE = System.Drawing.Color.Khaki;
                     break;
-                case 6: cellControls[iIndex].FARBE = System.Drawing.Color.NavajoWhite;
+                case SudokuConstants.cfNAVAJOWHITE: cellControls[iIndex].FARBE = System.Drawing.Color.NavajoWhite;
                     break;
-                case 7: cellControls[iIndex].FARBE = System.Drawing.Color.Tan;
+                case SudokuConstants.cfTAN: cellControls[iIndex].FARBE = System.Drawing.Color.Tan;
                     break;
-                case 8: cellControls[iIndex].FARBE = System.Drawing.Color.Pink;
+                case SudokuConstants.cfPINK: cellControls[iIndex].FARBE = System.Drawing.Color.Pink;
                     break;
-                case 9: cellControls[iIndex].FARBE = System.Drawing.Color.LightGreen;
+                case SudokuConstants.cfLIGHTGREEN: cellControls[iIndex].FARBE = System.Drawing.Color.LightGreen;
                     break;
-                case 10: cellControls[iIndex].FARBE = System.Drawing.Color.DeepSkyBlue;
+                case SudokuConstants.cfDEEPSKYBLUE: cellControls[iIndex].FARBE = System.Drawing.Color.DeepSkyBlue;
                     break;
-                case 11: cellControls[iIndex].FARBE = System.Drawing.Color.SpringGreen;
+                case SudokuConstants.cfSPRINGGREEN: cellControls[iIndex].FARBE = System.Drawing.Color.SpringGreen;
                     break;
-                case 12: cellControls[iIndex].FARBE = System.Drawing.Color.Tomato;
+                case SudokuConstants.cfTOMATO: cellControls[iIndex].FARBE = System.Drawing.Color.Tomato;
                     break;
-                case 13: cellControls[iIndex].FARBE = System.Drawing.Color.LightPink;
+                case SudokuConstants.cfLIGHTPINK: cellControls[iIndex].FARBE = System.Drawing.Color.LightPink;
                     break;
-                case 14: cellControls[iIndex].FARBE = System.Drawing.Color.Wheat;
+                case SudokuConstants.cfWHEAT: cellControls[iIndex].FARBE = System.Drawing.Color.Wheat;
                     break;
-                case 15: cellControls[iIndex].FARBE = System.Drawing.Color.Salmon;
+                case SudokuConstants.cfSALMON: cellControls[iIndex].FARBE = System.Drawing.Color.Salmon;
                     break;
-                case 16: cellControls[iIndex].FARBE = System.Drawing.Color.Peru;
+                case SudokuConstants.cfPERU: cellControls[iIndex].FARBE = System.Drawing.Color.Peru;
                     break;
-                case 17: cellControls[iIndex].FARBE = System.Drawing.Color.Yellow;
+                case SudokuConstants.cfYELLOW: cellControls[iIndex].FARBE = System.Drawing.Color.Yellow;
                     break;
             }
         }
