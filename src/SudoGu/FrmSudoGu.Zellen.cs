@@ -319,15 +319,15 @@ namespace SudoGu
             try
             {
 
-                Int32 iMeinMenuItemIndex;
+                Int32 iZiffer;
 
                 MenuItem frmM = sender as MenuItem;
                 int[] iMarkiert = fALLE_MARKIERTEN_ZELLEN(ContMenu.SourceControl.TabIndex);
 
                 //   Wert löschen, oder eine Sonderfunktion
-                string iVorZeichen = frmM.Text.Substring(0, 3);
+                string sVorZeichen = frmM.Text.Substring(0, 3);
 
-                if (iVorZeichen.Equals("Meh"))
+                if (sVorZeichen.Equals("Meh"))
                 {
                     ZEIG_MEHR_KANDI_LOESCHEN(ContMenu.SourceControl.TabIndex);
                     return;
@@ -337,8 +337,8 @@ namespace SudoGu
                 {
 
                     //  Für jede gefundene markierte Zelle die Aktion ausführen       
-                    iVorZeichen = frmM.Text.Substring(0, 1);
-                    switch (Convert.ToChar(iVorZeichen))
+                    sVorZeichen = frmM.Text.Substring(0, 1);
+                    switch (Convert.ToChar(sVorZeichen))
                     {
                         case '1':
                         case '2':
@@ -349,7 +349,7 @@ namespace SudoGu
                         case '7':
                         case '8':
                         case '9':
-                            iMeinMenuItemIndex = Convert.ToInt32(iVorZeichen);
+                            iZiffer = Convert.ToInt32(sVorZeichen);
                             break;
                         case 'A':
                         case 'B':
@@ -363,10 +363,10 @@ namespace SudoGu
                         case 'J':
                             // Letters stand for numbers above 9: 'A' minus 55 is 10, then
                             // mOptiBuchstabe is subtracted. Unknown leading characters give 0.
-                            iMeinMenuItemIndex = Convert.ToChar(iVorZeichen) - 55 - mOptiBuchstabe;
+                            iZiffer = Convert.ToChar(sVorZeichen) - 55 - mOptiBuchstabe;
                             break;
                         default:
-                            iMeinMenuItemIndex = 0;
+                            iZiffer = 0;
                             break;
                     }
 
@@ -376,11 +376,11 @@ namespace SudoGu
                     if (frmM.Text.IndexOf("setzen") > 0)
                     {
 
-                        if (EINGABE_BLOCKIERT(iMeinMenuItemIndex, iMarkiert[0], true))
+                        if (EINGABE_BLOCKIERT(iZiffer, iMarkiert[0], true))
                             return;
                         //  Speichern vor der Änderung
-                        board.ZM_SPEICHERN(-1, iMeinMenuItemIndex, iMarkiert[0]);
-                        board.Zelle[iMarkiert[0]].Wert = iMeinMenuItemIndex;
+                        board.ZM_SPEICHERN(-1, iZiffer, iMarkiert[0]);
+                        board.Zelle[iMarkiert[0]].Wert = iZiffer;
 
                         LADE_IN_UCS();
                         cellControls[iMarkiert[0]].FOKUS(bOpti[0]);
@@ -400,7 +400,7 @@ namespace SudoGu
                             {
                                 // nur ein Menüeintrag ist der "Löschen"
 
-                                board.ZM_SPEICHERN(iMeinMenuItemIndex, -1, iMarkiert[0]);
+                                board.ZM_SPEICHERN(iZiffer, -1, iMarkiert[0]);
 
                                 fWERT_LOESCHEN(iMarkiert[0], 0);
 
@@ -417,20 +417,20 @@ namespace SudoGu
 
                                     // A blocked cell stops the loop; cells before it keep their
                                     // removed candidates and undo entries.
-                                    if (EINGABE_BLOCKIERT(iMeinMenuItemIndex, i4, false))
+                                    if (EINGABE_BLOCKIERT(iZiffer, i4, false))
                                         return;
 
                                     //  Speichern vor der Änderung
-                                    board.ZM_SPEICHERN(iMeinMenuItemIndex, -1, i4);
+                                    board.ZM_SPEICHERN(iZiffer, -1, i4);
 
-                                    board.Zelle[i4].fLoeschKandidatInZelle(iMeinMenuItemIndex, true, false);
+                                    board.Zelle[i4].fLoeschKandidatInZelle(iZiffer, true, false);
 
                                     foreach (Button conT in gBNrButton.Controls)
                                     {
 
                                         // If the removed candidate is the currently chosen digit
                                         // button, the cell's highlight is reset to white.
-                                        if (conT.Text.Equals(Int_ToString_Anzeige(iMeinMenuItemIndex)) && conT.Image == null)
+                                        if (conT.Text.Equals(Int_ToString_Anzeige(iZiffer)) && conT.Image == null)
                                         {
                                             cellControls[i4].FARBE = (System.Drawing.Color.White);
                                             break;
