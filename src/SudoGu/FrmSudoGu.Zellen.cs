@@ -140,7 +140,7 @@ namespace SudoGu
                             // normally.
                             if (HtStrgTaste.Count > 0)
                             {
-                                for (int i1 = 0; i1 < cellCount; i1++) cellControls[i1].NORMAL(bOpti[0], board.Technik < 150);
+                                for (int i = 0; i < cellCount; i++) cellControls[i].NORMAL(bOpti[0], board.Technik < 150);
                                 HtStrgTaste.Clear();
                                 bStrgTaste = false;
                             }
@@ -201,9 +201,9 @@ namespace SudoGu
             HtStrgTaste.Clear();
             bStrgTaste = false;
             // schwarze Zahlen  
-            for (short i6 = 0; i6 < cellCount; i6++)
-                if (board.Zelle[i6].FCfarbe != 0 || cellControls[i6].FARBE != Color.White)
-                    cellControls[i6].NORMAL(bOpti[0], board.Technik < 150);
+            for (short i = 0; i < cellCount; i++)
+                if (board.Zelle[i].FCfarbe != 0 || cellControls[i].FARBE != Color.White)
+                    cellControls[i].NORMAL(bOpti[0], board.Technik < 150);
             return;
         }
 
@@ -289,8 +289,8 @@ namespace SudoGu
                     int iLoesAnz = CheckBoard.SUD_ITERATIV_LOESEN(3);
                     if (iLoesAnz == 1)
                     {
-                        for (int i3 = 0; i3 < cellCount; i3++)
-                            board.Zelle[i3].Ergebnis = CheckBoard.Zelle[i3].Ergebnis;
+                        for (int i = 0; i < cellCount; i++)
+                            board.Zelle[i].Ergebnis = CheckBoard.Zelle[i].Ergebnis;
                         board.MitLoesung = true;
                     }
                 }
@@ -412,18 +412,18 @@ namespace SudoGu
                             {
 
                                 // Kandidat löschen
-                                foreach (Int32 i4 in iMarkiert)
+                                foreach (Int32 i in iMarkiert)
                                 {
 
                                     // A blocked cell stops the loop; cells before it keep their
                                     // removed candidates and undo entries.
-                                    if (EINGABE_BLOCKIERT(iZiffer, i4, false))
+                                    if (EINGABE_BLOCKIERT(iZiffer, i, false))
                                         return;
 
                                     //  Speichern vor der Änderung
-                                    board.ZM_SPEICHERN(iZiffer, -1, i4);
+                                    board.ZM_SPEICHERN(iZiffer, -1, i);
 
-                                    board.Zelle[i4].fLoeschKandidatInZelle(iZiffer, true, false);
+                                    board.Zelle[i].fLoeschKandidatInZelle(iZiffer, true, false);
 
                                     foreach (Button conT in gBNrButton.Controls)
                                     {
@@ -432,20 +432,20 @@ namespace SudoGu
                                         // button, the cell's highlight is reset to white.
                                         if (conT.Text.Equals(Int_ToString_Anzeige(iZiffer)) && conT.Image == null)
                                         {
-                                            cellControls[i4].FARBE = (System.Drawing.Color.White);
+                                            cellControls[i].FARBE = (System.Drawing.Color.White);
                                             break;
 
                                         }
                                     }
 
-                                    cellControls[i4].AKTUELL(board.Zelle[i4], bOpti[0],
+                                    cellControls[i].AKTUELL(board.Zelle[i], bOpti[0],
                                                          bBleistiftModus, icKandiArt);
 
                                 }
 
-                                foreach (Int32 i4 in iMarkiert)
-                                    if (board.Zelle[i4].KandidatAnzahl > 0)
-                                        cellControls[i4].FOKUS(bOpti[0]);
+                                foreach (Int32 i in iMarkiert)
+                                    if (board.Zelle[i].KandidatAnzahl > 0)
+                                        cellControls[i].FOKUS(bOpti[0]);
                             }
                         }
                     }
@@ -477,10 +477,10 @@ namespace SudoGu
                 if (bOpti[SudokuConstants.optFalschEingab])
                     if (iAnz == 5000)
                     {
-                        for (int i5 = 0; i5 < cellCount; i5++)
+                        for (int i = 0; i < cellCount; i++)
                         {
-                            if (board.Zelle[i5].FCfarbe == SudokuConstants.cfYELLOW)
-                                cellControls[i5].FARBE = System.Drawing.Color.Yellow;
+                            if (board.Zelle[i].FCfarbe == SudokuConstants.cfYELLOW)
+                                cellControls[i].FARBE = System.Drawing.Color.Yellow;
                         }
                         lblStatus.Text = " DoppelFehler! ...So nicht lösbar...";
                         iFehlerAnz++;
@@ -808,9 +808,9 @@ namespace SudoGu
 
             // Only the first ZM_ANZAHL entries of ZM_INDEX are coloured; -1 marks an unused
             // entry. Cells with colour 0 or 1 get Moccasin instead of their own colour.
-            for (int i7 = 0; i7 < board.ZM_ANZAHL && i7 < board.ZM_INDEX.Length; i7++)
+            for (int i = 0; i < board.ZM_ANZAHL && i < board.ZM_INDEX.Length; i++)
             {
-                iIndex = board.ZM_INDEX[i7];
+                iIndex = board.ZM_INDEX[i];
                 if (iIndex > -1)
                     if (board.Zelle[iIndex].FCfarbe != 0 && board.Zelle[iIndex].FCfarbe != 1)
                         IN_FARBE(iIndex);
@@ -822,9 +822,9 @@ namespace SudoGu
         private void fKANDI_BLAU_ZEIGEN(int iKandidat)
         {
 
-            for (int i8 = 0, j = 0; i8 < board.ZM_INDEX.Length; i8++)
+            for (int i = 0, j = 0; i < board.ZM_INDEX.Length; i++)
             {
-                j = board.ZM_INDEX[i8];
+                j = board.ZM_INDEX[i];
                 // Candidates are only drawn blue in cells with colour codes 3, 4, 5, 8, 9, 10 or
                 // 13, and only when not already blue.
                 if (j > -1 && board.Zelle[j].fIstKandidatInZelle(iKandidat))
