@@ -116,7 +116,7 @@ namespace SudoGu {
         private MenuItem mI_DEinfuegen;
         private MenuItem mI_DerstellenAusVorg;
         private Button btnSchrittZurueck;
-        private Button btnLoesungSuchen2;
+        private Button btnLoesungSuchen;
         private Button btnLoesungsTipp;
         private MenuItem mI_Doeffnen;
         private MenuItem mI_LoesAnz;
@@ -201,7 +201,7 @@ namespace SudoGu {
             toolTip.SetToolTip(this.logoBox, "FadoGu V1.4 [C#-2010/13]");
             toolTip.SetToolTip(this.btnNeu, "neues Sudoku  erstellen");
             toolTip.SetToolTip(this.btnLeeren, "leeres Sudoku  erstellen");
-            toolTip.SetToolTip(this.btnLoesungSuchen2, " aktuelles Sudoku vom Computer lösen lassen");
+            toolTip.SetToolTip(this.btnLoesungSuchen, " aktuelles Sudoku vom Computer lösen lassen");
             toolTip.SetToolTip(this.btnSchrittNull, "Rücksetzen des aktuellen Sudoku ");
             toolTip.SetToolTip(this.btnAbbruch, "Suchlauf abbrechen");
             toolTip.SetToolTip(this.btnSchrittZurueck, "wenn vorhanden, ein Lösungsschritt zurück");
