@@ -153,9 +153,9 @@ namespace SudoGu
       int iNext = 0;
       // The time optimisation flag is switched off while importing and restored in finally,
       // whatever path is taken.
-      bool bOpti_Speich = bOpti[0];
+      bool bOpti_Speich = bOpti[SudokuConstants.optKandiAnzeige];
 
-      bOpti[0] = false; // Zeitoptimierung ausschalten
+      bOpti[SudokuConstants.optKandiAnzeige] = false; // Zeitoptimierung ausschalten
 
       string sDateiOhnePfad = Path.GetFileName(sPfadDatei);
       // A path containing this marker is shown as the clipboard rather than as a file name.
@@ -419,7 +419,7 @@ namespace SudoGu
       }
       finally
       {
-        bOpti[0] = bOpti_Speich; // Wert wieder herstellen
+        bOpti[SudokuConstants.optKandiAnzeige] = bOpti_Speich; // Wert wieder herstellen
 
         LADE_IN_UCS(); // jetzt anzeigen...
 
@@ -431,8 +431,8 @@ namespace SudoGu
 
     private void DATEI_LESEN(string sPfadDatei, ref SudokuBoard CDL) // lädt das Zahlen-Sudoku
     {
-      bool bOpti_Speich = bOpti[0];
-      bOpti[0] = false; // Zeitoptimierung ausschalten
+      bool bOpti_Speich = bOpti[SudokuConstants.optKandiAnzeige];
+      bOpti[SudokuConstants.optKandiAnzeige] = false; // Zeitoptimierung ausschalten
 
       try
       {
@@ -585,7 +585,7 @@ namespace SudoGu
 
             // The flag is restored before LADE_IN_UCS so cells are drawn with the user's setting;
             // finally restores it again.
-            bOpti[0] = bOpti_Speich; // Wert wieder herstellen
+            bOpti[SudokuConstants.optKandiAnzeige] = bOpti_Speich; // Wert wieder herstellen
             LADE_IN_UCS();
 
             lblStatus.Text = string.Format("Sudoku '...\\{0}' geladen;   ", Path.GetFileName(sPfadDatei)) +
@@ -624,7 +624,7 @@ namespace SudoGu
       finally
       {
         fDATEI_IMPORT_LESEN_FERTIG();
-        bOpti[0] = bOpti_Speich; // Wert wieder herstellen
+        bOpti[SudokuConstants.optKandiAnzeige] = bOpti_Speich; // Wert wieder herstellen
       }
     }//f
 
@@ -911,8 +911,8 @@ namespace SudoGu
         if (board.Zelle[ix].Wert != 0)
           board.LOESCHE_UNMOEGL_KANDIDATEN(ix);
 
-        cellControls[ix].AKTUELL(board.Zelle[ix], bOpti[0], bBleistiftModus, icKandiArt);
-        cellControls[ix].NORMAL(bOpti[0], (board.Technik < 150));
+        cellControls[ix].AKTUELL(board.Zelle[ix], bOpti[SudokuConstants.optKandiAnzeige], bBleistiftModus, icKandiArt);
+        cellControls[ix].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], (board.Technik < 150));
       }
       fSCHRITT_U_STAND_ZEIGEN();
 
@@ -979,7 +979,7 @@ namespace SudoGu
       ZEIG_TITEL_LEVEL(false);
 
       for (short ix = 0; ix < cellCount; ix++)
-        cellControls[ix].AKTUELL(board.Zelle[ix], bOpti[0], bBleistiftModus, icKandiArt);
+        cellControls[ix].AKTUELL(board.Zelle[ix], bOpti[SudokuConstants.optKandiAnzeige], bBleistiftModus, icKandiArt);
 
       bSchrittBetrieb = true;
 

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using System.Collections;
+using SudoGuCls4;
 
 #endregion
 
@@ -132,7 +133,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
     {
         fUCS_ZURUECKSETZEN();
         iLetzInd = iii;
-        cellControls[iLetzInd].FOKUS(bOpti[0]);
+        cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
     }
 
     if (e.KeyCode == Keys.ControlKey && bStrgTaste == true)  bStrgTaste  = false;
@@ -141,7 +142,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
     if ((e.KeyCode == Keys.F7 && e.Modifiers == Keys.None) || 
         (e.KeyCode == Keys.Back && !gBmehr.Visible))       ZEIG_SCHRITT_VZ(false);
     if (e.KeyCode  == Keys.F8)                           ZEIG_SCHRITT_VZ(true);
-    if (e.KeyCode  == Keys.F12) { bOpti[0] = !bOpti[0];  LADE_IN_UCS(); }
+    if (e.KeyCode  == Keys.F12) { bOpti[SudokuConstants.optKandiAnzeige] = !bOpti[SudokuConstants.optKandiAnzeige];  LADE_IN_UCS(); }
     if (e.KeyCode  == Keys.B && e.Modifiers == Keys.Control) 
     {
         bOptiBuchstabe = !bOptiBuchstabe;
@@ -165,7 +166,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         iLetzInd > -1 && !cellControls[iLetzInd].Focused &&
         cellControls[iLetzInd].bFokus)
     {
-        cellControls[iLetzInd].NORMAL(bOpti[0], board.Technik < 150);
+        cellControls[iLetzInd].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
         // Confirming at the last cell sets the index to -1, so the increment below lands on cell
         // 0; Shift+Tab there steps back without asking, and a declined Tab keeps the cell.
         if (iLetzInd == cellCount - 1 && e.Modifiers != Keys.Shift &&
@@ -176,7 +177,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                 iLetzInd > 0)                       iLetzInd--;
             else                                    iLetzInd++;
         }
-        cellControls[iLetzInd].FOKUS(bOpti[0]);
+        cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
     }
 
     if (e.KeyCode == Keys.Delete && e.Modifiers == Keys.None && iLetzInd > -1 &&
@@ -189,7 +190,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         board.ZM_SPEICHERN(board.Zelle[iLetzInd].Wert, -1, iLetzInd);
         this.fWERT_LOESCHEN(iLetzInd, 0);
         LADE_IN_UCS();
-        cellControls[iLetzInd].FOKUS(bOpti[0]);
+        cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
     }
 
     if (iLetzInd > -1 && !gBmehr.Visible)
@@ -238,9 +239,9 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                         else
                         if (iOK.Length == 1 && board.Zelle[iii2].KandidatAnzahl > 0)
                             board.Zelle[iii2].fSetzKandidatInZelle(iTastNr);
-                        cellControls[iii2].AKTUELL(board.Zelle[iii2], bOpti[0], this.bBleistiftModus, icKandiArt);
+                        cellControls[iii2].AKTUELL(board.Zelle[iii2], bOpti[SudokuConstants.optKandiAnzeige], this.bBleistiftModus, icKandiArt);
                     }
-                    foreach (int iii2 in iOK) if (board.Zelle[iii2].KandidatAnzahl > 1) cellControls[iii2].FOKUS(bOpti[0]);
+                    foreach (int iii2 in iOK) if (board.Zelle[iii2].KandidatAnzahl > 1) cellControls[iii2].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
                 }
                 else
                 {
@@ -255,9 +256,9 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                         board.Zelle[iLetzInd].Wert = iTastNr;
                     }
                 }
-                if (iLetzInd > -1) cellControls[iLetzInd].AKTUELL(board.Zelle[iLetzInd], bOpti[0], this.bBleistiftModus, icKandiArt);
+                if (iLetzInd > -1) cellControls[iLetzInd].AKTUELL(board.Zelle[iLetzInd], bOpti[SudokuConstants.optKandiAnzeige], this.bBleistiftModus, icKandiArt);
                 if (board.MitLoesung == false || (board.MitLoesung && lblRest.Visible)) this.fERGEBNIS_ZEIGEN();
-                if (iLetzInd > -1) cellControls[iLetzInd].FOKUS(bOpti[0]);
+                if (iLetzInd > -1) cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
             }
         }
     }
@@ -290,7 +291,7 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                 // Tip highlighting is cleared from the whole grid once an ordinary move starts.
                 if (lblStatus.Text.IndexOf("Tip") > -1)
                     for (int itip = 0; itip < cellCount; itip++)
-                             cellControls[itip].NORMAL(bOpti[0], board.Technik < 150);
+                             cellControls[itip].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
                 // An ordinary move ends any multi-selection: every selected cell is redrawn
                 // normally and the table is emptied.
                 if (HtStrgTaste.Count > 0)
@@ -299,14 +300,14 @@ private void Frm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
                     foreach (DictionaryEntry item in HtStrgTaste)
                     {
                         iRueck = Convert.ToInt32(item.Value);
-                        cellControls[iRueck].NORMAL(bOpti[0], board.Technik < 150);
+                        cellControls[iRueck].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
                     }
                     HtStrgTaste.Clear();
                     bStrgTaste = false;
                 }
-                cellControls[iLetzIndRek].NORMAL(bOpti[0], board.Technik < 150);
+                cellControls[iLetzIndRek].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
             }
-            cellControls[iBeweg].FOKUS(bOpti[0]);
+            cellControls[iBeweg].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
             iLetzInd  = iBeweg;
         }
     }
@@ -410,8 +411,8 @@ private void ClsGeAEndert(Object sender, System.EventArgs e)
                 {
                     foreach (int iIxInCeII in board.fALL_IX_FUER_ZELLE(cZelle.Index))
                     {
-                        cellControls[iIxInCeII].AKTUELL(board.Zelle[iIxInCeII], bOpti[0], this.bBleistiftModus, this.icKandiArt);
-                        cellControls[iIxInCeII].NORMAL(bOpti[0], board.Technik < 150);
+                        cellControls[iIxInCeII].AKTUELL(board.Zelle[iIxInCeII], bOpti[SudokuConstants.optKandiAnzeige], this.bBleistiftModus, this.icKandiArt);
+                        cellControls[iIxInCeII].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
                     }
                     // A black caption marks the digit button whose highlighting is active;
                     // clicking it again refreshes that highlighting after the change.
@@ -600,7 +601,7 @@ private void KONTEXT_DEF(int iIndex)
             return;
         }
 
-        if (bOpti[0])
+        if (bOpti[SudokuConstants.optKandiAnzeige])
              aA                = board.Zelle[iIndex].fAlleKandidatenAusZelle();
         else aA                = c.fAlleKandidatenAusZelle();
         // With more than one cell selected, the delete entries are based on the union of the
@@ -624,7 +625,7 @@ private void KONTEXT_DEF(int iIndex)
         int iLetztHinweis  = 0;
         // With candidates hidden, only the digit currently highlighted (its button image cleared)
         // is offered for deletion in a highlighted cell.
-        if (!bOpti[0] && cellControls[iIndex].FARBE == System.Drawing.Color.WhiteSmoke)
+        if (!bOpti[SudokuConstants.optKandiAnzeige] && cellControls[iIndex].FARBE == System.Drawing.Color.WhiteSmoke)
         {
             foreach (Button bt in gBNrButton.Controls)
             if (bt.Image == null)
@@ -635,11 +636,11 @@ private void KONTEXT_DEF(int iIndex)
         }
         if (aA.Length > 1)
         {
-            if (bOpti[0]) this.ContMenu.MenuItems.Add(sMenuSep);
+            if (bOpti[SudokuConstants.optKandiAnzeige]) this.ContMenu.MenuItems.Add(sMenuSep);
             for (int ii  = 0; ii < aA.Length; ii++)
-                if (bOpti[0] || (!bOpti[0] && iLetztHinweis == aA[ii]))
+                if (bOpti[SudokuConstants.optKandiAnzeige] || (!bOpti[SudokuConstants.optKandiAnzeige] && iLetztHinweis == aA[ii]))
                     this.ContMenu.MenuItems.Add(Int_ToString_Anzeige(aA[ii]) + ' ' + ' ' + " löschen");
-            if (bOpti[0] && aA.Length > 2) this.ContMenu.MenuItems.Add("Mehrere Kandidaten löschen");
+            if (bOpti[SudokuConstants.optKandiAnzeige] && aA.Length > 2) this.ContMenu.MenuItems.Add("Mehrere Kandidaten löschen");
         }
         foreach (MenuItem item in this.ContMenu.MenuItems)
             item.Click    += new System.EventHandler(this.CL_ContMenuItem_Click);
@@ -667,18 +668,18 @@ private void BtnNr_Click(Object sender, System.EventArgs e)
     int i                  = 0;
     for (i = 0; i < cellCount; i++)
     {
-     cellControls[i].NORMAL(bOpti[0], false);
+     cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], false);
      switch(sch)
      {
          // The "oo" caption highlights cells with exactly two candidates, and only while
          // candidates are shown.
-         case "oo":if (bOpti[0] && board.Zelle[i].KandidatAnzahl == 2)
+         case "oo":if (bOpti[SudokuConstants.optKandiAnzeige] && board.Zelle[i].KandidatAnzahl == 2)
                   {
                    cellControls[i].FARBE  = System.Drawing.Color.WhiteSmoke;
                    iAnz++;
                   }
                   break;
-         case "-": cellControls[i].NORMAL(bOpti[0], true);
+         case "-": cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], true);
                    break;
          default:  if (board.Zelle[i].fIstKandidatInZelle(gedr.TabIndex))
                    {

@@ -294,7 +294,7 @@ namespace SudoGu {
 					ANW_runter = 2;
 				cellControls[n].Location = new Point(n % DigitCount * iAbst + iX - ANW_links, 
 					System.Math.Abs(n / DigitCount) * iAbst + iBreit - ANW_hoch);
-                cellControls[n].INIT(ref board.Zelle[n], puzzleType, iAbst + ANW_rechts + ANW_links, iAbst + ANW_hoch + ANW_runter, iAbst, bOpti[0], bOpti[SudokuConstants.optMausHoverEff], bBleistiftModus, bOptiBuchstabe, icKandiArt);
+                cellControls[n].INIT(ref board.Zelle[n], puzzleType, iAbst + ANW_rechts + ANW_links, iAbst + ANW_hoch + ANW_runter, iAbst, bOpti[SudokuConstants.optKandiAnzeige], bOpti[SudokuConstants.optMausHoverEff], bBleistiftModus, bOptiBuchstabe, icKandiArt);
 				if(n == cellCount - 1)
 					gBRahmen.Size = new Size(cellControls[n].Location.X + iAbst + 4, cellControls[n].Location.Y + iAbst + 4);
 			}
@@ -317,7 +317,7 @@ namespace SudoGu {
 			clockLabel.Visible = lblRest.Width > 230;
             Tag = "";
             if(iLetzInd > -1)
-                cellControls[iLetzInd].FOKUS(bOpti[0]);
+                cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
             Refresh();               
         }
         /// <summary>
@@ -359,7 +359,7 @@ namespace SudoGu {
         /// CS_NEU. Erstellt das Sudoku !
 		/// </summary>
 		private void GenerateNewPuzzle(bool bNeuStart) {
-            bool bOpti0 = bOpti[0];
+            bool bOpti0 = bOpti[SudokuConstants.optKandiAnzeige];
             Random r = new Random((int)System.DateTime.Now.Ticks);
             SudoGuSchrittweise stepperAlt, CsStartAlt; 
 			try {
@@ -464,7 +464,7 @@ namespace SudoGu {
                 logoBox.Image.Dispose();
                 logoBox.Image = Icon.ToBitmap();
 				board.Technik = 0;
-				bOpti[0] = bOpti0;
+				bOpti[SudokuConstants.optKandiAnzeige] = bOpti0;
 				bSchrittBetrieb = true;
                 ZEIG_MOOMENTO_FORM(false);
 				Cursor = Cursors.Default;

@@ -314,8 +314,8 @@ namespace SudoGu {
           bSchrittBetrieb = true;
           board.MitLoesung = Save.MitLoesung;
           for (short i = 0; i < cellCount; i++) {
-            cellControls[i].AKTUELL(board.Zelle[i], bOpti[0], bBleistiftModus, icKandiArt);
-            cellControls[i].NORMAL(bOpti[0], false);
+            cellControls[i].AKTUELL(board.Zelle[i], bOpti[SudokuConstants.optKandiAnzeige], bBleistiftModus, icKandiArt);
+            cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], false);
           }
         }
       }
@@ -350,7 +350,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
 , MessageBoxButtons.OK, MessageBoxIcon.Information);
 
     private void mI_Option_Click(object sender, EventArgs e) {
-      FrmOptionen.cBx1Check = bOpti[0];
+      FrmOptionen.cBx1Check = bOpti[SudokuConstants.optKandiAnzeige];
       FrmOptionen.cBx2Check = bOpti[SudokuConstants.optFalschEingab];
       FrmOptionen.cBx3Check = bOpti[SudokuConstants.optMausHoverEff];
       FrmOptionen.cBx9Check = bOpti[SudokuConstants.optSudoLaufZeit];
@@ -369,7 +369,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
           bOpti[SudokuConstants.optMausHoverEff] = FrmOptionen.cBx3Check;
           for (int x = 0; x < cellCount; x++) cellControls[x].MitHoverEffekt = bOpti[SudokuConstants.optMausHoverEff];
         }
-        bOpti[0] = FrmOptionen.cBx1Check;
+        bOpti[SudokuConstants.optKandiAnzeige] = FrmOptionen.cBx1Check;
         bOpti[SudokuConstants.optFalschEingab] = FrmOptionen.cBx2Check;
         bOpti[SudokuConstants.optSudoLaufZeit] = FrmOptionen.cBx9Check;
         bOpti[SudokuConstants.optBlockEingabe] = FrmOptionen.cBx11Check;
@@ -503,11 +503,11 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
                 board.Zelle[i].fLoeschKandidatInZelle(Kandi, true, true);
               }
             }
-            cellControls[i].AKTUELL(board.Zelle[i], bOpti[0], bBleistiftModus, icKandiArt);
+            cellControls[i].AKTUELL(board.Zelle[i], bOpti[SudokuConstants.optKandiAnzeige], bBleistiftModus, icKandiArt);
           }
           // Cells with candidates left are marked again after the update.
           foreach (int i in MarkIndex)
-            if (board.Zelle[i].KandidatAnzahl > 0) cellControls[i].MARKIERT(bOpti[0]);
+            if (board.Zelle[i].KandidatAnzahl > 0) cellControls[i].MARKIERT(bOpti[SudokuConstants.optKandiAnzeige]);
         }
       }
       catch { lblStatus.Text = String.Format("Error {0}...", "BO6"); }
@@ -522,7 +522,7 @@ FadoGu © Puzzlemaker2013", "FadoGu V1.4 [C#-2010/13]"
       if (gBmehr.Visible) gBmehr.Visible = false;
       for (int i = 0; i < cellCount; i++) {
         cellControls[i].FARBE = Color.White;
-        cellControls[i].NORMAL(bOpti[0], true);
+        cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], true);
       }
       // Buttons that lost their image get the template image back.
       foreach (Button Btn in gBNrButton.Controls)

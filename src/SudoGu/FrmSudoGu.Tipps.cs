@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZendaRix;
 using MitaRex;
+using SudoGuCls4;
 using System.Drawing.Printing;
 
 namespace SudoGu
@@ -53,7 +54,7 @@ namespace SudoGu
 						}
 					}
 					//********************************************
-					for (i=0;i<cellCount;i++) {cellControls[i].FARBE = Color.White; cellControls[i].NORMAL(bOpti[0],false);} //alle zurücksetzen
+					for (i=0;i<cellCount;i++) {cellControls[i].FARBE = Color.White; cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige],false);} //alle zurücksetzen
 					// Only buttons without an image get the template image. Buttons that already
 					// have one keep it.
 					foreach (Button b in this.gBNrButton.Controls)  //die Hotkeys anzeigen

@@ -19,7 +19,7 @@ namespace SudoGu
             int iNrMemory = 0;
 
             //   Max-Kandidat ist zu setzende Kandidatnummer  
-            if (board.Zelle[frmL.TabIndex].KandidatAnzahl == 1 && bOpti[0])
+            if (board.Zelle[frmL.TabIndex].KandidatAnzahl == 1 && bOpti[SudokuConstants.optKandiAnzeige])
                 iFarbigeDoppelzelleWert = board.Zelle[frmL.TabIndex].KandidatNr(1);
 
             //   Button-Nr ist zu setzende Kandidatnummer
@@ -117,7 +117,7 @@ namespace SudoGu
                             {
                                 HtStrgTaste.Remove(frmL.TabIndex);
                                 //Zelleninhalt ist sowie so sichtbar
-                                cellControls[frmL.TabIndex].NORMAL(bOpti[0], board.Technik < 150);
+                                cellControls[frmL.TabIndex].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
                             }
                             else
                             {
@@ -126,12 +126,12 @@ namespace SudoGu
                                 if (iLetzInd != -1)
                                 {
                                     HtStrgTaste[iLetzInd] = iLetzInd;
-                                    cellControls[iLetzInd].FOKUS(bOpti[0]);
+                                    cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
                                 }
 
                                 //***                     21.07.13  markierter Laufbutton
                                 if (cellControls[frmL.TabIndex].BackColor != Color.WhiteSmoke)
-                                    cellControls[frmL.TabIndex].FOKUS(bOpti[0]);
+                                    cellControls[frmL.TabIndex].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
                             }
                         }
                         else
@@ -140,7 +140,7 @@ namespace SudoGu
                             // normally.
                             if (HtStrgTaste.Count > 0)
                             {
-                                for (int i = 0; i < cellCount; i++) cellControls[i].NORMAL(bOpti[0], board.Technik < 150);
+                                for (int i = 0; i < cellCount; i++) cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
                                 HtStrgTaste.Clear();
                                 bStrgTaste = false;
                             }
@@ -155,7 +155,7 @@ namespace SudoGu
             }
 
             if (!bStrgTaste)
-                cellControls[frmL.TabIndex].FOKUS(bOpti[0]);
+                cellControls[frmL.TabIndex].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
 
             // The clicked cell becomes the anchor for Shift ranges and for the drag range on
             // mouse-up.
@@ -203,7 +203,7 @@ namespace SudoGu
             // schwarze Zahlen  
             for (short i = 0; i < cellCount; i++)
                 if (board.Zelle[i].FCfarbe != 0 || cellControls[i].FARBE != Color.White)
-                    cellControls[i].NORMAL(bOpti[0], board.Technik < 150);
+                    cellControls[i].NORMAL(bOpti[SudokuConstants.optKandiAnzeige], board.Technik < 150);
             return;
         }
 
@@ -266,7 +266,7 @@ namespace SudoGu
 
                         HtStrgTaste[i] = i;
                         //  Zelleninhalt ist sowie so sichtbar
-                        cellControls[i].FOKUS(bOpti[0]);
+                        cellControls[i].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
                     }
                 }
             }
@@ -383,7 +383,7 @@ namespace SudoGu
                         board.Zelle[iMarkiert[0]].Wert = iZiffer;
 
                         LADE_IN_UCS();
-                        cellControls[iMarkiert[0]].FOKUS(bOpti[0]);
+                        cellControls[iMarkiert[0]].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
 
                         iLetzInd = iMarkiert[0];
 
@@ -406,7 +406,7 @@ namespace SudoGu
 
                                 LADE_IN_UCS();
 
-                                cellControls[iLetzInd].FOKUS(bOpti[0]);
+                                cellControls[iLetzInd].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
                             }
                             else
                             {
@@ -438,14 +438,14 @@ namespace SudoGu
                                         }
                                     }
 
-                                    cellControls[i].AKTUELL(board.Zelle[i], bOpti[0],
+                                    cellControls[i].AKTUELL(board.Zelle[i], bOpti[SudokuConstants.optKandiAnzeige],
                                                          bBleistiftModus, icKandiArt);
 
                                 }
 
                                 foreach (Int32 i in iMarkiert)
                                     if (board.Zelle[i].KandidatAnzahl > 0)
-                                        cellControls[i].FOKUS(bOpti[0]);
+                                        cellControls[i].FOKUS(bOpti[SudokuConstants.optKandiAnzeige]);
                             }
                         }
                     }

@@ -247,12 +247,12 @@ namespace SudoGu {
                 }
                 if (iZeiSpaMultiOld != DigitCount)
                     NR_BTN_DEF();
-                bool bo = bOpti[0];
-                bOpti[0] = false;
+                bool bo = bOpti[SudokuConstants.optKandiAnzeige];
+                bOpti[SudokuConstants.optKandiAnzeige] = false;
                 RESIZE();
                 gBNrButton.Visible = true;
                 gBRahmen.Visible = true;
-                bOpti[0] = bo;
+                bOpti[SudokuConstants.optKandiAnzeige] = bo;
                 this.Cursor = Cursors.Default;
             }
         }
