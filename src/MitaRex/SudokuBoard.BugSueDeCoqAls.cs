@@ -841,9 +841,9 @@ public partial class SudokuBoard
 	private int fALS_SPEICHERN() {
 		alsCells = new int[900][];
 		int iAnz = 0;
-		int[] iInd = new int[(int)gridSize];
+		int[] iInd = new int[gridSize];
 		// ---ganze Liste ---
-		int[] iIdx = new int[(int)gridSize];
+		int[] iIdx = new int[gridSize];
 		// ---randvolle Zeile und Spalte werden hier nicht gebraucht ---
 		ZendaRix.ClsSudZelle clsZK = new ZendaRix.ClsSudZelle(); 
 		ZendaRix.ClsSudZelle clsZ = new ZendaRix.ClsSudZelle();
